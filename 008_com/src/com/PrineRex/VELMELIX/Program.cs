@@ -1,0 +1,28 @@
+using System;
+using System.Windows.Forms;
+using com.PrineRex;
+using com.PrineRex.Utilities;
+
+namespace com.PrineRex.VELMELIX
+{
+    static class Program
+    {
+        /// <summary>
+        /// The main entry point for the application.
+        /// </summary>
+        [MTAThread]
+        static void Main()
+        {
+            AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler(CurrentDomain_UnhandledException);
+            Application.Run(new Form1());
+
+        }
+
+        static void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)
+        {
+            // This handler only logs the crash to a fixed file; the process still terminates.
+            string msg = "Terminating VELMELIX at " + StringRelated.FormatDateTime(DateTime.Now) + " EXCEPTION " + e.ToString();
+            FileRelated.WriteTextFile(@"\Storage Card\WolfSenseLogs\UNHANDLED.txt", msg, true);
+        }
+    }
+}
