@@ -1,0 +1,54 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Reflection;
+using Xunit;
+
+// The forms share one X display and one registry store: tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace WolfSense.Tests
+{
+    /// <summary>Helpers shared by the tests.</summary>
+    static class TestSupport
+    {
+        /// <summary>Reads a private field of a form or control.</summary>
+        public static T Field<T>(object target, string name)
+        {
+            return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
+        }
+
+        /// <summary>Calls a private event handler the way its control would.</summary>
+        public static void Raise(object target, string handler)
+        {
+            target.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(target, new object[] { target, EventArgs.Empty });
+        }
+
+        /// <summary>A new empty folder, its path ending in a separator.</summary>
+        public static string NewFolder()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "wolftest-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            return dir + Path.DirectorySeparatorChar;
+        }
+
+        /// <summary>The id of a process that has ended.</summary>
+        public static int EndedProcessId()
+        {
+            Process p = Process.Start(new ProcessStartInfo("true") { UseShellExecute = false });
+            p.WaitForExit();
+            return p.Id;
+        }
+
+        /// <summary>
+        /// Places a small program at path that, when started, writes the file path + ".ran".
+        /// </summary>
+        public static void PlaceMarkerProgram(string path)
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path, "#!/bin/sh\ntouch \"$0.ran\"\n");
+            Process.Start("chmod", "+x \"" + path + "\"").WaitForExit();
+        }
+    }
+}
