@@ -2,7 +2,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 {
     using com.PrineRex.Shared.Sensors;
     using com.PrineRex.Utilities;
-    using com.PrineRex.Utilities.International;
+    using static com.PrineRex.Utilities.International;
     using System;
     using System.Collections;
     using System.ComponentModel;

@@ -6,8 +6,8 @@ using System.Data;
 using System.Windows.Forms;
 
 using com.PrineRex.Utilities;
-using com.PrineRex.Utilities.GlobalResources;
-using com.PrineRex.Utilities.International;
+using static com.PrineRex.Utilities.GlobalResources;
+using static com.PrineRex.Utilities.International;
 using com.PrineRex.Shared.Sensors;
 
 namespace com.PrineRex.WolfSenseUserInterface

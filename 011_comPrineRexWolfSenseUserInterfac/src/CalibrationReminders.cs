@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using System.Collections;
 using com.PrineRex.ServiceClasses;
 using com.PrineRex.Utilities;
-using com.PrineRex.Utilities.International;
+using static com.PrineRex.Utilities.International;
 
 namespace com.PrineRex.WolfSenseUserInterface
 {

@@ -4,7 +4,7 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
 using com.PrineRex.Utilities;
-using com.PrineRex.Utilities.GlobalResources;
+using static com.PrineRex.Utilities.GlobalResources;
 using com.PrineRex.CoreInterfaces;
 using System.Threading;
 using com.PrineRex.WolfSenseUserInterface;

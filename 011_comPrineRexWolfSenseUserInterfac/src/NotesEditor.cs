@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using System.Diagnostics;
 
 using com.PrineRex.Utilities;
-using com.PrineRex.Utilities.GlobalResources;
+using static com.PrineRex.Utilities.GlobalResources;
 
 namespace com.PrineRex.WolfSenseUserInterface
 {

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 
 using com.PrineRex.Utilities;
 using com.PrineRex.Analysis;
-using com.PrineRex.Utilities.International;
+using static com.PrineRex.Utilities.International;
 using com.PrineRex.Shared.Sensors;
 
 namespace com.PrineRex.WolfSenseUserInterface

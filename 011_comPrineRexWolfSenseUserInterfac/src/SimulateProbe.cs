@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using com.PrineRex.Utilities;
-using com.PrineRex.Utilities.GlobalResources;
+using static com.PrineRex.Utilities.GlobalResources;
 
 namespace com.PrineRex.WolfSenseUserInterface
 {

@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Drawing;
 using com.PrineRex.Utilities;
-using com.PrineRex.Utilities.International;
+using static com.PrineRex.Utilities.International;
 using com.PrineRex.Utilities.Errors;
 using com.PrineRex.Shared.Sensors;
 

@@ -3,8 +3,8 @@ using System.Windows.Forms;
 using System.Drawing;
 
 using com.PrineRex.Utilities;
-using com.PrineRex.Utilities.GlobalResources;
-using com.PrineRex.Utilities.International;
+using static com.PrineRex.Utilities.GlobalResources;
+using static com.PrineRex.Utilities.International;
 
 namespace com.PrineRex.WolfSenseUserInterface
 {

@@ -1,8 +1,8 @@
 using System;
 using System.Windows.Forms;
 using com.PrineRex.Utilities;
-using com.PrineRex.Utilities.GlobalResources;
-using com.PrineRex.Utilities.International;
+using static com.PrineRex.Utilities.GlobalResources;
+using static com.PrineRex.Utilities.International;
 using System.Threading;
 
 namespace com.PrineRex.WolfSenseUserInterface

@@ -8,7 +8,7 @@ using com.PrineRex.Shared;
 using com.PrineRex.Analysis;
 
 using com.PrineRex.Utilities;
-using com.PrineRex.Utilities.GlobalResources;
+using static com.PrineRex.Utilities.GlobalResources;
 
 
 namespace com.PrineRex.WolfSenseUserInterface

@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 using com.PrineRex.Utilities;
-using com.PrineRex.Utilities.GlobalResources;
+using static com.PrineRex.Utilities.GlobalResources;
 using System.Linq;
 
 namespace com.PrineRex.WolfSenseUserInterface

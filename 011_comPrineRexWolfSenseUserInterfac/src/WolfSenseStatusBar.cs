@@ -4,7 +4,7 @@ using System.Threading;
 using System.Windows.Forms;
 using System.IO;
 using com.PrineRex.Utilities;
-using com.PrineRex.Utilities.International;
+using static com.PrineRex.Utilities.International;
 
 namespace com.PrineRex.WolfSenseUserInterface
 {

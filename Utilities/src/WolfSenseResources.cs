@@ -56,7 +56,7 @@ namespace com.PrineRex.Utilities
 		/// <summary>
 		/// The designer class (resource set) of the resources assembly that a name reads.
 		/// </summary>
-		public static string SetName(ResourceSystem system)
+		internal static string SetName(ResourceSystem system)
 		{
 			switch (system)
 			{
