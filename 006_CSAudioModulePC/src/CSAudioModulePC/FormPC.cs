@@ -216,7 +216,7 @@ namespace CSAudioModulePC
                     }
                 }
             }
-            else
+            else if (this.audioState != AudioState.Disable)
             {
                 this.file_label.Text = "Empty Audio File";
             }
@@ -311,7 +311,7 @@ namespace CSAudioModulePC
             this.label2 = new Label();
             this.label1 = new Label();
             this.btn_ok = new Button();
-            this.pictureBox1.BeginInit();
+            ((ISupportInitialize)this.pictureBox1).BeginInit();
             this.SuspendLayout();
             this.pictureBox1.Cursor = Cursors.Default;
             this.pictureBox1.Image = (Image)manager.GetObject("pictureBox1.Image");
@@ -376,7 +376,7 @@ namespace CSAudioModulePC
             base.TopMost = true;
             base.Load += new EventHandler(this.FormPC_Load);
             base.FormClosing += new FormClosingEventHandler(this.FormPC_FormClosing);
-            this.pictureBox1.EndInit();
+            ((ISupportInitialize)this.pictureBox1).EndInit();
             this.ResumeLayout(false);
         }
 

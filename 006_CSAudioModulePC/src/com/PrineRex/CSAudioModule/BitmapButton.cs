@@ -29,6 +29,8 @@ namespace com.PrineRex.CSAudioModule
         private void InitializeComponent()
         {
             this.components = new Container();
+            // Each button is as wide as the label placed under it and reaches down to that label.
+            this.Size = new Size(0x35, 0x1c);
         }
 
         /// <summary>
