@@ -79,12 +79,16 @@ namespace WolfSense.Tests.CSAudioModulePC
             }
         }
 
-        private static void WriteSilence(string wav, int seconds)
+        /// <summary>Starts on a location whose note was saved before: seconds of silence.</summary>
+        private static FormPC StartOnSavedNote(int seconds, out string wav)
         {
+            string loc = NewLocation();
+            wav = loc.Replace(".loc", ".wav");
             using (WaveFileWriter writer = new WaveFileWriter(wav, new WaveFormat(44100, 16, 2)))
             {
                 writer.Write(new byte[44100 * 4 * seconds], 0, 44100 * 4 * seconds);
             }
+            return Start(loc);
         }
 
         [Fact]
@@ -110,12 +114,11 @@ namespace WolfSense.Tests.CSAudioModulePC
         [Fact]
         public void LoadsTheSavedNoteAndANewTakeReplacesIt()
         {
-            string loc = NewLocation();
-            string wav = loc.Replace(".loc", ".wav");
-            WriteSilence(wav, 3);
-            FormPC form = Start(loc);
+            FormPC form = StartOnSavedNote(2, out string wav);
             Assert.Equal("Audio Note: location", Field<Label>(form, "file_label").Text);
             Assert.Equal(new[] { true, true, false, true }, Enabled(form));
+            Press(form, ButtonID.Play);
+            Assert.InRange(PumpUntil(() => form._btnBitmap[(int)ButtonID.Play].Enabled).TotalSeconds, 1.9, 2.5);
 
             TimeSpan recorded = Record(form, 500);
             SaveAndQuit(form);
@@ -125,10 +128,7 @@ namespace WolfSense.Tests.CSAudioModulePC
         [Fact]
         public void EraseDeletesTheNoteAndNothingIsSaved()
         {
-            string loc = NewLocation();
-            string wav = loc.Replace(".loc", ".wav");
-            WriteSilence(wav, 1);
-            FormPC form = Start(loc);
+            FormPC form = StartOnSavedNote(1, out string wav);
             Press(form, ButtonID.Erase);
             Assert.False(File.Exists(wav));
             Assert.Equal(new[] { false, false, false, true }, Enabled(form));
