@@ -112,7 +112,7 @@ namespace WolfSense.Tests.CSAudioModulePC
         }
 
         [Fact]
-        public void LoadsTheSavedNoteAndANewTakeReplacesIt()
+        public void LoadsTheSavedNoteAndANewTakeIsAppended()
         {
             FormPC form = StartOnSavedNote(2, out string wav);
             Assert.Equal("Audio Note: location", Field<Label>(form, "file_label").Text);
@@ -122,7 +122,7 @@ namespace WolfSense.Tests.CSAudioModulePC
 
             TimeSpan recorded = Record(form, 500);
             SaveAndQuit(form);
-            Assert.InRange(Seconds(wav), 0.4, recorded.TotalSeconds);
+            Assert.InRange(Seconds(wav), 2.4, 2 + recorded.TotalSeconds);
         }
 
         [Fact]

@@ -388,15 +388,14 @@ namespace CSAudioModulePC
 
         private void Record()
         {
-            // Any earlier sound, whether on disk or in memory, is overwritten rather than
-            // extended, so each take replaces the previous note.
+            // Earlier sound, whether on disk or in memory, is extended by the new take.
             if (File.Exists(this._audioFile) || (this._audioSoundRecorder.RecordedSound.GetDuration() > 0))
             {
-                this._audioSoundRecorder.SetRecordingMode(enumRecordingModes.enumFORCE_OVERWRITE);
+                this._audioSoundRecorder.SetRecordingMode(enumRecordingModes.enumAPPEND);
             }
             else
             {
-                this._audioSoundRecorder.SetRecordingMode(enumRecordingModes.enumAPPEND);
+                this._audioSoundRecorder.SetRecordingMode(enumRecordingModes.enumFORCE_OVERWRITE);
             }
             this.SetButtonStates(AudioState.Recording);
             // An empty string as the last argument is what this call is given for the target.
