@@ -3,7 +3,7 @@ using System.Collections;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using com.PrineRex.Analysis.DuctCal;
+using static com.PrineRex.Analysis.DuctCal;
 using com.PrineRex.Utilities;
 
 namespace com.PrineRex.WolfSenseUserInterface 

@@ -1,7 +1,5 @@
 using com.PrineRex.Shared;
 using com.PrineRex.Shared.DSII;
-using com.PrineRex.Shared.Translators.JSON_DSII;
-using com.PrineRex.Shared.Translators.JSON_Citizen;
 using com.PrineRex.SensorTipsWeb;
 using com.PrineRex.Shared.Sensors;
 
@@ -10,4 +8,18 @@ using Newtonsoft.Json.Linq;
 
 namespace com.PrineRex.Shared
 {
+    /// <summary>
+    /// Values shared by the JSON messages of every product.
+    /// </summary>
+    public class JSONAttributesGeneral
+    {
+        /// <summary>
+        /// Battery state as stored in gwlloggerbattery; the same order as the main program's
+        /// Battery.BatteryStates, so 5 is Unknown.
+        /// </summary>
+        public enum BatteryStates
+        {
+            Critical, Low, Medium, Ok, Charging, Unknown
+        }
+    }
 }

@@ -304,7 +304,7 @@ namespace com.PrineRex.Shared.BLECore
 
         public String UnitName()
         {
-            Sensors.VELMELIX_Units units = new Sensors.VELMELIX_Units();
+            Sensors.Units units = new Sensors.Units();
             return units.LookupUnitName(Unit);
         }
     }
