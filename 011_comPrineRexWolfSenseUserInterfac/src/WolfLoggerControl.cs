@@ -680,8 +680,8 @@ namespace com.PrineRex.WolfSenseUserInterface
                     if (pcd.ProbeNames.Length == 0) { return false; }
 
                     // get other readings
-                    string[] probeids = pcd.Ids;
-                    string[] channels = pcd.Channels;
+                    int[] probeids = pcd.Ids;
+                    int[] channels = pcd.Channels;
 
                     int[] sensornums = pcd.SensorNums;
                     bool foundit = false;
