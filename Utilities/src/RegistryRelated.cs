@@ -61,5 +61,45 @@ namespace com.PrineRex.Utilities
 				}
 			}
 		}
+
+		/// <summary>
+		/// Creates the key (and the keys above it) when it is not there yet.
+		/// </summary>
+		public static void CreateKey(string keyPath)
+		{
+			try
+			{
+				Registry.CurrentUser.CreateSubKey(keyPath).Close();
+			}
+			catch
+			{
+			}
+		}
+
+		/// <summary>
+		/// True when the key exists.
+		/// </summary>
+		public static bool TestForKey(string keyPath)
+		{
+			try
+			{
+				using (RegistryKey key = Registry.CurrentUser.OpenSubKey(keyPath))
+				{
+					return key != null;
+				}
+			}
+			catch
+			{
+				return false;
+			}
+		}
+
+		/// <summary>
+		/// True when the key holds a value of that name.
+		/// </summary>
+		public static bool TestForEntry(string keyPath, string name)
+		{
+			return GetRegistryItem(keyPath, name, null) != null;
+		}
 	}
 }

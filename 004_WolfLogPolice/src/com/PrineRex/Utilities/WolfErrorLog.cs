@@ -294,6 +294,12 @@ namespace com.PrineRex.Utilities
 		{
 			ErrorsOnly, // Errors and Fatal Only
 			Debug, // full reporting, developer
+			INFO_ONLY = ErrorsOnly,
+			LOGMESSAGES = ErrorsOnly,
+			Logging_At_Or_Above_Priority = ErrorsOnly,
+			Verbose = Debug,
+			VERBOSE = Debug,
+			Logging_All_Levels = Debug,
 		}
 
 		/// <summary>
@@ -301,10 +307,34 @@ namespace com.PrineRex.Utilities
 		/// </summary>
 		public enum ErrorMessageLevel
 		{
-			Debug,
-			Warn,
-			Fatal,
-			Error
+			// The names of one level share its value. Log writes level.ToString(), which picks one
+			// of the shared names by its place in this list: the order keeps Debug, Warn, Fatal,
+			// Error and Info as the names written.
+			VERBOSE = 0,
+			Testing = 0,
+			Debug = 0,
+			Programmer = 0,
+			Zero = 0,
+			Warn = 1,
+			Warning = 1,
+			Minor = 1,
+			Alert = 1,
+			Critical = 2,
+			Emergency = 2,
+			Error_Critical = 2,
+			Fatal = 2,
+			ERROR = 3,
+			Exception = 3,
+			Error = 3,
+			ErrorDisplay = 3,
+			Framework = 3,
+			Info = 4, // messages kept at every log level
+			Information = 4,
+			Error_Info = 4,
+			Normal = 4,
+			OKAY = 4,
+			MessageOnly = 4,
+			Log = 4
 		}
 	}
 }
