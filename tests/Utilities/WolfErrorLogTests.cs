@@ -40,5 +40,24 @@ namespace WolfSense.Tests.Utilities
             log.AutoCleanUp();
             Assert.True(File.Exists(file));
         }
+
+        [Fact]
+        public void TheOtherLevelNamesAreTheSameLevels()
+        {
+            string file = TestSupport.NewFolder() + "log.txt";
+            WolfErrorLog log = new WolfErrorLog(WolfErrorLog.LogMessageLevel.INFO_ONLY, file, "TEST");
+            log.Log(WolfErrorLog.ErrorMessageLevel.VERBOSE, "hidden");
+            log.Log(WolfErrorLog.ErrorMessageLevel.Testing, "hidden too");
+            log.Log(WolfErrorLog.ErrorMessageLevel.Error_Info, "kept");
+            log.Log(WolfErrorLog.ErrorMessageLevel.ERROR, "failed");
+            log.Log(WolfErrorLog.ErrorMessageLevel.Critical, "down");
+
+            string text = File.ReadAllText(file);
+            Assert.DoesNotContain("hidden", text);
+            Assert.Contains("Info: @", text);
+            Assert.Contains("Error: @", text);
+            Assert.Contains("Fatal: @", text);
+            Assert.Equal(WolfErrorLog.LogMessageLevel.Debug, WolfErrorLog.LogMessageLevel.VERBOSE);
+        }
     }
 }
