@@ -389,7 +389,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                         res = "Write fail.";
                         break;
                     }
-                    string rtr = FileRelated.ReadTextFile(tf.FullName);
+                    string[] rtr = FileRelated.ReadTextFile(tf.FullName);
                     if (rtr == null)
                     {
                         res = "Read fail.";

@@ -216,7 +216,7 @@ namespace com.PrineRex.WolfSenseUserInterface
             string fullfilepath = SoundFilePath(VoiceOverTypes.Notification,true);
             if(fullfilepath == null || fullfilepath.Length == 0)
             {
-                SystemSounds.Beep.Play();
+                System.Media.SystemSounds.Beep.Play();
                 return;
             }
             if(File.Exists(fullfilepath) == false)

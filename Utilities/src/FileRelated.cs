@@ -85,7 +85,7 @@ namespace com.PrineRex.Utilities
 		}
 
 		/// <summary>
-		/// The lines of a text file; none when it can not be read.
+		/// The lines of a text file; null when it can not be read.
 		/// </summary>
 		public static string[] ReadTextFile(string filename)
 		{
@@ -95,7 +95,7 @@ namespace com.PrineRex.Utilities
 			}
 			catch
 			{
-				return new string[0];
+				return null;
 			}
 		}
 
