@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using System.Xml;
 using com.PrineRex.Utilities;
 using com.PrineRex.Analysis;
-using com.PrineRex.Utilities.Notes;
+using static com.PrineRex.Utilities.Notes;
 
 namespace com.PrineRex.WolfSenseUserInterface {
     public partial class ExperimentResults : Form, IResizableDialog, IWolfDialog {

@@ -5,7 +5,7 @@ using com.PrineRex.Shared;
 using com.PrineRex.Utilities;
 using com.PrineRex.Utilities.GlobalResources;
 using com.PrineRex.Utilities.International;
-using com.PrineRex.Utilities.Notes;
+using static com.PrineRex.Utilities.Notes;
 using com.PrineRex.Utilities.SystemUtilities;
 using Microsoft.Win32;
 using com.PrineRex.WolfSenseUserInterface;

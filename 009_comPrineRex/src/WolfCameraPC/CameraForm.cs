@@ -1003,11 +1003,11 @@ namespace com.PrineRex.WolfCameraPC
 
 				if (_videomode)
 				{
-					cap = Notes.GetVideoCaption(_captionfilename, ref mytime);
+					cap = Notes.GetVideoCaption(_captionfilename, out mytime);
 				}
 				else 
 				{
-					cap = Notes.GetPhotoCaption(_captionfilename, ref mytime);
+					cap = Notes.GetPhotoCaption(_captionfilename, out mytime);
 				}
 				// A missing caption is treated as empty text so the dialog always gets a string.
 				if(cap == null)

@@ -449,7 +449,7 @@ namespace com.PrineRex.WolfEmail
                 bool maxrowswarn = false;
                 // The exported file names come from LCdata.ExportedFiles rather than from
                 // newfilename, because the export can produce more than one file.
-                if (LCdata.ExportLocationCSVandHumanReadableNotes(locfile, newfilename, true, ref maxrowswarn))
+                if (LCdata.ExportLocationCSVandHumanReadableNotes(locfile, newfilename, true, out maxrowswarn))
                 {
                     foreach (string csvfile in LCdata.ExportedFiles)
                     {
