@@ -13,7 +13,8 @@ namespace com.PrineRex.Utilities
 		{
 			Site,
 			Location,
-			DataSet
+			// The notes tab shows a selected location's notes as a data set: one value.
+			DataSet = Location
 		}
 
 		private string _path = "";
