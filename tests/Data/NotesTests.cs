@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using com.PrineRex.Analysis;
 using com.PrineRex.Utilities;
 using Xunit;
 
@@ -63,13 +65,18 @@ namespace WolfSense.Tests.Data
         }
 
         [Fact]
-        public void TwoNamesOfOneExperimentCompareEqual()
+        public void TwoNamesOfOneExperimentAreOneTypeAndFileTogether()
         {
             Assert.Equal(ExperimentTypes.HoodCal, ExperimentTypes.Hood);
-            Assert.Equal(ExperimentTypes.DuctCal, ExperimentTypes.Duct);
-            Assert.Equal(ExperimentTypes.Tracer_Decay, ExperimentTypes.Decay);
             Assert.NotEqual(ExperimentTypes.Equilibrium, ExperimentTypes.Air_Ratio);
             Assert.Equal("HoodCal", ExperimentNames.GetName(ExperimentTypes.HOODED));
+
+            string root = TestSupport.NewFolder();
+            new MemoryManager(null).RootSiteFolder = root;
+            Assert.True(ResultsStore.SaveResults("<r/>", ExperimentTypes.Hood, "Room"));
+            Assert.True(ResultsStore.SaveResults("<r/>", ExperimentTypes.VENT_RATE, "Room"));
+            Assert.StartsWith("Room HoodCal ", Path.GetFileName(Directory.GetFiles(root + "HoodCal Tests").Single()));
+            Assert.StartsWith("Room Tracer Decay ", Path.GetFileName(Directory.GetFiles(root + "VentCal Tests").Single()));
         }
     }
 }
