@@ -124,7 +124,7 @@ namespace com.PrineRex.Analysis
                     DateTime dEnd = DateTime.MinValue;
                     TimeSpan elapsedtime = TimeSpan.MinValue;
 
-                    DataRelated.TableDateAndSpan(processeddata, ref dStart, ref dEnd, ref elapsedtime);
+                    DataRelated.TableDateAndSpan(processeddata, out dStart, out dEnd, out elapsedtime);
                     TimeSpan nettime = dEnd - dStart;
 
                     DateTime dtNow = DateTime.Now;
@@ -215,8 +215,8 @@ namespace com.PrineRex.Analysis
 
                         _expdata.ResultsDetail.Add("Test Data Start ", dStart.ToShortTimeString() + " " + dStart.ToShortDateString());
                         _expdata.ResultsDetail.Add("Test Data End ", dEnd.ToShortTimeString() + " " + dEnd.ToShortDateString());
-                        _expdata.ResultsDetail.Add("Source Data File Name", StringRelated.SensibleLocationName(LocationData.TableName), "", 0, false);
-                        _expdata.ResultsDetail.Add("Source Data Path", LocationData.TableName, "", 0, false);
+                        _expdata.ResultsDetail.Add("Source Data File Name", StringRelated.SensibleLocationName(LocationData.TableName));
+                        _expdata.ResultsDetail.Add("Source Data Path", LocationData.TableName);
 
                         string locationname = _expdata.SetupData.GetString("location_name", ref problems);
                         locationname = DirectoryRelated.GetLocationName(locationname);

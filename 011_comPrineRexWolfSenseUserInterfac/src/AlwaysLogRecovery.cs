@@ -6,11 +6,9 @@ using System.Threading;
 using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
-using com.PrineRex.Shared.Locations;
 using com.PrineRex.Utilities;
 using com.PrineRex.Shared.Location;
 using com.PrineRex.Shared.Sensors;
-using com.PrineRex.Shared.Security;
 
 namespace com.PrineRex.WolfSenseUserInterface
 {

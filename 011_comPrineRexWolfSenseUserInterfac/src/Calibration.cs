@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using com.PrineRex.WolfSense;
 using com.PrineRex.Utilities;
 using com.PrineRex.Shared;
 using com.PrineRex.Shared.Sensors;

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 using com.PrineRex.Utilities;
 using com.PrineRex.Shared.Sensors;
-using com.PrineRex.Shared.Probes;
 using com.PrineRex.Shared.DSII;
 using com.PrineRex.WolfSenseUserInterface;
 

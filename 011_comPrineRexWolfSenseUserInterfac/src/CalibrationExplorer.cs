@@ -3,14 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using com.PrineRex.Shared.DSII;
 using com.PrineRex.Utilities;
-using com.PrineRex.Utilities.Probe;
-using PrineRexUtilitiesC1Chart;
 using ST = System.Timers;
-using WolfAnalysis;
-using WolfAnalysis.Calibration;
-using WolfAnalysis.Data;
-using WolfAnalysis.Plot;
-using WolfAnalysis.Plugins;
 
 namespace com.PrineRex.WolfSenseUserInterface
 {

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Collections;
-using com.PrineRex.ServiceClasses;
 using com.PrineRex.Utilities;
 using static com.PrineRex.Utilities.International;
 

@@ -4,7 +4,6 @@ namespace com.PrineRex.WolfSenseUserInterface {
 	using System.ComponentModel;
 	using System.Windows.Forms;
 	using com.PrineRex.Utilities;
-	using com.PrineRex.WolfSense;
 	using com.PrineRex.Shared;
 	using com.PrineRex.Shared.Sensors;
 

@@ -104,7 +104,7 @@ namespace com.PrineRex.WolfSenseUserInterface
       // second at the 1000 ms interval.
       if ( --_beepcount < 1 )
       {
-        VoiceOver.Play(com.PrineRex.Utilities.VoiceOver.VoiceOverTypes.BatteryLow,true);
+        VoiceOver.Play(VoiceOver.VoiceOverTypes.BatteryLow,true);
       }
 
       TimeSpan elapsed = DateTime.Now - _startedat;
@@ -141,7 +141,7 @@ namespace com.PrineRex.WolfSenseUserInterface
       Battery.BatteryStates state = _actionprocessor.Battery.BatteryState;
       // Unknown counts as still on battery, so an unreadable state never dismisses the warning
       // early; any other state (charging, full, etc.) means external power.
-      if (state != Battery.BatteryStates.Unknown && state != Battery.BatteryStates.Discharging && state != Battery.BatteryStates.Low)
+      if (state != Battery.BatteryStates.Unknown && state != Battery.BatteryStates.Critical && state != Battery.BatteryStates.Low)
       {
         return true;
       }

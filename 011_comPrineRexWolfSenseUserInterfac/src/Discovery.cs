@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using com.PrineRex.Utilities;
 using static com.PrineRex.Utilities.GlobalResources;
-using com.PrineRex.CoreInterfaces;
 using System.Threading;
 using com.PrineRex.WolfSenseUserInterface;
 

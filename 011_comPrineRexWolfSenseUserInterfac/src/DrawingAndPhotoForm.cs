@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.IO;
 using com.PrineRex.Utilities;
-using com.PrineRex.ColorMath;
 
 namespace com.PrineRex.WolfSenseUserInterface
 {

@@ -223,9 +223,9 @@ private System.ComponentModel.IContainer components;
 					// The first size (ductsize1) sets the x spacing and the second (ductsize2)
 					// sets the y spacing. The same order is passed to SetUpEqualAreaGrid.
 					DuctCal.EqualAreaSpacing(ductHeight, experiment.Data.Units==ExperimentData.UnitType.Metric,
-						ref xstart,ref xspace,ref xnpts);
+						out xstart,out xspace,out xnpts);
 					DuctCal.EqualAreaSpacing(ductWidth, experiment.Data.Units==ExperimentData.UnitType.Metric,
-						ref ystart,ref yspace,ref ynpts);
+						out ystart,out yspace,out ynpts);
 					airVelocityMeasurementGrid1.SetUpEqualAreaGrid(ductHeight,ductWidth,
 						xstart,xspace,xnpts,
 							ystart,yspace,ynpts);
@@ -510,7 +510,7 @@ private System.ComponentModel.IContainer components;
 			// written in this case.
 			if (pntscntr<=0)
 			{
-				_experiment.Data.Warnings.AddWarning(com.PrineRex.Analysis.ExpDataStore.WarningLabels.Break,
+				_experiment.Data.Warnings.AddWarning(com.PrineRex.Analysis.ExpDataStore.WarningLabels.Fatal,
 					"No test data was collected. Test aborted.");
 				return;
 
@@ -650,7 +650,7 @@ private System.ComponentModel.IContainer components;
 
 			if (pntscntr<=0)
 			{
-				_experiment.Data.Warnings.AddWarning(com.PrineRex.Analysis.ExpDataStore.WarningLabels.Break,
+				_experiment.Data.Warnings.AddWarning(com.PrineRex.Analysis.ExpDataStore.WarningLabels.Fatal,
 					"No test data was collected. Test aborted.");
 				return;
 

@@ -194,7 +194,7 @@ namespace com.PrineRex.WolfSenseUserInterface
         
         private void pr_PhotoClicked(object sender, PhotoReviewPhotoClickedArgs arg)
         {
-            if (arg.Action == PhotoReviewPhotoClickedArgs.PhotoReviewAction.Delete)
+            if (arg.Action == PhotoReviewPhotoClickedArgs.PhotoReviewAction.Refresh)
             {                
                 // Only redraws; the delete itself has already happened before this event reaches
                 // the form.

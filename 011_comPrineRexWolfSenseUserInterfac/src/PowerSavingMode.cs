@@ -143,7 +143,7 @@ namespace com.PrineRex.WolfSenseUserInterface
             string batstr = "Battery " + _actionprocessor.Battery.BatteryStateDescription;
             // Checked before the label is updated: power save ends, the battery-critical action
             // runs, and the return keeps the disposed timer off.
-            if (_actionprocessor.Battery.BatteryState == Battery.State.Critical)
+            if (_actionprocessor.Battery.BatteryState == Battery.BatteryStates.Critical)
             {
                 StopPowerSave(true);
                 _actionprocessor.Execute("system", "batterycritical", null, null);

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using com.PrineRex.Utilities;
-using com.PrineRex.WolfAnalysis;
 
 namespace com.PrineRex.WolfSenseUserInterface
 {

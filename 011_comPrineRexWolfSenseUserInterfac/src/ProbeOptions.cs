@@ -2,9 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Net.NetworkInformation;
 using com.PrineRex.Utilities;
-using com.PrineRex.LAP;
-using com.PrineRex.WolfSensePC;
-using com.PrineRex.WolfAnalysisPC;
 using System.ComponentModel;
 using System.Drawing;
 namespace com.PrineRex.WolfSenseUserInterface

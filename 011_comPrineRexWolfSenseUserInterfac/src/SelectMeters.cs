@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
-using SharedLap;
 using com.PrineRex.Utilities;
 using com.PrineRex.Analysis;
 

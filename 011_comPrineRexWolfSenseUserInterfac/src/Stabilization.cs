@@ -4,7 +4,6 @@ using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
 using com.PrineRex.Utilities;
-using com.PrineRex.WolfMessageDialog;
 
 namespace com.PrineRex.WolfSenseUserInterface
 {

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using com.PrineRex.Utilities;
 using static com.PrineRex.Utilities.International;
-using com.PrineRex.Utilities.Errors;
 using com.PrineRex.Shared.Sensors;
 
 namespace com.PrineRex.WolfSenseUserInterface

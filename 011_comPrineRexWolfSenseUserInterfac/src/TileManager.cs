@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Collections;
 using System.Xml;
 using com.PrineRex.Utilities;
-using com.PrineRex.Utilities.Errors;
 
 namespace com.PrineRex.WolfSenseUserInterface
 {

@@ -4,7 +4,6 @@ using System.Collections;
 using System.Windows.Forms;
 using System.Xml;
 using com.PrineRex.Utilities;
-using com.PrineRex.UserInterface;
 using com.PrineRex.Analysis;
 using com.PrineRex.Shared.Sensors;
 
@@ -541,7 +540,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 				// The sentence quotes the volume in the user's own units, so it is built before
 				// the English value is converted to cubic meters.
 				volstr = "To measure a " + room_volume.ToString("N0") + " cubic meter zone you will need ";
-				if (this._experiment.Data.Units == ExperimentData.UnitType.English)
+				if (this._experiment.Data.Units == ExperimentData.UnitType.Imperial)
 				{
 					volstr = "To measure a " + room_volume.ToString("N0") + " cubic foot zone you will need ";
 					room_volume = MathHelper.convCuFTtoCuM(room_volume);
@@ -552,7 +551,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 				double extinguish_co2_m3 = co2maxppm*room_volume/1000000.0;
 				
 				string temp;
-				if (this._experiment.Data.Units == ExperimentData.UnitType.English)
+				if (this._experiment.Data.Units == ExperimentData.UnitType.Imperial)
 					temp = "68°F";
 				else
 					temp = "20°C";

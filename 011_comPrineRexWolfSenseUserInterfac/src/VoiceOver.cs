@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 using com.PrineRex.Utilities;
-using com.PrineRex.Utilities.Errors;
 using System.Media;
 using System.IO;
 

@@ -6,7 +6,6 @@ using System.Threading;
 
 using com.PrineRex.Utilities;
 using com.PrineRex.Analysis;
-using com.PrineRex.Tools;
 
 
 

@@ -33,10 +33,10 @@ namespace com.PrineRex.WolfSenseUserInterface
                 }
                  StartLogger sl = new StartLogger(_wolfsettings, _loggercontrol, StartLogMode.Trend);
                 sl.WolfActionProcessor = this;            
-                DialogResult r = ShowModalWolfDialog(sl);
-                if(r == DialogResult.Retry)
+                DialogResult dr = ShowModalWolfDialog(sl);
+                if(dr == DialogResult.Retry)
                     return FunctionStatus.ModalDialogLock;
-                if (r == DialogResult.OK)
+                if (dr == DialogResult.OK)
                     return FunctionStatus.OK;
                 return FunctionStatus.ErrorDisplayed;
             }

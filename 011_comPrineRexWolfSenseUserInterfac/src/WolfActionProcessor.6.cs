@@ -8,7 +8,6 @@ using System.Data;
 using System.Threading;
 using com.PrineRex.Shared.Location;
 
-using com.PrineRex.Shared.Histories;
 
 using com.PrineRex.Shared.Sensors;
 

@@ -2,9 +2,7 @@ using System.Threading;
 using System.Windows.Forms;
 
 using com.PrineRex.Shared;
-using com.PrineRex.Shared.Errors;
 
-using com.PrineRex.Analysis.Probes;
 
 using com.PrineRex.Utilities;
 

@@ -9,19 +9,10 @@ using System.Xml.Serialization;
 using System.Timers;
 using System.Threading;
 
-using ManagedWifi;
 
-using com.PrineRex.IO.Media;
-using com.PrineRex.Synchronization.WolfNet;
-using com.PrineRex.Synchronization.DataWatch;
-using com.PrineRex.Synchronization;
 
-using com.PrineRex.Analysis.WolfAnalysis;
 using com.PrineRex.Utilities;
 
-using com.PrineRex.Dialogs;
-using com.PrineRex.Instrument;
-using com.PrineRex.WolfSenseUserInterface.Settings;
 
 namespace com.PrineRex.WolfSenseUserInterface
 {
@@ -293,7 +284,7 @@ namespace com.PrineRex.WolfSenseUserInterface
         public bool InvokeExecute(string command) { _mainform.Invoke(new InvokeActionDelegate(Execute), new object[] { command }); return true; }
         public bool InvokeExecute(string system, string verb, string param1, string param2) { _mainform.Invoke(new InvokeActionDelegateParams(Execute), new object[] { system, verb, param1, param2 }); return true; }
         public bool InvokeExecute(string command, int commandID) { _mainform.Invoke(new InvokeActionDelegateCommandID(Execute), new object[] { command, commandID }); return true; }
-        public bool Execute(string system, string verb, string param1, string param2) { ActionCommand ac = new ActionCommand(system, verb, param1, param2); return Execute(ac.Command); }
+        public bool Execute(string system, string verb, string param1 = null, string param2 = null) { ActionCommand ac = new ActionCommand(system, verb, param1, param2); return Execute(ac.Command); }
         public bool Execute(string commandstring) { return Execute(commandstring, -1); }
         /// <summary>
         /// Splits the command on '.' into system, verb, param1 and param2. The first three are

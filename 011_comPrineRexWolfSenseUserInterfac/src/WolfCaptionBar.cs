@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using com.PrineRex.Utilities;
-using com.PrineRex.WolfSenseGraphics;
 
 namespace com.PrineRex.WolfSenseUserInterface
 {

@@ -134,7 +134,7 @@ namespace com.PrineRex.WolfSenseUserInterface
         /// Never throws. After an exception it returns a default Response, so callers must check
         /// IsOK before using the data.
         /// </summary>
-        public Response SafeFunctionCall(string system, string method, Parameters p)
+        public Response SafeFunctionCall(string system, string method, Parameters p = null)
         {
             string encoded = Function.Encode(system, method, p);
 

@@ -131,6 +131,8 @@ namespace com.PrineRex.WolfSenseUserInterface
 		/// </summary>
 		/// <param name="b">The button</param>
 		/// <param name="bt">The action enum</param>
+		public static void SetButtonText(Control b, ButtonText bt) { SetButtonText(b, bt, false); }
+
 		public static void SetButtonText(Control b, ButtonText bt, bool action)
 		{
 			// Any ButtonText value without a case here leaves the button reading "Error". Help and
@@ -218,6 +220,19 @@ namespace com.PrineRex.WolfSenseUserInterface
 		        wd.Location = new Point(padding, padding + 23);
 		    }
 		}
+
+		/// <summary>
+		/// The working-area choices some dialogs pass instead of a padding (the caption buttons, the
+		/// caption sets of a splash, the screen work area or a dialog, the directions it may grow):
+		/// each gets the standard padding of 3, whose panel already fills the client area.
+		/// </summary>
+		public enum FormButtonType { Ok }
+		public enum ClientAreaOptions { LeftAndBottomCaptionSets_Splash }
+		public enum WorkingAreaSetting { WorkArea, Dialog }
+		public static void SetWorkingClientSize(Form f, Panel wd, FormButtonType option) { SetWorkingClientSize(f, wd, 3); }
+		public static void SetWorkingClientSize(Form f, Panel wd, ClientAreaOptions option) { SetWorkingClientSize(f, wd, 3); }
+		public static void SetWorkingClientSize(Form f, Panel wd, WorkingAreaSetting option) { SetWorkingClientSize(f, wd, 3); }
+		public static void SetWorkingClientSize(Form f, Panel wd, WorkingSizeFlags option) { SetWorkingClientSize(f, wd, 3); }
 
 		/// <summary>
 		/// This lets us expand the form to take up more laptop area if this is a laptop.

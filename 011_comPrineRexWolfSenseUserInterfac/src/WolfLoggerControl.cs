@@ -365,7 +365,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 
                 // Let's work with what's in the battery system because we're checking
                 // at a higher rate to create graphics.
-                if ((_actionprocessor.Battery.BatteryState == Battery.BatteryStates.Low) ||(_actionprocessor.Battery.BatteryState == Battery.BatteryStates.Dead))
+                if ((_actionprocessor.Battery.BatteryState == Battery.BatteryStates.Low) ||(_actionprocessor.Battery.BatteryState == Battery.BatteryStates.Critical))
                 {
                     if (messagebox)
                     {

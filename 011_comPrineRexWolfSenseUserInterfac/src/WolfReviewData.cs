@@ -582,7 +582,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 
                 if (_thetable.Rows.Count > 0)
                 {
-                    DataTable stats = Location.LocationStatistics(_thetable);
+                    DataTable stats = com.PrineRex.Shared.Location.Location.LocationStatistics(_thetable);
                     dataGrid.Visible = true;
                     dataGrid.DataSource = stats;
                     dataGrid.TableStyles.Clear();

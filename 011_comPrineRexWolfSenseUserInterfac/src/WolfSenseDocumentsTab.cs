@@ -21,7 +21,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 
 		///<summary>The device platform on which this user control runs
 		///</summary>
-		private Platform _platform = null;
+		private Platform _platform;
 
 		///<summary>Manages client error logging
 		///</summary>

@@ -733,7 +733,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 
 					switch(_wolfactionprocessor.Battery.BatteryState)
 					{
-						case Battery.BatteryStates.Bad:
+						case Battery.BatteryStates.Critical:
 						case Battery.BatteryStates.Low:
 							transparentIconHolderBatteryStatus.Image = imageListBatteryStatus.Images[2];
 							_batteryindicatorflash_enabled = true;

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Xml;
 
 using com.PrineRex.Utilities;
-using com.PrineRex.SharedLap;
 
 namespace com.PrineRex.WolfSenseUserInterface
 {

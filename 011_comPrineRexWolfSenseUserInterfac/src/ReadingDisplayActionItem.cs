@@ -1,0 +1,10 @@
+namespace com.PrineRex.WolfSenseUserInterface
+{
+	/// <summary>
+	/// What was chosen on the readings display (see ReadingDisplaySelectedEventArgs).
+	/// </summary>
+	public enum ReadingDisplayActionItem
+	{
+		Reading
+	}
+}
