@@ -81,6 +81,7 @@ namespace com.PrineRex.Utilities
 		WolfSenseFT4,
 		WolfSenseHD,
 		WolfSenseHH,
+		WolfSenseLaptop,
 		WolfSenselight,
 		WolfSensePC,
 		WolfSensePro,
