@@ -35,8 +35,9 @@ namespace com.PrineRex.Shared.Location
 	///
 	/// The table read back has column 0 "Date/Time" (DateTime) and one double column per
 	/// COLUMN line named by its title, and its ExtendedProperties hold, per column name,
-	/// "Sensor_name" (code), "ProbeID_name" (the probe in brackets at the end of the title, or
-	/// -1), "Unit_name" and "Decimals_name", each as a string.
+	/// "Sensor_name" (the sensor of the code, Sensors.NormalizeSensorCode), "ProbeID_name" (the
+	/// probe in brackets at the end of the title, or -1), "Unit_name" and "Decimals_name", each
+	/// as a string.
 	/// </summary>
 	public class Location
 	{
@@ -301,7 +302,8 @@ namespace com.PrineRex.Shared.Location
 			{
 				probe = title.Substring(open + 1, title.Length - open - 2).Trim();
 			}
-			table.ExtendedProperties["Sensor_" + unique] = fields[0].Trim();
+			int code;
+			table.ExtendedProperties["Sensor_" + unique] = int.TryParse(fields[0].Trim(), out code) ? Sensors.Sensors.NormalizeSensorCode(code).ToString() : "-1";
 			table.ExtendedProperties["ProbeID_" + unique] = probe;
 			table.ExtendedProperties["Unit_" + unique] = fields.Length > 1 ? fields[1].Trim() : "-1";
 			table.ExtendedProperties["Decimals_" + unique] = fields.Length > 2 ? fields[2].Trim() : "0";

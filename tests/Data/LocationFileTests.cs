@@ -19,8 +19,8 @@ namespace WolfSense.Tests.Data
             Assert.True(Location.CreateNewLocationFile(path, ref s, ref fs));
             Location site = new Location();
             site.CreateHeaderPart1(fs, rows.Length, First);
-            site.WriteColumnHeader(fs, true, 2, 1003, 1, 1, 0, "Temperature C(3)");
-            site.WriteColumnHeader(fs, false, 2, 2003, 20, 0, 0, "CO2, ppm(3)");
+            site.WriteColumnHeader(fs, true, 2, 3001, 1, 1, 0, "Temperature C(3)");
+            site.WriteColumnHeader(fs, false, 2, 3003, 20, 0, 0, "CO2, ppm(3)");
             site.CreateHeaderPart2(fs);
             for (int r = 0; r < rows.Length; r++)
             {
@@ -54,7 +54,7 @@ namespace WolfSense.Tests.Data
                 Assert.Equal(rows[r][1], (double)t.Rows[r][2]);
             }
             Assert.Equal("3", t.ExtendedProperties["ProbeID_CO2, ppm(3)"]);
-            Assert.Equal("2003", t.ExtendedProperties["Sensor_CO2, ppm(3)"]);
+            Assert.Equal("3", t.ExtendedProperties["Sensor_CO2, ppm(3)"]);
             Assert.Equal("20", t.ExtendedProperties["Unit_CO2, ppm(3)"]);
         }
 
