@@ -90,12 +90,7 @@ namespace com.PrineRex.Utilities
 		/// <summary>The note of a form for a location: "Room 1.loc", "Checklist", ".rtf" give "Room 1 Checklist.rtf".</summary>
 		public static string MakeReportName(string locpath, string formname, string ext)
 		{
-			string b = locpath;
-			if (Path.GetExtension(b).Length > 0)
-			{
-				b = b.Substring(0, b.Length - Path.GetExtension(b).Length);
-			}
-			return b + " " + formname + ext;
+			return DirectoryRelated.RemoveExt(locpath) + " " + formname + ext;
 		}
 	}
 }

@@ -79,7 +79,7 @@ namespace com.PrineRex.Utilities
 		/// <summary>The notes of a location, from its .loc path or the path of one of its notes.</summary>
 		public Notes(string path)
 		{
-			_base = RemoveExtension(path);
+			_base = DirectoryRelated.RemoveExt(path);
 		}
 
 		public Notes(string path, NoteType type) : this(path)
@@ -231,7 +231,7 @@ namespace com.PrineRex.Utilities
 		/// <summary>The location whose photo note this is: "Room_photo2.jpg" gives "Room.loc".</summary>
 		public static string PhotoNoteRootLocation(string photopath)
 		{
-			string b = RemoveExtension(photopath);
+			string b = DirectoryRelated.RemoveExt(photopath);
 			int i = b.LastIndexOf("_photo", StringComparison.OrdinalIgnoreCase);
 			if (i > 0)
 			{
@@ -250,13 +250,6 @@ namespace com.PrineRex.Utilities
 				return name.Substring(loc.Length + 1);
 			}
 			return name;
-		}
-
-		private static string RemoveExtension(string path)
-		{
-			string name = System.IO.Path.GetFileName(path);
-			int dot = name.LastIndexOf('.');
-			return dot > 0 ? path.Substring(0, path.Length - (name.Length - dot)) : path;
 		}
 
 		#endregion
@@ -367,17 +360,17 @@ namespace com.PrineRex.Utilities
 
 		public static string CaptionPathFromPhoto(string photopath)
 		{
-			return RemoveExtension(photopath) + ".cap";
+			return DirectoryRelated.RemoveExt(photopath) + ".cap";
 		}
 
 		public static string CaptionPathFromVideo(string videopath)
 		{
-			return RemoveExtension(videopath) + ".cap";
+			return DirectoryRelated.RemoveExt(videopath) + ".cap";
 		}
 
 		public static string ThumbnailPathFromVideo(string videopath)
 		{
-			return RemoveExtension(videopath) + "_thumb.jpg";
+			return DirectoryRelated.RemoveExt(videopath) + "_thumb.jpg";
 		}
 
 		public static void WritePhotoCaption(string photopath, string caption, DateTime time)
