@@ -327,6 +327,51 @@ namespace com.PrineRex.Shared.Location
 			return double.Parse(t, NumberStyles.Float, CultureInfo.InvariantCulture);
 		}
 
+		/// <summary>
+		/// The statistics of a table read from a location ("File Statistics"): a row per
+		/// parameter column with its name (Data), average, minimum and maximum, shown with the
+		/// column's decimals, the probe (ID), and the times of the minimum and maximum. Empty
+		/// cells (NaN) are left out; a column without values shows blanks.
+		/// </summary>
+		public static DataTable LocationStatistics(DataTable table)
+		{
+			DataTable stats = new DataTable("File Statistics");
+			foreach (string name in new string[] { "Data", "Avg", "Min", "Max", "ID", "Min Time", "Max Time" })
+			{
+				stats.Columns.Add(name, typeof(string));
+			}
+			for (int c = 1; c < table.Columns.Count; c++)
+			{
+				string column = table.Columns[c].ColumnName;
+				int decimals;
+				int.TryParse(Convert.ToString(table.ExtendedProperties["Decimals_" + column]), out decimals);
+				string format = "F" + Math.Max(0, decimals).ToString();
+				double sum = 0, min = double.MaxValue, max = double.MinValue;
+				int count = 0;
+				DateTime mintime = DateTime.MinValue, maxtime = DateTime.MinValue;
+				foreach (DataRow row in table.Rows)
+				{
+					if (row[c] == DBNull.Value || double.IsNaN((double)row[c]))
+					{
+						continue;
+					}
+					double v = (double)row[c];
+					sum += v;
+					count++;
+					if (v < min) { min = v; mintime = (DateTime)row[0]; }
+					if (v > max) { max = v; maxtime = (DateTime)row[0]; }
+				}
+				string probe = Convert.ToString(table.ExtendedProperties["ProbeID_" + column]);
+				if (count == 0)
+				{
+					stats.Rows.Add(column, "", "", "", probe, "", "");
+					continue;
+				}
+				stats.Rows.Add(column, (sum / count).ToString(format), min.ToString(format), max.ToString(format), probe, mintime.ToString(), maxtime.ToString());
+			}
+			return stats;
+		}
+
 		#endregion
 	}
 }

@@ -147,6 +147,11 @@ namespace com.PrineRex.Shared.Sensors
 		public static bool IsParticleMass(int code) { return IsClass(code, SensorClass.ParticleMass); }
 
 		/// <summary>
+		/// Ozone, alone or as a probe's sensor code (see NormalizeSensorCode).
+		/// </summary>
+		public static bool IsOzone(int code) { return NormalizeSensorCode(code) == (int)ParamOut.Ozone; }
+
+		/// <summary>
 		/// Any gas sensor: CO2, electrochemical, PID, formaldehyde.
 		/// </summary>
 		public static bool IsGas(int code)

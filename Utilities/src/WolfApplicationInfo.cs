@@ -66,6 +66,15 @@ namespace com.PrineRex.Utilities
 		}
 
 		/// <summary>
+		/// Whether the serial number licenses an experiment module: refuses every serial number
+		/// (see the class).
+		/// </summary>
+		public bool CheckSerialNumber(string serial, ExperimentTypes module)
+		{
+			return false;
+		}
+
+		/// <summary>
 		/// Writes the app info file for the code. False when it can not be written.
 		/// </summary>
 		public bool ProduceAppInfoFile(string code)
