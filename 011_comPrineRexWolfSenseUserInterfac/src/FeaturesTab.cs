@@ -37,7 +37,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 				// The tiles follow a new size only once they exist.
 				if (_tilesbuilt)
 				{
-					tileHolder.SetupTiles();
+					BuildTiles();
 				}
 			}
 		}
@@ -81,13 +81,32 @@ namespace com.PrineRex.WolfSenseUserInterface
 					Show();
 					if (!_tilesbuilt)
 					{
-						_tilesbuilt = true;
-						tileHolder.SetupTiles();
+						BuildTiles();
 					}
 				}
 				else
 				{
 					Hide();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Without a readable tile file there are no tiles: the tab stays empty and says why in
+		/// the error log.
+		/// </summary>
+		private void BuildTiles()
+		{
+			try
+			{
+				tileHolder.SetupTiles();
+				_tilesbuilt = true;
+			}
+			catch (Exception e)
+			{
+				if (_errorlogger != null)
+				{
+					_errorlogger.Log(WolfErrorLog.ErrorMessageLevel.Error, "Apps tab: the tiles could not be read", e);
 				}
 			}
 		}

@@ -19,7 +19,6 @@ namespace com.PrineRex.WolfSenseUserInterface
 		public MultiPlatformTextDisplay()
 		{
 			SetStyle(ControlStyles.ResizeRedraw | ControlStyles.OptimizedDoubleBuffer | ControlStyles.AllPaintingInWmPaint | ControlStyles.UserPaint, true);
-			Font = FontManager.GetFont(FontManager.FontSize.Regular);
 			_scrollbox = new TextBox();
 			_scrollbox.Multiline = true;
 			_scrollbox.ReadOnly = true;
@@ -27,6 +26,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 			_scrollbox.Dock = DockStyle.Fill;
 			_scrollbox.Visible = false;
 			Controls.Add(_scrollbox);
+			Font = FontManager.GetFont(FontManager.FontSize.Regular);
 		}
 
 		/// <summary>

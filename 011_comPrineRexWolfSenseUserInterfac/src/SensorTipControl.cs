@@ -4,13 +4,15 @@ using System.Net;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using com.PrineRex.SensorTipsWeb;
+using com.PrineRex.Utilities;
 
 namespace com.PrineRex.WolfSenseUserInterface
 {
 	/// <summary>
 	/// Shows one sensor tip: a title line (the tip's title and the parameter it is for) over the
 	/// tip's text. Tips come as HTML; the text is shown with its markup taken out, paragraphs and
-	/// line breaks kept. ShowDisclaimer shows the tip service's disclaimer instead.
+	/// line breaks kept. ShowDisclaimer shows the tip service's disclaimer instead (the one kept
+	/// by SensorTipsManager without the service).
 	/// </summary>
 	public class SensorTipControl : UserControl
 	{
@@ -83,7 +85,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 			_tiptitle = "Disclaimer";
 			_parametername = "";
 			UpdateTitle();
-			string html = SensorTipsCloud.GetTip(SensorTipsCloud.CATEGORY_DISCLAIMER, 0, SensorTipsCloud.PROBEFAMILYID_SELECT_ANY);
+			string html = SensorTipsManager.GetTip(SensorTipsCloud.CATEGORY_DISCLAIMER, 0, SensorTipsCloud.PROBEFAMILYID_SELECT_ANY);
 			textBoxTip.Text = html == null ? "The disclaimer could not be read from the sensor tip service." : PlainText(html);
 		}
 

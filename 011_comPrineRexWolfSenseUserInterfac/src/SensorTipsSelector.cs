@@ -1,18 +1,23 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
+using System.Text;
 using System.Windows.Forms;
 using com.PrineRex.SensorTipsWeb;
 using com.PrineRex.Shared.Sensors;
+using com.PrineRex.Utilities;
+using Newtonsoft.Json;
 
 namespace com.PrineRex.WolfSenseUserInterface
 {
 	/// <summary>
 	/// A strip of links to the tips of one sensor: a link per tip category the tip service has
-	/// for the sensor and the probe's family, then the disclaimer, and for PID (VOC) sensors the
-	/// list of VOC compounds. Choosing a link raises SensorTipSelected with the tip read from the
-	/// service (or, for the last two, only marks which was chosen). Setting SensorCode or
-	/// SensorName rebuilds the links.
+	/// for the sensor and the probe's family (without the service, per category whose tip was
+	/// kept by SensorTipsManager), then the disclaimer, and for PID (VOC) sensors the list of VOC
+	/// compounds. Choosing a link raises SensorTipSelected with the tip (SensorTipsManager.GetTip),
+	/// or for the last two only marks which was chosen. Setting SensorCode or SensorName rebuilds
+	/// the links.
 	/// </summary>
 	public class SensorTipsSelector : UserControl
 	{
@@ -92,7 +97,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 				return;
 			}
 			int family = SensorTipsCloud.GetProbeFamily(_probename);
-			List<jCategory> categories = _sensorcode < 0 ? null : SensorTipsCloud.GetCategoriesForTip(_sensorcode, family);
+			List<jCategory> categories = _sensorcode < 0 ? null : SensorTipsCloud.GetCategoriesForTip(_sensorcode, family) ?? KeptCategories(_sensorcode, family);
 			if (categories != null)
 			{
 				foreach (jCategory category in categories)
@@ -100,7 +105,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 					jCategory chosen = category;
 					AddLink(category.CategoryName, delegate
 					{
-						string html = SensorTipsCloud.GetTip(chosen.CategoryID, _sensorcode, family);
+						string html = SensorTipsManager.GetTip(chosen.CategoryID, _sensorcode, family);
 						Raise(new SensorTipSelectedArgs(html ?? "This tip could not be read from the sensor tip service.", _sensorname, chosen.CategoryName, false));
 					});
 				}
@@ -118,6 +123,25 @@ namespace com.PrineRex.WolfSenseUserInterface
 					arg.isTVOClist = true;
 					Raise(arg);
 				});
+			}
+		}
+
+		/// <summary>
+		/// The categories of the kept list (categories.json in the tips folder) that have a kept
+		/// tip for the sensor and family; null when none.
+		/// </summary>
+		private static List<jCategory> KeptCategories(int sensor, int family)
+		{
+			try
+			{
+				string folder = SensorTipsManager.TipsFolder;
+				List<jCategory> all = JsonConvert.DeserializeObject<List<jCategory>>(File.ReadAllText(folder + "categories.json", Encoding.UTF8));
+				List<jCategory> kept = all.FindAll(c => File.Exists(folder + "tip_" + c.CategoryID.ToString() + "_" + sensor.ToString() + "_" + family.ToString() + ".txt"));
+				return kept.Count > 0 ? kept : null;
+			}
+			catch (Exception)
+			{
+				return null;
 			}
 		}
 

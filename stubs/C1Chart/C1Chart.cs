@@ -121,7 +121,9 @@ namespace C1.Win.C1Chart
             if (!ay.Visible) left = 0;
             if (!string.IsNullOrEmpty(ay.Text)) left += lineHeight;
             int bottom = (ax.Visible ? lineHeight : 0) + (string.IsNullOrEmpty(ax.Text) ? 0 : lineHeight);
-            Rectangle plot = Rectangle.FromLTRB(area.Left + left + 4, area.Top + lineHeight / 2, area.Right - 4, area.Bottom - bottom - 4);
+            // The last X annotation is centred on the right edge: half of it must fit.
+            int rightpad = ax.Visible ? (int)g.MeasureString(ax.Annotate(ax.Reversed ? xmin : xmax), this.Font).Width / 2 : 0;
+            Rectangle plot = Rectangle.FromLTRB(area.Left + left + 4, area.Top + lineHeight / 2, area.Right - 4 - rightpad, area.Bottom - bottom - 4);
             if (plot.Width < 4 || plot.Height < 4)
             {
                 return;
