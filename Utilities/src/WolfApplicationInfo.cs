@@ -5,9 +5,9 @@ namespace com.PrineRex.Utilities
 {
 	/// <summary>
 	/// The program's name and its registration. The product's registration key scheme is not
-	/// part of this source and none is made up: ValidateRegistrationCode and ValidSerial refuse
-	/// every code. The app info file (&lt;SettingsFolder&gt;appconfig.sxm, an enciphered XML file) holds
-	/// the registration code given.
+	/// part of this source and none is made up: ValidateRegistrationCode, ValidSerial and
+	/// CheckSerialNumber refuse every code. The app info file (&lt;SettingsFolder&gt;appconfig.sxm,
+	/// an enciphered XML file) holds the registration code given.
 	/// </summary>
 	public class WolfApplicationInfo
 	{
@@ -18,7 +18,7 @@ namespace com.PrineRex.Utilities
 
 		public string AppName
 		{
-			get { return "WolfSense 2026.11"; }
+			get { return "WolfSense"; }
 		}
 
 		/// <summary>
@@ -61,6 +61,14 @@ namespace com.PrineRex.Utilities
 		/// Refuses every serial number (see the class).
 		/// </summary>
 		public bool ValidSerial()
+		{
+			return false;
+		}
+
+		/// <summary>
+		/// Whether a serial number licenses a module: refuses every serial number (see the class).
+		/// </summary>
+		public bool CheckSerialNumber(string serial, ExperimentTypes module)
 		{
 			return false;
 		}

@@ -29,6 +29,7 @@ namespace WolfSense.Tests.Utilities
             Assert.True(File.Exists(new WolfPaths().SettingsFolder + "appconfig.sxm"));
             Assert.Equal("ABCD-1234-EFGH", info.SerialNum);
             Assert.False(info.ValidSerial());
+            Assert.False(info.CheckSerialNumber(info.SerialNum, ExperimentTypes.DuctCal));
             Assert.False(new WolfApplicationInfo().ValidateRegistrationCode("", Platform.WolfSensePC));
         }
     }
