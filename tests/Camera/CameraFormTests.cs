@@ -16,10 +16,10 @@ namespace WolfSense.Tests.Camera
     {
         private readonly WolfRegistry _camera = new WolfRegistry("WOLFCAMERA");
 
-        /// <summary>A location in a new site folder, lowercased as Program hands it on.</summary>
+        /// <summary>A location in a new site folder.</summary>
         private static string Location()
         {
-            return (NewFolder() + "Loc1.loc").ToLower();
+            return NewFolder() + "Loc1.loc";
         }
 
         private static string Folder(string loc)
@@ -43,7 +43,7 @@ namespace WolfSense.Tests.Camera
             using (CameraForm form = new CameraForm(loc, false))
             {
                 Raise(form, "btnCamera_Click");
-                string photo = Folder(loc) + "loc1_photo1.jpg";
+                string photo = Folder(loc) + "Loc1_photo1.jpg";
                 AssertJpeg(photo);
                 DateTime time;
                 Assert.Equal("", Notes.GetPhotoCaption(photo, out time));
@@ -61,7 +61,7 @@ namespace WolfSense.Tests.Camera
                 Raise(form, "btnStart_Click");
                 Thread.Sleep(600);
                 Raise(form, "btnStop_Click");
-                string video = Folder(loc) + "loc1_video1.wmv";
+                string video = Folder(loc) + "Loc1_video1.wmv";
                 byte[] data = File.ReadAllBytes(video);
                 Assert.Equal("RIFF", Encoding.ASCII.GetString(data, 0, 4));
                 Assert.Equal("MJPG", Encoding.ASCII.GetString(data, 0x70, 4));
@@ -94,7 +94,7 @@ namespace WolfSense.Tests.Camera
                 typist.Start();
                 Raise(form, "buttonCaption_Click");
                 DateTime time;
-                Assert.Equal("North wall, damp corner", Notes.GetPhotoCaption(Folder(loc) + "loc1_photo1.jpg", out time));
+                Assert.Equal("North wall, damp corner", Notes.GetPhotoCaption(Folder(loc) + "Loc1_photo1.jpg", out time));
                 Assert.True(form.TopMost);
             }
         }

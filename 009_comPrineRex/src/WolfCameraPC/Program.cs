@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 
 namespace com.PrineRex.WolfCameraPC
@@ -12,21 +13,20 @@ namespace com.PrineRex.WolfCameraPC
         [STAThread]
         static void Main(string[] args)
         {
-            // Arguments are joined and lowercased, so "/VIDEO" and "/video" match alike and the
-            // camera parameter reaches the form lowercased.
+            // Arguments are joined and the switches matched in any case, so "/VIDEO" and "/video"
+            // match alike; the location keeps its case (file names are case-sensitive off Windows).
             string str = String.Join(" ", args);
-            str = str.ToLower();
 
             bool defaultvideo = false;
             
-            if (str.Contains("/video"))
+            if (Regex.IsMatch(str, @"(^|\s)/video(\s|$)", RegexOptions.IgnoreCase))
             {
                 defaultvideo = true;
             }
             
             // Whatever is left after removing both mode switches is the camera selection; with no
             // other arguments it is an empty string.
-            string cameraParm = str.Replace("/video", "").Replace("/photo", "").Trim();
+            string cameraParm = Regex.Replace(str, @"(^|\s)/(video|photo)(?=\s|$)", "", RegexOptions.IgnoreCase).Trim();
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             Application.Run(new com.PrineRex.WolfCameraPC.CameraForm(cameraParm, defaultvideo));
