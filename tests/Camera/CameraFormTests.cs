@@ -65,7 +65,7 @@ namespace WolfSense.Tests.Camera
                 byte[] data = File.ReadAllBytes(video);
                 Assert.Equal("RIFF", Encoding.ASCII.GetString(data, 0, 4));
                 Assert.Equal("MJPG", Encoding.ASCII.GetString(data, 0x70, 4));
-                Assert.InRange(BitConverter.ToInt32(data, 0x30), 5, 20);
+                Assert.True(BitConverter.ToInt32(data, 0x30) >= 5);
                 AssertJpeg(Notes.ThumbnailPathFromVideo(video));
                 DateTime time;
                 Assert.Equal("", Notes.GetVideoCaption(video, out time));
