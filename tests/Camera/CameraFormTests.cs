@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Runtime.ExceptionServices;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
@@ -73,30 +74,50 @@ namespace WolfSense.Tests.Camera
             }
         }
 
+        /// <summary>
+        /// Runs body on a thread of its own: once a test has called Application.Exit (the log
+        /// police does), Mono ends every later modal loop of that thread at once.
+        /// </summary>
+        private static void OnOwnThread(Action body)
+        {
+            Exception failure = null;
+            Thread ui = new Thread(() => { try { body(); } catch (Exception ex) { failure = ex; } });
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+            ui.Join();
+            if (failure != null)
+            {
+                ExceptionDispatchInfo.Capture(failure).Throw();
+            }
+        }
+
         [Fact]
         public void TheCaptionButtonEditsTheCaptionOfTheLastPhoto()
         {
             string loc = Location();
-            using (CameraForm form = new CameraForm(loc, false))
-            using (System.Windows.Forms.Timer typist = new System.Windows.Forms.Timer { Interval = 100 })
+            OnOwnThread(() =>
             {
-                Raise(form, "btnCamera_Click");
-                typist.Tick += (s, e) =>
+                using (CameraForm form = new CameraForm(loc, false))
+                using (System.Windows.Forms.Timer typist = new System.Windows.Forms.Timer { Interval = 100 })
                 {
-                    Caption dialog = Application.OpenForms.OfType<Caption>().FirstOrDefault();
-                    if (dialog != null)
+                    Raise(form, "btnCamera_Click");
+                    typist.Tick += (s, e) =>
                     {
-                        typist.Stop();
-                        Field<TextBox>(dialog, "textBoxCaption").Text = "North wall, damp corner";
-                        Field<Button>(dialog, "buttonOK").PerformClick();
-                    }
-                };
-                typist.Start();
-                Raise(form, "buttonCaption_Click");
-                DateTime time;
-                Assert.Equal("North wall, damp corner", Notes.GetPhotoCaption(Folder(loc) + "Loc1_photo1.jpg", out time));
-                Assert.True(form.TopMost);
-            }
+                        Caption dialog = Application.OpenForms.OfType<Caption>().FirstOrDefault();
+                        if (dialog != null)
+                        {
+                            typist.Stop();
+                            Field<TextBox>(dialog, "textBoxCaption").Text = "North wall, damp corner";
+                            Field<Button>(dialog, "buttonOK").PerformClick();
+                        }
+                    };
+                    typist.Start();
+                    Raise(form, "buttonCaption_Click");
+                    Assert.True(form.TopMost);
+                }
+            });
+            DateTime time;
+            Assert.Equal("North wall, damp corner", Notes.GetPhotoCaption(Folder(loc) + "Loc1_photo1.jpg", out time));
         }
 
         [Fact]
