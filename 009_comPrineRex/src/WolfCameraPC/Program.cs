@@ -14,19 +14,20 @@ namespace com.PrineRex.WolfCameraPC
         static void Main(string[] args)
         {
             // Arguments are joined and the switches matched in any case, so "/VIDEO" and "/video"
-            // match alike; the location keeps its case (file names are case-sensitive off Windows).
+            // match alike; the camera parameter keeps its case (file names are case-sensitive off
+            // Windows).
             string str = String.Join(" ", args);
 
             bool defaultvideo = false;
             
-            if (Regex.IsMatch(str, @"(^|\s)/video(\s|$)", RegexOptions.IgnoreCase))
+            if (str.ToLower().Contains("/video"))
             {
                 defaultvideo = true;
             }
             
             // Whatever is left after removing both mode switches is the camera selection; with no
             // other arguments it is an empty string.
-            string cameraParm = Regex.Replace(str, @"(^|\s)/(video|photo)(?=\s|$)", "", RegexOptions.IgnoreCase).Trim();
+            string cameraParm = Regex.Replace(str, "/video|/photo", "", RegexOptions.IgnoreCase).Trim();
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             Application.Run(new com.PrineRex.WolfCameraPC.CameraForm(cameraParm, defaultvideo));
