@@ -430,17 +430,23 @@ static void watchtime(double t)
 	snprintf(v, sizeof v, "%d", tm.tm_min); reg_set("WATCHTIME", "minute", "int", v);
 }
 
+/* Four times a second: a log row when one is due; each new second the per-second work. */
 static void *timer_thread(void *arg)
 {
+	long second = 0;
 	uselocale(g_clocale);
 	for (;;) {
 		double t = now_seconds();
+		int tick = (long)t != second;
+		second = (long)t;
 		pthread_mutex_lock(&g_lock);
-		watchtime(t);
-		stats_tick(t);
-		logger_tick(t);
+		if (tick) {
+			watchtime(t);
+			stats_tick(t);
+		}
+		logger_tick(t, tick);
 		pthread_mutex_unlock(&g_lock);
-		usleep((useconds_t)((1.0 - (now_seconds() - (long)now_seconds())) * 1e6));
+		usleep(250000);
 	}
 	return arg;
 }

@@ -107,7 +107,7 @@ void probe_remove(Probe *p);
 void probe_add_chan(Probe *p, int sensor, int unit);
 
 /* ---- per second work of the timer thread ---- */
-void logger_tick(double t);
+void logger_tick(double t, int newsecond);
 void stats_tick(double t);
 void stats_sample(Probe *p, int ch, double v);
 void stats_unit_changed(Probe *p, int ch, int from, int to);

@@ -206,10 +206,10 @@ static void always_log(double t)
 
 /* ---------------------------------------------------------------- per second */
 
-void logger_tick(double t)
+void logger_tick(double t, int newsecond)
 {
 	int i, j;
-	for (i = 0; i < g_nprobes && L.logging; i++)
+	for (i = 0; i < g_nprobes && L.logging && newsecond; i++)
 		for (j = 0; j < g_probes[i].nch; j++)
 			if (g_probes[i].ch[j].enabled) {
 				g_probes[i].ch[j].logsum += chan_value(&g_probes[i], j, t, NULL);

@@ -145,7 +145,7 @@ int units_of(int sensor, int *list, int max)
 	int i, n = 0;
 	double f;
 	for (i = 0; i < NUNITS && n < max; i++)
-		if (factor(s, g_units[i].code, &f)) list[n++] = g_units[i].code;
+		if (g_units[i].dim == sensor_dim(s) && factor(s, g_units[i].code, &f)) list[n++] = g_units[i].code;
 	if (n == 0 && max > 0) list[n++] = s->unit;
 	return n;
 }
