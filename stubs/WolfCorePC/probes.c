@@ -451,7 +451,10 @@ static char *readings(int full, int track)
 			v = chan_value(p, j, t, &stab);
 			anystab |= stab;
 			snprintf(num, sizeof num, "%.*f", chan_decimals(ch), v);
-			if (n++) { bput(&vals, ","); bput(&alarms, ","); }
+			if (n++) {
+				bput(&alarms, ",");
+				if (!full) bput(&vals, ",");
+			}
 			bput(&alarms, alarm_code(p, j, t));
 			if (track) {
 				stats_sample(p, j, v);
