@@ -241,8 +241,8 @@ int calib_command(Cmd *c, Reply *r)
 		shown = chan_value(p, ch, now_seconds(), NULL);
 		for (t = 0; t < p->nch; t++)
 			if (p->ch[t].sensor == 0) temp = chan_base_value(p, t, now_seconds());
-		rdata(r, "raw_value", "%.6g", raw);
-		rdata(r, "display_value", "%.6g", shown);
+		rdata(r, "raw_value", "%.10g", raw);
+		rdata(r, "display_value", "%.10g", shown);
 		rdata(r, "temperature", "%.1f", temp);
 	} else if (!strcasecmp(m, "GetCalibrationSummary")) summary(&r->st, pint(c, "Sensor", -1));
 	else if (!strcasecmp(m, "GetCalibrationReminders")) reminders(&r->st);

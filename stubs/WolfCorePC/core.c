@@ -378,10 +378,10 @@ static int system_command(Cmd *c, Reply *r)
 	} else if (!strcasecmp(m, "GetStatus") || !strcasecmp(m, "RefreshBatteryInfo")) {
 		/* this machine runs on mains power and has no battery */
 		rdata(r, "batterypercent", "%d", 100);
-		rdata(r, "batterystate", "%s", "AC");
+		rdata(r, "batterystate", "%d", 3);   /* 3: on mains (charging) */
 		rdata(r, "batteryvoltage", "%.2f", 0.0);
 		sysinfo(&si);
-		rdata(r, "ramfree", "%lu", (unsigned long)(si.freeram * si.mem_unit));
+		rdata(r, "ramfree", "%lu", (unsigned long)(si.freeram * si.mem_unit / 1024));   /* KB */
 	} else if (!strcasecmp(m, "SetUnitSerialNumber")) {
 		snprintf(g_serial, sizeof g_serial, "%s", pstr(c, "serial", pstr(c, "value", c->np ? c->value[0] : "")));
 	} else if (!strcasecmp(m, "SetWolfSenseVersion")) {

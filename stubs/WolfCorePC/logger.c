@@ -82,11 +82,14 @@ static int location_fits(const char *path, int cols[][4], int n, double *first)
 
 static int write_header(const char *path, int cols[][4], int n, double first)
 {
-	FILE *f = fopen(path, "w");
+	FILE *f;
 	Buf b = { 0 };
-	char when[32];
+	char when[32], dir[1024], *p;
 	int i;
-	if (!f) return 0;
+	snprintf(dir, sizeof dir, "%s", path);
+	for (p = dir + 1; *p; p++)
+		if (*p == '/') { *p = 0; mkdir(dir, 0755); *p = '/'; }
+	if (!(f = fopen(path, "w"))) return 0;
 	fmt_time(when, sizeof when, first, "%Y-%m-%d %H:%M:%S");
 	bprintf(&b, "WOLFSENSE LOCATION 1\nFIRST %s.%03d\nROWS 0\nCOLUMNS %d\n", when, (int)((first - (long)first) * 1000), n);
 	for (i = 0; i < n; i++) column_line(&b, cols[i]);
@@ -350,7 +353,7 @@ int logger_command(Cmd *c, Reply *r)
 		sysinfo(&si);
 		rdata(r, "memoryfree", "%llu", (unsigned long long)vfs.f_bavail * vfs.f_frsize);
 		rdata(r, "memorypercentinuse", "%.0f", vfs.f_blocks ? 100.0 * (vfs.f_blocks - vfs.f_bavail) / vfs.f_blocks : 0.0);
-		rdata(r, "ramfree", "%lu", (unsigned long)(si.freeram * si.mem_unit));
+		rdata(r, "ramfree", "%lu", (unsigned long)(si.freeram * si.mem_unit / 1024));   /* KB */
 		if (!strcasecmp(m, "TestFreeMemory") && (unsigned long long)vfs.f_bavail * vfs.f_frsize < 1024 * 1024) rerr(r, "Insufficient memory.");
 	} else if (!strcasecmp(m, "CheckLocation")) {
 		int cols[MAXCOLS][4], n = columns_now(cols);

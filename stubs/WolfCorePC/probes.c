@@ -595,7 +595,7 @@ static void value_reply(Reply *r, Probe *p, int i, int unit, int secs)
 	if (unit < 0) unit = ch->unit;
 	if (!convert(ch->sensor, ch->base, unit, v, &v)) { rerr(r, "Unit %d does not fit %s", unit, chan_name(ch)); return; }
 	chan_value(p, i, t, &stab);
-	rdata(r, "data", "%.6g", v);
+	rdata(r, "data", "%.10g", v);
 	rdata(r, "ready", "%s", stab ? "false" : "true");
 	rdata(r, "value", "%.*f", unit == ch->unit ? chan_decimals(ch) : sensor_def(ch->sensor)->decimals + 1, v);
 }
