@@ -705,7 +705,16 @@ int probe_command(Cmd *c, Reply *r)
 			else { stats_unit_changed(p, (int)(ch - p->ch), ch->unit, u); ch->unit = u; g_full = 1; }
 		}
 	} else if (!strcasecmp(m, "EnableChannel") || !strcasecmp(m, "DisableChannel")) {
-		if ((ch = chan_of(c, r, NULL))) { ch->enabled = !strcasecmp(m, "EnableChannel"); g_full = 1; }
+		double x;
+		int u = unit_code(pstr(c, "unit", "-1"));
+		if ((ch = chan_of(c, r, &p))) {
+			ch->enabled = !strcasecmp(m, "EnableChannel");
+			if (ch->enabled && u >= 0 && u != ch->unit && convert(ch->sensor, ch->base, u, 1, &x)) {
+				stats_unit_changed(p, (int)(ch - p->ch), ch->unit, u);
+				ch->unit = u;
+			}
+			g_full = 1;
+		}
 	} else if (!strcasecmp(m, "RequestFullReadings")) g_full = 1;
 	else if (!strcasecmp(m, "BypassStabilization")) {
 		int id = pint(c, "probeid", -1);
