@@ -180,7 +180,7 @@ static void always_log(double t)
 	Buf b = { 0 };
 	FILE *f;
 	struct stat st;
-	char when[32], *head;
+	char when[32], *head, sig[4096] = "";
 	int i, j, n = 0;
 	if (!L.always[0] || t - L.lastalways < 10 || g_nprobes == 0) return;
 	L.lastalways = t;
@@ -190,13 +190,22 @@ static void always_log(double t)
 		rename(L.always, bk);
 		L.alwayshead[0] = 0;
 	}
-	head = readings_full_header();
-	if (strcmp(head, L.alwayshead)) {
+	for (i = 0; i < g_nprobes; i++)   /* a header again when probes, channels, units or states change */
+		for (j = 0; j < g_probes[i].nch; j++)
+			if (g_probes[i].ch[j].enabled) {
+				int stab;
+				chan_value(&g_probes[i], j, t, &stab);
+				n += snprintf(sig + n, sizeof sig - n, "%d:%d:%d:%d;", g_probes[i].id, g_probes[i].ch[j].sensor, g_probes[i].ch[j].unit, stab);
+				if (n >= (int)sizeof sig) n = sizeof sig - 1;
+			}
+	n = 0;
+	if (strcmp(sig, L.alwayshead)) {
+		head = readings_full_header();
 		bput(&b, head);
 		bput(&b, "\n");
-		snprintf(L.alwayshead, sizeof L.alwayshead, "%s", head);
+		free(head);
+		snprintf(L.alwayshead, sizeof L.alwayshead, "%s", sig);
 	}
-	free(head);
 	fmt_time(when, sizeof when, t, "%Y-%m-%dT%H:%M:%S");
 	bprintf(&b, "<ROW type=\"always\" local=\"%s\">", when);
 	for (i = 0; i < g_nprobes; i++)

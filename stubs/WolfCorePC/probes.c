@@ -189,7 +189,7 @@ double chan_base_value(Probe *p, int i, double t)
 	if (p->ble || p->user) return ch->value;
 	w = 2 * M_PI * t / s->period;
 	v = s->base + s->amp * (0.7 * sin(w + ch->phase) + 0.3 * sin(w / 0.29 + 2 * ch->phase));
-	if (probe_stabilizing(p, t) && s->stabsecs > 0) v *= 1 - 0.5 * (1 - (t - p->started) / p->stabsecs);
+	if (!p->bypass && s->stabsecs >= 20 && t - p->started < s->stabsecs) v *= 0.5 + 0.5 * (t - p->started) / s->stabsecs;   /* a gas sensor settles */
 	if (ch->sensor == 1) v = v > 100 ? 100 : v;
 	if (ch->sensor != 0 && v < 0) v = 0;
 	return cal_apply(p, ch->sensor, v);
