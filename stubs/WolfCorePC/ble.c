@@ -91,6 +91,7 @@ static void take_message(const char *json)
 		snprintf(p->name, sizeof p->name, "%s", model[0] ? model : "DSII");
 		snprintf(p->battery, sizeof p->battery, "%s", battery[0] ? battery : "Unknown");
 		p->bypass = 1;
+		p->seen = now_seconds();
 		seen[p - g_probes] = 1;
 		for (s = data ? ws(data + 1) : NULL; s && *s == '{'; s = ws(skip(s)), s = (*s == ',') ? ws(s + 1) : NULL) {
 			int code = (int)num(get(s, "code"), -1), unit = (int)num(get(s, "unitCode"), -1), k;
@@ -108,6 +109,14 @@ static void take_message(const char *json)
 	}
 	for (i = g_nprobes - 1; i >= 0; i--)
 		if (g_probes[i].ble && !seen[i]) probe_remove(&g_probes[i]);
+}
+
+/* The server rebuilds its pipe now and then: a probe goes when no message has named it for 15 s. */
+void ble_expire(double t)
+{
+	int i;
+	for (i = g_nprobes - 1; i >= 0; i--)
+		if (g_probes[i].ble && t - g_probes[i].seen > 15) probe_remove(&g_probes[i]);
 }
 
 static void *pipe_thread(void *arg)
@@ -135,9 +144,6 @@ static void *pipe_thread(void *arg)
 				}
 				if (p < buf + n) bput(&msg, p);
 			}
-			pthread_mutex_lock(&g_lock);
-			take_message("{}");
-			pthread_mutex_unlock(&g_lock);
 		}
 		if (fd >= 0) close(fd);
 		bfree(&msg);

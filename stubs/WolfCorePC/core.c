@@ -443,6 +443,7 @@ static void *timer_thread(void *arg)
 		if (tick) {
 			watchtime(t);
 			stats_tick(t);
+			ble_expire(t);
 		}
 		logger_tick(t, tick);
 		pthread_mutex_unlock(&g_lock);

@@ -84,7 +84,7 @@ typedef struct {
 typedef struct {
 	int id, model, simulated, ble, user;
 	char name[40], serial[24], battery[16];
-	double started; int stabsecs, bypass;
+	double started, seen; int stabsecs, bypass;   /* seen: last BLE message */
 	int nch; Chan ch[MAXCH];
 	/* DirectSense II settings kept for DSIICommand */
 	int hdr[HDRSIZE];
@@ -118,5 +118,6 @@ double cal_apply(Probe *p, int sensor, double raw);
 
 /* ---- BLE server pipe (ble.c) ---- */
 void ble_start(void);
+void ble_expire(double t);
 
 #endif
