@@ -2,6 +2,9 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Threading;
+using System.Windows.Forms;
 using Xunit;
 
 // The forms share one X display and one registry store: tests run one at a time.
@@ -23,6 +26,40 @@ namespace WolfSense.Tests
         {
             target.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic)
                 .Invoke(target, new object[] { target, EventArgs.Empty });
+        }
+
+        /// <summary>
+        /// Runs body on a thread of its own: once a test has called Application.Exit (the log
+        /// police does), Mono ends every later modal loop of that thread at once.
+        /// </summary>
+        public static void OnOwnThread(Action body)
+        {
+            Exception failure = null;
+            Thread ui = new Thread(() => { try { body(); } catch (Exception ex) { failure = ex; } });
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+            ui.Join();
+            if (failure != null)
+            {
+                ExceptionDispatchInfo.Capture(failure).Throw();
+            }
+        }
+
+        /// <summary>Lets the forms of this thread run for the given time.</summary>
+        public static void Pump(int milliseconds)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(milliseconds);
+            while (DateTime.Now < end)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+        }
+
+        /// <summary>Calls a private method without arguments.</summary>
+        public static object Call(object target, string method)
+        {
+            return target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, null);
         }
 
         /// <summary>A new empty folder, its path ending in a separator.</summary>

@@ -35,6 +35,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 		{
 			Error,
 			Info,
+			Information = Info,
 			Warning,
 			Confirm,
 			Selection,

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Runtime.ExceptionServices;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
@@ -71,23 +70,6 @@ namespace WolfSense.Tests.Camera
                 DateTime time;
                 Assert.Equal("", Notes.GetVideoCaption(video, out time));
                 Assert.Equal("Video stored.", Field<Label>(form, "lblInfo").Text);
-            }
-        }
-
-        /// <summary>
-        /// Runs body on a thread of its own: once a test has called Application.Exit (the log
-        /// police does), Mono ends every later modal loop of that thread at once.
-        /// </summary>
-        private static void OnOwnThread(Action body)
-        {
-            Exception failure = null;
-            Thread ui = new Thread(() => { try { body(); } catch (Exception ex) { failure = ex; } });
-            ui.SetApartmentState(ApartmentState.STA);
-            ui.Start();
-            ui.Join();
-            if (failure != null)
-            {
-                ExceptionDispatchInfo.Capture(failure).Throw();
             }
         }
 
