@@ -213,6 +213,10 @@ namespace com.PrineRex.Utilities
 		/// </summary>
 		public static Notes[] GetSiteNotes(string path)
 		{
+			if (string.IsNullOrEmpty(path))
+			{
+				return null;
+			}
 			string root = System.IO.Path.GetFullPath(MemoryManager.TheRootSiteFolder).TrimEnd('/', '\\');
 			string dir = System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(path));
 			if (System.IO.Path.GetFileNameWithoutExtension(path) == SiteNoteName)
