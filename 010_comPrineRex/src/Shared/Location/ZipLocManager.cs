@@ -184,9 +184,9 @@ namespace com.PrineRex.Shared.Location
         private static bool IsInsideFolder(string path, string folder)
         {
             string root = Path.GetFullPath(folder);
-            if (!root.EndsWith("\\"))
+            if (!root.EndsWith(Path.DirectorySeparatorChar.ToString()))
             {
-                root += "\\";
+                root += Path.DirectorySeparatorChar;
             }
             return Path.GetFullPath(path).StartsWith(root, StringComparison.OrdinalIgnoreCase);
         }
