@@ -71,6 +71,13 @@ namespace WolfSense.Tests.Email
                         f.Close();
                     }
                 };
+                // An Application.Exit of another test ends the next modal loop at once: a
+                // throwaway dialog takes that end, so the form's message box stays up.
+                using (Form drain = new Form())
+                {
+                    drain.Shown += delegate { drain.Close(); };
+                    drain.ShowDialog();
+                }
                 closer.Start();
                 TestSupport.Raise(form, "timerQUE_Tick");
                 closer.Dispose();
