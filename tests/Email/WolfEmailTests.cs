@@ -156,7 +156,12 @@ namespace WolfSense.Tests.Email
                 {
                     WaitForPort(2525);
                     Process send = Process.Start(new ProcessStartInfo("mono", "\"" + bin + "WolfEmailPC.exe\" send") { UseShellExecute = false });
-                    Assert.True(send.WaitForExit(60000));
+                    bool ended = send.WaitForExit(60000);
+                    if (!ended)
+                    {
+                        send.Kill();
+                    }
+                    Assert.True(ended, "The queue was not sent: has stubs/SmtpServer/setup.sh run?");
                 }
                 finally
                 {
