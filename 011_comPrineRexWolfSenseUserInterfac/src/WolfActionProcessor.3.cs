@@ -3,17 +3,10 @@ using System.Windows.Forms;
 using System.IO;
 using com.PrineRex.Shared;
 using com.PrineRex.Utilities;
-<<<<<<< HEAD
-using static com.PrineRex.Utilities.GlobalResources;
-using static com.PrineRex.Utilities.International;
-using static com.PrineRex.Utilities.Notes;
-using com.PrineRex.Utilities.SystemUtilities;
-=======
 using Sensors = com.PrineRex.Shared.Sensors;
 using static com.PrineRex.Utilities.GlobalResources;
 using static com.PrineRex.Utilities.International;
 using static com.PrineRex.Utilities.Notes;
->>>>>>> ui
 using Microsoft.Win32;
 using com.PrineRex.WolfSenseUserInterface;
 
