@@ -147,7 +147,7 @@ namespace com.PrineRex.WolfEmail
             if (_sendmode == clsZipAndSendEmail.SendMailMode.Support)
             {
                 TextPrompt t = new TextPrompt("Email Support", "Please enter your name/email/phone number so a technician can get in touch.", 
-                    "", "", -1, 1000, UniversalInputPanel.KeyboardType.Standard);
+                    "", "", -1, 1000, UniversalInputPanel.KeyboardType.Text);
                 if (t.ShowDialog() == DialogResult.Cancel)
                 {
                     return;
