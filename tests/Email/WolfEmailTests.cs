@@ -44,6 +44,7 @@ namespace WolfSense.Tests.Email
             }
             File.WriteAllText(_site + "Room_photo1.jpg", "jpg");
             Notes.WritePhotoCaption(_site + "Room_photo1.jpg", "Window", DateTime.Now);
+            new MemoryManager(null).RootSiteFolder = root;
             WolfSettings settings = new WolfSettings();
             settings.LoggerSettings.RootSitePath = root;
             settings.LoggerSettings.LocationName = _site + "Room.loc";
