@@ -2,6 +2,8 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Threading;
 using Xunit;
 
 // The forms share one X display and one registry store: tests run one at a time.
@@ -23,6 +25,23 @@ namespace WolfSense.Tests
         {
             target.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic)
                 .Invoke(target, new object[] { target, EventArgs.Empty });
+        }
+
+        /// <summary>
+        /// Runs body on a thread of its own: under Mono, once a program's form has called
+        /// Application.Exit, later modal loops of the test thread end at once.
+        /// </summary>
+        public static void OnOwnThread(Action body)
+        {
+            Exception failure = null;
+            Thread ui = new Thread(() => { try { body(); } catch (Exception ex) { failure = ex; } });
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+            ui.Join();
+            if (failure != null)
+            {
+                ExceptionDispatchInfo.Capture(failure).Throw();
+            }
         }
 
         /// <summary>A new empty folder, its path ending in a separator.</summary>

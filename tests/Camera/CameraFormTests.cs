@@ -74,23 +74,6 @@ namespace WolfSense.Tests.Camera
             }
         }
 
-        /// <summary>
-        /// Runs body on a thread of its own: once a test has called Application.Exit (the log
-        /// police does), Mono ends every later modal loop of that thread at once.
-        /// </summary>
-        private static void OnOwnThread(Action body)
-        {
-            Exception failure = null;
-            Thread ui = new Thread(() => { try { body(); } catch (Exception ex) { failure = ex; } });
-            ui.SetApartmentState(ApartmentState.STA);
-            ui.Start();
-            ui.Join();
-            if (failure != null)
-            {
-                ExceptionDispatchInfo.Capture(failure).Throw();
-            }
-        }
-
         [Fact]
         public void TheCaptionButtonEditsTheCaptionOfTheLastPhoto()
         {
