@@ -1,3 +1,6 @@
+using System.Drawing;
+using System.Windows.Forms;
+
 namespace WolfSenseBLEServer
 {
 	partial class Form1

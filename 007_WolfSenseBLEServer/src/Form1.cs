@@ -92,7 +92,6 @@ namespace WolfSenseBLEServer
 		{
 			try
 			{
-				if (RuntimeInformation.IsOSPlatform(OSPlatform.Windows))
 				{
 					var k = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"SOFTWARE\PrineRex\BLE");
 					if(k == null)
@@ -165,7 +164,6 @@ namespace WolfSenseBLEServer
 				if (--_checkresearch > 0) { return false; }
 				_checkresearch = 5;
 
-				if (RuntimeInformation.IsOSPlatform(OSPlatform.Windows))
 				{
 
 					using (var key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"SOFTWARE\PrineRex\BLE", true))
@@ -227,7 +225,6 @@ namespace WolfSenseBLEServer
 
 		private void SetRunStatus(int run)
 		{
-			if (RuntimeInformation.IsOSPlatform(OSPlatform.Windows))
 			{
 				using (var key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"SOFTWARE\PrineRex\BLE", true))
 				{
@@ -317,7 +314,7 @@ namespace WolfSenseBLEServer
 				{
 					description = "Running...";
 				}
-				if (status == DSII_BLEManager.ThreadStatusTypes.Cancelling)
+				if (status == DSII_BLEManager.ThreadStatusTypes.Stopped)
 				{
 					description = "Stopped!";
 				}
@@ -367,7 +364,7 @@ namespace WolfSenseBLEServer
 							writer.Write(json);
 							writer.Write('\x0000'); //Null terminator.
 							writer.Flush();
-							_namedPipeServer.WaitForPipeDrain(); //Wait until CBX app is done reading.
+							try { _namedPipeServer.WaitForPipeDrain(); } catch (PlatformNotSupportedException) { } //Wait until CBX app is done reading (Mono cannot wait).
 						}
 						
 					}

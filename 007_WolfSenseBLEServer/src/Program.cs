@@ -11,7 +11,6 @@ namespace WolfSenseBLEServer
 		[STAThread]
 		static void Main()
 		{
-			Application.SetHighDpiMode(HighDpiMode.SystemAware);
 			Application.EnableVisualStyles();
 			Application.SetCompatibleTextRenderingDefault(false);
 			// Form1's constructor starts the manager and the pipe before the message loop runs.

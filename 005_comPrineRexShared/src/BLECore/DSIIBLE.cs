@@ -3,12 +3,10 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Runtime.Versioning;
 using System.Threading;
 
 namespace com.PrineRex.Shared.BLECore
 {
-    [SupportedOSPlatform("windows10.0.17763.0")]
     public class DSIIBLE : IComparable
     {
         public bool StructuredDiscovered { get; set; } = false;
@@ -1049,7 +1047,7 @@ namespace com.PrineRex.Shared.BLECore
                             // BitConverter, which reads the host's little-endian order. For
                             // example, 0x04 0xD2 gives 1234.
                             byte[] b2 = { bytes[2], bytes[1] };
-                            ProbeDataSet.ProbeSerialPostFix = BitConverter.ToUInt16(b2);
+                            ProbeDataSet.ProbeSerialPostFix = BitConverter.ToUInt16(b2, 0);
 
                             // The serial number is taken only from the first valid status read, so
                             // a later read never replaces it.
@@ -1065,7 +1063,7 @@ namespace com.PrineRex.Shared.BLECore
                             // Uptime is bytes 6 to 9, high byte first, reversed the same way. It
                             // is read as a signed int before the cast to ulong.
                             byte[] b4 = { bytes[9], bytes[8], bytes[7], bytes[6] };
-                            ProbeDataSet.ProbeUpTime_Seconds = (ulong)BitConverter.ToInt32(b4);
+                            ProbeDataSet.ProbeUpTime_Seconds = (ulong)BitConverter.ToInt32(b4, 0);
 
                             // Callers get a new BLEDataSet built from ProbeDataSet. The stored one
                             // is changed only under the lock.
@@ -1089,9 +1087,9 @@ namespace com.PrineRex.Shared.BLECore
                             byte[] b2 = { bytes[2], bytes[1] };
                             data = new BLEDataSet(ProbeDataSet);
                             data.Channel = bytes[0] & 0b00111111;
-                            data.GWSerialNum = BitConverter.ToUInt32(b4);
+                            data.GWSerialNum = BitConverter.ToUInt32(b4, 0);
                             data.Unit = bytes[3];
-                            data.Sensor = BitConverter.ToUInt16(b2);
+                            data.Sensor = BitConverter.ToUInt16(b2, 0);
                             data.Status = bytes[4];
                             StoreForLater(channel, data);
                             return true;

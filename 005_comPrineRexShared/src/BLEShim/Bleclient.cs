@@ -62,7 +62,7 @@ public sealed class Bleclient : IDisposable
       // Only a string that starts with "LogLevel=" is read; for "LogLevel=abc", TryParse fails and
       // sets the level to 0, which turns logging off.
       if (cfg != null && cfg.StartsWith("LogLevel=", StringComparison.OrdinalIgnoreCase))
-         int.TryParse(cfg.AsSpan(9), out _logLevel);
+         int.TryParse(cfg.Substring(9), out _logLevel);
    }
 
    public event EventHandler<BleclientAdvertisementEventArgs>   OnAdvertisement;
