@@ -39,12 +39,13 @@ namespace Windows.Devices.Bluetooth
 		internal static readonly SimulatedProbe[] InRange =
 		{
 			new SimulatedProbe(0x00A0C81A4D01, 9, 1901,
-				new Sensor { Code = 177, Unit = 2, GatewaySerial = 190101, Level = 71.5f, Swing = 1.5f, Period = 90 },
-				new Sensor { Code = 2, Unit = 3, GatewaySerial = 190101, Level = 38f, Swing = 4f, Period = 150 },
-				new Sensor { Code = 4, Unit = 4, GatewaySerial = 190102, Level = 650f, Swing = 120f, Period = 60 }),
+				new Sensor { Code = 4, Unit = 4, GatewaySerial = 190101, Level = 650f, Swing = 120f, Period = 60 },
+				new Sensor { Code = 0, Unit = 1, GatewaySerial = 190102, Level = 71.5f, Swing = 1.5f, Period = 90 },
+				new Sensor { Code = 1, Unit = 3, GatewaySerial = 190102, Level = 38f, Swing = 4f, Period = 150 }),
 			new SimulatedProbe(0x00A0C81A4D02, 9, 1902,
-				new Sensor { Code = 177, Unit = 2, GatewaySerial = 190201, Level = 68f, Swing = 1f, Period = 120 },
-				new Sensor { Code = 3, Unit = 4, GatewaySerial = 190202, Level = 2f, Swing = 1.5f, Period = 45 }),
+				new Sensor { Code = 4, Unit = 4, GatewaySerial = 190201, Level = 900f, Swing = 200f, Period = 75 },
+				new Sensor { Code = 0, Unit = 1, GatewaySerial = 190202, Level = 68f, Swing = 1f, Period = 120 },
+				new Sensor { Code = 10, Unit = 4, GatewaySerial = 190203, Level = 2f, Swing = 1.5f, Period = 45 }),
 		};
 
 		readonly byte _prefix;

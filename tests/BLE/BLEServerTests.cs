@@ -62,12 +62,10 @@ namespace WolfSense.Tests.BLE
             Assert.Equal(new[] { "09-1901", "09-1902" }, json["devices"].Select(d => (string)d["serialNumber"]).OrderBy(s => s));
             JToken probe = json["devices"].Single(d => (string)d["serialNumber"] == "09-1901");
             Assert.Equal(new[] { "DSII", "OK", "OK" }, new[] { (string)probe["model"], (string)probe["battery"], (string)probe["status"] });
-            Assert.Equal(new[] { 177, 2, 4 }, probe["data"].Select(s => (int)s["code"]));
-            JToken temperature = probe["data"][0];
-            Assert.Equal(190101, (long)temperature["id"]);
-            Assert.Equal(2, (int)temperature["unitCode"]);
-            Assert.Equal(new com.PrineRex.Shared.Sensors.VELMELIX_Units().LookupUnitName(2), (string)temperature["unit"]);
-            Assert.Equal(new com.PrineRex.Shared.Sensors.Sensors().LookupShortSensorName(177), (string)temperature["sensor"]);
+            Assert.Equal(new[] { 4, 0, 1 }, probe["data"].Select(s => (int)s["code"]));
+            JToken temperature = probe["data"][1];
+            Assert.Equal(190102, (long)temperature["id"]);
+            Assert.Equal(new[] { "1", "°F", "T" }, new[] { (string)temperature["unitCode"], (string)temperature["unit"], (string)temperature["sensor"] });
             Assert.InRange((float)temperature["value"], 70f, 73f);
         }
 
@@ -88,7 +86,7 @@ namespace WolfSense.Tests.BLE
             }
             var values = messages.Take(2).Select(m => string.Join(" ", JObject.Parse(m).SelectTokens("devices[*].data[*].value")));
             Assert.NotEqual(values.First(), values.Last());
-            Assert.Equal(5, JObject.Parse(messages[0]).SelectTokens("devices[*].data[*]").Count());
+            Assert.Equal(6, JObject.Parse(messages[0]).SelectTokens("devices[*].data[*]").Count());
 
             // The server notices the client has gone on its next write and makes a new pipe.
             Assert.True(SpinWait.SpinUntil(() => !Field<bool>(_form, "_running"), 5000));

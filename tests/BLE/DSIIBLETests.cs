@@ -28,10 +28,10 @@ namespace WolfSense.Tests.BLE
                 Assert.Equal(data.FormatSerialNumber(), probe.SerialNumber.Formatted());
 
                 Assert.True(probe.GetData(Kind.SensorStructure, 0, out data));
-                Assert.Equal(new[] { 0, 177, 2 }, new[] { data.Channel, data.Sensor, data.Unit });
+                Assert.Equal(new[] { 0, 4, 4 }, new[] { data.Channel, data.Sensor, data.Unit });
                 Assert.Contains(data.GWSerialNum, new[] { 190101L, 190201L });
                 Assert.True(probe.GetData(Kind.SensorValues, 0, out data));
-                Assert.InRange(data.Value, 66f, 74f);
+                Assert.InRange(data.Value, 500f, 1100f);
                 Assert.Same(data, probe.GetChannelData(0));
 
                 // No probe has a sixth sensor: the read fails at once.

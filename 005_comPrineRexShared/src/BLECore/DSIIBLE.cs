@@ -1,4 +1,3 @@
-using Control_To_Cloud_BLE_With_WPF;
 using System;
 using System.Collections;
 using System.Collections.Generic;
