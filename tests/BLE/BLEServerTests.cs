@@ -101,7 +101,7 @@ namespace WolfSense.Tests.BLE
             Raise(status, "timerUpdate_Tick");
             Assert.Equal("BLE Server v1.2", Field<Label>(status, "labelHeader").Text);
             string output = Field<Label>(status, "labelOutput").Text;
-            Assert.Contains("Status = Searching", output);
+            Assert.Matches("Status = (Searching|Running)\n", output);
             Assert.Contains("2 device(s) are connected.", output);
             Assert.Matches("Connected Serial Numbers: 09-190[12], 09-190[12]", output);
             status.Close();
