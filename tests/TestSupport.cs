@@ -29,8 +29,8 @@ namespace WolfSense.Tests
         }
 
         /// <summary>
-        /// Runs body on a thread of its own: once a test has called Application.Exit (the log
-        /// police does), Mono ends every later modal loop of that thread at once.
+        /// Runs body on a thread of its own: under Mono, once a program's form has called
+        /// Application.Exit, later modal loops of the test thread end at once.
         /// </summary>
         public static void OnOwnThread(Action body)
         {

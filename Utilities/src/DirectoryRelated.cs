@@ -53,11 +53,11 @@ namespace com.PrineRex.Utilities
 		}
 
 		/// <summary>
-		/// The folder above the last name of a path, with its separator.
+		/// The folder above the last name of a path, without a closing separator.
 		/// </summary>
 		public static string GetParentPath(string path)
 		{
-			return GetPath(path.TrimEnd(Separators));
+			return GetPath(path.TrimEnd(Separators)).TrimEnd(Separators);
 		}
 
 		/// <summary>

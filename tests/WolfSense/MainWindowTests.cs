@@ -93,7 +93,7 @@ namespace WolfSense.Tests.WolfSense
                     // Each tab's toolbar icon opens it.
                     WolfBar bar = Field<WolfBar>(main, "_wolfbar");
                     ArrayList icons = Field<ArrayList>(bar, "_allmenus");
-                    foreach (string tab in Tabs.Reverse())
+                    foreach (string tab in Enumerable.Reverse(Tabs))
                     {
                         WolfBarMenuInfo icon = icons.Cast<WolfBarMenuInfo>().Single(i => i.action == "window.show." + tab);
                         Assert.Contains(Field<Panel>(bar, "panelIcons").Controls.OfType<Label>(), l => l.Text == icon.text);
