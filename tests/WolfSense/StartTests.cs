@@ -90,15 +90,22 @@ namespace WolfSense.Tests.WolfSense
             string error = null;
             OnOwnThread(() =>
             {
-                using (WolfSenseForm form = MainWindowTests.StartRefused(dialog =>
+                WolfSenseForm form = MainWindowTests.StartRefused(dialog =>
                 {
                     Field<TextBox>(dialog, "textBox1").Text = "abcd-1234-efgh";
                     Field<Button>(dialog, "button1").PerformClick();
                     error = Field<Label>(dialog, "labelError").Text;
-                }))
+                });
+                // Without the splash's OK there is no main window, and the program's run of the
+                // form ends as it starts.
+                Assert.Null(Field<object>(form, "_mainwindow"));
+                using (Timer guard = new Timer { Interval = 5000 })
                 {
-                    Assert.Null(Field<object>(form, "_mainwindow"));
+                    guard.Tick += (s, e) => Application.ExitThread();
+                    guard.Start();
+                    Application.Run(form);
                 }
+                Assert.True(form.IsDisposed);
             });
             Assert.Equal("Invalid serial number.", error);
             Assert.False(new WolfApplicationInfo().ValidSerial());

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Diagnostics;
-using System.Drawing;
 using System.Windows.Forms;
 using System.Xml;
 
@@ -90,13 +89,14 @@ namespace com.PrineRex.WolfSense
         }
 
         /// <summary>
-        /// Without a main window (the splash did not say OK) the program ends here.
+        /// Without a main window (the splash did not say OK) the program ends here. The form
+        /// closes once it has shown: under Mono a form closed while it loads breaks its showing.
         /// </summary>
         private void WolfSenseForm_Load(object sender, EventArgs e)
         {
             if (_mainwindow == null)
             {
-                Close();
+                BeginInvoke(new MethodInvoker(Close));
             }
         }
 
