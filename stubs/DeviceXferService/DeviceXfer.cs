@@ -14,7 +14,7 @@ using VELMELIXSync.LAP_DeviceX_US;
 
 namespace DeviceXferService
 {
-	[ServiceBehavior(InstanceContextMode = InstanceContextMode.Single, ConcurrencyMode = ConcurrencyMode.Single)]
+	[ServiceBehavior(InstanceContextMode = InstanceContextMode.Single)]
 	public class DeviceXfer : Idevicexfer
 	{
 		private const int FIRSTCHUNK = 1;

@@ -9,22 +9,15 @@ namespace DeviceXferService
 {
 	public static class Program
 	{
-		/// <summary>Starts the service keeping what it receives in folder.</summary>
-		public static ServiceHost Start(string folder, int port, string upload)
-		{
-			ServiceHost host = new ServiceHost(new DeviceXfer(folder, upload));
-			host.AddServiceEndpoint(typeof(Idevicexfer), new BasicHttpBinding { MaxReceivedMessageSize = 1048576 },
-				"http://127.0.0.1:" + port + "/devicexfer");
-			host.Open();
-			return host;
-		}
-
 		public static void Main(string[] args)
 		{
 			string folder = args.Length > 0 ? args[0] : "devicexfer";
 			int port = args.Length > 1 ? int.Parse(args[1]) : 8733;
 			string upload = args.Length > 2 ? args[2] : "WEB";
-			ServiceHost host = Start(folder, port, upload);
+			ServiceHost host = new ServiceHost(new DeviceXfer(folder, upload));
+			host.AddServiceEndpoint(typeof(Idevicexfer), new BasicHttpBinding { MaxReceivedMessageSize = 1048576 },
+				"http://127.0.0.1:" + port + "/devicexfer");
+			host.Open();
 			Console.WriteLine("Device service on http://127.0.0.1:" + port + "/devicexfer, folder " + folder + ", uploads: " + upload);
 			if (Console.ReadLine() == null)
 				System.Threading.Thread.Sleep(System.Threading.Timeout.Infinite);

@@ -14,6 +14,9 @@ namespace com.PrineRex.VELMELIX
         static void Main()
         {
             AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler(CurrentDomain_UnhandledException);
+            // Under Mono a web service call made on the UI thread can wait forever for its reply
+            // when the Windows Forms synchronization context is installed.
+            WindowsFormsSynchronizationContext.AutoInstall = false;
             Application.Run(new Form1());
 
         }
