@@ -201,6 +201,16 @@ const char *pstr(Cmd *c, const char *name, const char *def)
 
 int phas(Cmd *c, const char *name) { return pstr(c, name, NULL) != NULL; }
 
+/* A path parameter: the interface passes Windows paths, whose backslashes become '/'. */
+const char *ppath(Cmd *c, const char *name)
+{
+	static char buf[1024];
+	char *p;
+	snprintf(buf, sizeof buf, "%s", pstr(c, name, ""));
+	for (p = buf; *p; p++) if (*p == '\\') *p = '/';
+	return buf;
+}
+
 int pint(Cmd *c, const char *name, int def)
 {
 	const char *v = pstr(c, name, NULL);

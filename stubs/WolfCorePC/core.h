@@ -27,6 +27,7 @@ typedef struct {
 	char *value[MAXPARAMS];
 } Cmd;
 const char *pstr(Cmd *c, const char *name, const char *def);   /* names ignore case */
+const char *ppath(Cmd *c, const char *name);                   /* a Windows path, with '/' */
 int pint(Cmd *c, const char *name, int def);
 double pdbl(Cmd *c, const char *name, double def);
 int pbool(Cmd *c, const char *name, int def);

@@ -302,7 +302,7 @@ void stats_unit_changed(Probe *p, int i, int from, int to)
 
 int logger_command(Cmd *c, Reply *r)
 {
-	const char *m = c->method, *loc = pstr(c, "location", "");
+	const char *m = c->method, *loc = ppath(c, "location");
 	double t = now_seconds();
 	if (!strcasecmp(m, "StartTimedLog")) {
 		int n;
