@@ -22,6 +22,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 		private StartLogMode _mode;
 		private bool _choosemode;
 		private bool _savesettings;
+		private string _locationname;
 		private WolfCaptionBar _wolfcaptionbar;
 		private Panel panelWolfDialog;
 		private Panel panelName;
@@ -48,6 +49,8 @@ namespace com.PrineRex.WolfSenseUserInterface
 			}
 			InitializeComponent();
 			SetupWolfDialog();
+			// The proposed name is written to the live settings; Cancel puts the current one back.
+			_locationname = _settings.LoggerSettings.LocationName;
 			autoNameControl.Settings = _settings;
 			autoNameControl.ContainerPanel = panelName;
 			autoNameControl.Active = true;
@@ -144,6 +147,15 @@ namespace com.PrineRex.WolfSenseUserInterface
 		private void buttonCancel_Click(object sender, EventArgs e)
 		{
 			DialogResult = DialogResult.Cancel;
+		}
+
+		protected override void OnFormClosed(FormClosedEventArgs e)
+		{
+			if (DialogResult != DialogResult.OK)
+			{
+				_settings.LoggerSettings.LocationName = _locationname;
+			}
+			base.OnFormClosed(e);
 		}
 
 		private void _wolfcaptionbar_CaptionButtonClicked(object sender, CaptionButtonArgs arg)
