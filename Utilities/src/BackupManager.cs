@@ -7,7 +7,8 @@ namespace com.PrineRex.Utilities
 	/// <summary>
 	/// Backs up the most recent locations, with their notes, to a backup folder (a card or a
 	/// second drive), in the same site folders as under the root site folder. The folder and
-	/// whether backup is on are kept under the registry section "Backup" ("path", "enabled").
+	/// whether backup is on are kept under the registry section "Backup" ("path", "enabled");
+	/// with no path set, the first removable drive (as Export Data offers) is the folder.
 	/// </summary>
 	public class BackupManager
 	{
@@ -22,10 +23,14 @@ namespace com.PrineRex.Utilities
 			_errorlog = errorlog;
 		}
 
-		/// <summary>The backup folder; empty when none is set.</summary>
+		/// <summary>The backup folder; when none is set, the first removable drive; empty when there is neither.</summary>
 		public string BackupPath
 		{
-			get { return (string)_registry.GetRegistryItem("path", ""); }
+			get
+			{
+				string[] removable = DirectoryRelated.GetRemovableMedia(true);
+				return (string)_registry.GetRegistryItem("path", removable.Length > 0 ? removable[0] : "");
+			}
 		}
 
 		/// <summary>A backup folder is set and the drive it is on is there.</summary>

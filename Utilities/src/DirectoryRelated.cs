@@ -190,11 +190,17 @@ namespace com.PrineRex.Utilities
 
 		/// <summary>
 		/// The roots of the removable drives (cards, sticks); with readyonly, only those that
-		/// hold a medium.
+		/// hold a medium. A folder set as "removablemedia" in the registry section "Hardware"
+		/// comes first, as a drive where the system lists none (Mono lists no card or stick).
 		/// </summary>
 		public static string[] GetRemovableMedia(bool readyonly)
 		{
 			ArrayList roots = new ArrayList();
+			string media = (string)new WolfRegistry("Hardware").GetRegistryItem("removablemedia", "");
+			if (media.Length > 0 && (!readyonly || Directory.Exists(media)))
+			{
+				roots.Add(media);
+			}
 			foreach (DriveInfo d in DriveInfo.GetDrives())
 			{
 				try
