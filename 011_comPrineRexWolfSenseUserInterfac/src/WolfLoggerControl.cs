@@ -73,16 +73,16 @@ namespace com.PrineRex.WolfSenseUserInterface
                         {
                             return true;
                         }
+                    }
 
-                        // LastAppendedLocationName is set at the end of this method once the user
-                        // has passed the overwrite prompt, so later snapshots to the same file
-                        // skip the prompt.
-                        if (_wolfsettings.LoggerSettings.LastAppendedLocationName.Length > 0)
+                    // LastAppendedLocationName is set at the end of this method once the user
+                    // has passed the overwrite prompt, so later logs to the same file (snapshots,
+                    // or the trend log the timed log starts after asking) skip the prompt.
+                    if (_wolfsettings.LoggerSettings.LastAppendedLocationName.Length > 0)
+                    {
+                        if (_wolfsettings.LoggerSettings.LastAppendedLocationName.ToLower().CompareTo(_wolfsettings.LoggerSettings.LocationName.ToLower()) == 0)
                         {
-                            if (_wolfsettings.LoggerSettings.LastAppendedLocationName.ToLower().CompareTo(_wolfsettings.LoggerSettings.LocationName.ToLower()) == 0)
-                            {
-                                return true;
-                            }
+                            return true;
                         }
                     }
 
