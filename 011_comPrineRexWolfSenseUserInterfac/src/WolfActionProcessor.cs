@@ -471,7 +471,8 @@ namespace com.PrineRex.WolfSenseUserInterface
             if (goodtag)
             {
                 _errorlog.Log(WolfErrorLog.ErrorMessageLevel.Fatal, "Tags OK, trying to restart log....");
-                if (Logger_StartTrendLog(ActionType.Execute) == FunctionStatus.OK)
+                // As Auto Run's Logger.StartTrendLog.NoUI: no dialog, appending to the saved location.
+                if (Logger_StartTrendLog(ActionType.FeedbackOnly) == FunctionStatus.OK)
                 {
                     _errorlog.Log(WolfErrorLog.ErrorMessageLevel.Fatal, "Logger Recovery - Log started OK");
                 }
