@@ -491,7 +491,7 @@ namespace com.PrineRex.WolfSenseUserInterface {
 							return;
 						}
 
-						filename = _root + dlg.Value;
+						filename = _root + (selnode.Parent == null ? "" : selnode.Parent.FullPath + "\\") + dlg.Value;
 						string sourcename = _root + sel;
 						// The node text changes before Directory.Move; if the move throws, the
 						// tree shows the new name until the next refresh.
