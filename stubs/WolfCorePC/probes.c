@@ -380,11 +380,17 @@ static void alarm_report(Cmd *c, Reply *r)
 
 static void probe_status(Buf *b)
 {
-	int i, j, sel = 0;
+	int i, j, sel = 0, busy = 0;
 	double t = now_seconds();
 	for (i = 0; i < g_nprobes; i++)
-		for (j = 0; j < g_probes[i].nch; j++) sel += g_probes[i].ch[j].enabled;
-	bprintf(b, "<PROBESTATUS status=\"%d probe%s attached\" selectedchannels=\"%d\">", g_nprobes, g_nprobes == 1 ? "" : "s", sel);
+		for (j = 0; j < g_probes[i].nch; j++) {
+			sel += g_probes[i].ch[j].enabled;
+			busy |= probe_stabilizing(&g_probes[i], t) || (g_probes[i].ble && g_probes[i].ch[j].stabilizing);
+		}
+	/* no status text while every probe is ready: the status bar then shows the location */
+	bput(b, "<PROBESTATUS status=\"");
+	if (busy || !g_nprobes) bprintf(b, "%d probe%s attached", g_nprobes, g_nprobes == 1 ? "" : "s");
+	bprintf(b, "\" selectedchannels=\"%d\">", sel);
 	for (i = 0; i < g_nprobes; i++) {
 		Probe *p = &g_probes[i];
 		int ready = !probe_stabilizing(p, t);
@@ -476,7 +482,7 @@ static char *readings(int full, int track)
 	bprintf(&b, "<READINGS type=\"%s\" discovery=\"0\" alarms=\"%s\" act=\"\"", full ? "full" : "quick", alarms.n ? alarms.s : "");
 	if (full)
 		bprintf(&b, " portcount=\"%d\" probecount=\"%d\" status=\"%s\"", g_nprobes, g_nprobes,
-			g_nprobes == 0 ? "No probes" : anystab ? "Stabilizing" : "Ready");
+			g_nprobes == 0 ? "No probes" : anystab ? "Stabilizing" : "");
 	bput(&b, ">");
 	if (vals.n) bput(&b, vals.s);
 	bput(&b, "</READINGS>");
