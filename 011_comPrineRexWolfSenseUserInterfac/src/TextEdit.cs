@@ -52,7 +52,7 @@ namespace com.PrineRex.WolfSenseUserInterface
             {
                 this.Value = FileRelated.ReadTextFromFile(filename, Encoding.Unicode);
                 FileInfo file = new FileInfo(filename);
-                if ((file.Attributes & FileAttributes.ReadOnly) == FileAttributes.ReadOnly)
+                if (file.Exists && (file.Attributes & FileAttributes.ReadOnly) == FileAttributes.ReadOnly)
                 {
                     _readonly = true;
                 }
