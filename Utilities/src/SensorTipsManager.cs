@@ -60,7 +60,10 @@ namespace com.PrineRex.Utilities
 			{
 				File.WriteAllText(TipsFolder + "voclist.json", JsonConvert.SerializeObject(vocs), Encoding.UTF8);
 			}
-			foreach (int family in SensorTipsCloud.GetProbeFamilies())
+			// Family 8 (Any) too: the Tips tab, which names no probe, asks for it.
+			List<int> families = SensorTipsCloud.GetProbeFamilies();
+			families.Add(SensorTipsCloud.PROBEFAMILYID_SELECT_ANY);
+			foreach (int family in families)
 			{
 				foreach (int sensor in Enum.GetValues(typeof(Sensors.ParamOut)))
 				{
