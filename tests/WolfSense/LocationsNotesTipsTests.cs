@@ -1,0 +1,295 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+using com.PrineRex.SensorTipsWeb;
+using com.PrineRex.Utilities;
+using com.PrineRex.WolfSense;
+using com.PrineRex.WolfSenseUserInterface;
+using Xunit;
+using static WolfSense.Tests.TestSupport;
+
+namespace WolfSense.Tests.WolfSense
+{
+    /// <summary>
+    /// Locations, notes, sensor tips, the VOC list and the Apps tab as a user meets them (issue 18).
+    /// </summary>
+    public class LocationsNotesTipsTests
+    {
+        /// <summary>
+        /// The main window behind the registration check (as MainWindowTests builds it); user
+        /// runs on its timer while body runs.
+        /// </summary>
+        private static void InMainWindow(Action user, Action<WolfSenseForm, WolfSenseMainWindow> body)
+        {
+            string tmp = Environment.GetEnvironmentVariable("TMPDIR");
+            Environment.SetEnvironmentVariable("TMPDIR", NewFolder());
+            try
+            {
+                OnOwnThread(() =>
+                {
+                    WolfSenseForm form = MainWindowTests.StartRefused(dialog => { });
+                    StartTests.RunChecks();
+                    using (Timer timer = new Timer { Interval = 200 })
+                    {
+                        timer.Tick += (s, e) =>
+                        {
+                            Application.OpenForms.OfType<Welcome>().FirstOrDefault()?.Close();
+                            user();
+                        };
+                        timer.Start();
+                        Call(form, "StartMainWindow");
+                        form.Show();
+                        Pump(500);
+                        try
+                        {
+                            body(form, Field<WolfSenseMainWindow>(form, "_mainwindow"));
+                        }
+                        finally
+                        {
+                            form.Close();
+                            Pump(1000);
+                        }
+                    }
+                });
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("TMPDIR", tmp);
+            }
+        }
+
+        private static T Find<T>(Control c) where T : Control
+        {
+            return c as T ?? c.Controls.Cast<Control>().Select(Find<T>).FirstOrDefault(x => x != null);
+        }
+
+        private static void Click(Control c)
+        {
+            typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(c, new object[] { EventArgs.Empty });
+        }
+
+        [Fact]
+        public void ARenamedSubSiteKeepsItsParent()
+        {
+            string root = NewFolder();
+            new MemoryManager(null).RootSiteFolder = root;
+            LocationManager.ForceMasterLocationTreeRebuild();
+            Directory.CreateDirectory(root + "Site1/Wing B");
+            WolfSettings settings = new WolfSettings();
+            settings.LoggerSettings.RootSitePath = root;
+            OnOwnThread(() =>
+            {
+                WolfSenseLocations tab = new WolfSenseLocations(settings);
+                tab.RescanFiles();
+                TreeView tree = Field<TreeView>(tab, "treeViewLocations");
+                tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Site1").Nodes.Cast<TreeNode>().Single(n => n.Text == "Wing B");
+                using (Timer user = new Timer { Interval = 200 })
+                {
+                    user.Tick += (s, e) =>
+                    {
+                        NewSiteOrLocation dialog = Application.OpenForms.OfType<NewSiteOrLocation>().FirstOrDefault();
+                        if (dialog != null)
+                        {
+                            Field<TextBox>(dialog, "textBoxName").Text = "Wing C";
+                            Field<Button>(dialog, "buttonOK").PerformClick();
+                        }
+                    };
+                    user.Start();
+                    Raise(tab, "btnRename_Click");
+                }
+            });
+            Assert.Equal(new[] { "Wing C" }, Directory.GetDirectories(root + "Site1").Select(Path.GetFileName));
+            Assert.Equal(new[] { "Site1" }, Directory.GetDirectories(root).Select(Path.GetFileName));
+        }
+
+        [Fact]
+        public void WithAReadyProbeTheStatusBarShowsTheLocation()
+        {
+            InMainWindow(() =>
+            {
+                SimulateProbe simulate = Application.OpenForms.OfType<SimulateProbe>().FirstOrDefault();
+                if (simulate != null)
+                {
+                    Field<Button>(simulate, "buttonAdd").PerformClick();
+                    Field<Button>(simulate, "buttonOK").PerformClick();
+                }
+            }, (form, main) =>
+            {
+                WolfActionProcessor actions = Field<WolfActionProcessor>(main, "_wolfactions");
+                actions.Execute("probe", "simulateprobe", null, null);
+                Pump(3000);
+                // As the reading menu's Bypass Stabilization does: the probe is ready at once.
+                Assert.True(actions.WolfCoreProcessor.SafeFunctionCall("Probe", "BypassStabilization", null).IsOK);
+                WolfSenseStatusBar bar = Find<WolfSenseStatusBar>(form);
+                LinkLabel location = Field<LinkLabel>(bar, "linkLabelLocationName");
+                string expected = "Live: " + StringRelated.SensibleSiteAndLocationName(Field<WolfSettings>(main, "_wolfsettings").LoggerSettings.LocationName);
+                for (int i = 0; i < 50 && !(location.Visible && location.Text == expected); i++)
+                {
+                    Pump(200);
+                }
+                Assert.True(location.Visible, "the status bar shows \"" + Field<Control>(bar, "labelStatus").Text + "\"");
+                Assert.Equal(expected, location.Text);
+            });
+        }
+
+        [Fact]
+        public void ANewTextNoteIsWrittenAndListed()
+        {
+            string site = NewFolder();
+            File.WriteAllText(site + "room.loc", "");
+            Notes notes = new Notes(site + "room.loc", Notes.NoteType.TextNote);
+            OnOwnThread(() =>
+            {
+                using (Timer user = new Timer { Interval = 200 })
+                {
+                    user.Tick += (s, e) =>
+                    {
+                        TextEdit edit = Application.OpenForms.OfType<TextEdit>().FirstOrDefault();
+                        if (edit != null)
+                        {
+                            edit.Value = "Window seal leaks.";
+                            Field<Button>(edit, "buttonOK").PerformClick();
+                        }
+                    };
+                    user.Start();
+                    // As the Notes tab adds the note type it offers.
+                    Assert.True(new NotesEditor(notes.Path(Notes.NoteType.TextNote), Notes.NoteType.TextNote, null).Create());
+                }
+            });
+            Assert.Equal("Window seal leaks.", File.ReadAllText(site + "room.txt", Encoding.Unicode));
+            Assert.Contains(notes.GetAllNoteTagData().Cast<NoteTagData>(), t => t.Type == Notes.NoteType.TextNote);
+        }
+
+        /// <summary>The tip texts shown for Carbon Dioxide by the Tips tab and the Live reading's Sensor Tips.</summary>
+        private static string[] ShownCarbonDioxideTips()
+        {
+            string[] shown = null;
+            OnOwnThread(() =>
+            {
+                WolfSenseSensorTipsTab tab = new WolfSenseSensorTipsTab();
+                tab.UpdateSensorList();
+                Field<ComboBox>(tab, "comboBoxParameterSelect").SelectedItem = "Carbon Dioxide";
+                Click(Field<SensorTipsSelector>(tab, "sensorTipsSelector").Controls[0].Controls.OfType<LinkLabel>().First(l => l.Text == "Sensor Specifications"));
+                string tabtip = Field<TextBox>(Field<SensorTipControl>(tab, "sensorTipControl"), "textBoxTip").Text;
+
+                SensorTipsDisplay display = new SensorTipsDisplay(4, "DSII-8 (2301)", null);
+                SensorTipsSelector selector = Field<SensorTipsSelector>(display, "sensorTipsSelector");
+                TextBox text = Field<TextBox>(Field<SensorTipControl>(display, "sensorTipControl"), "textBoxTip");
+                Click(selector.Controls[0].Controls.OfType<LinkLabel>().First(l => l.Text == "Sensor Specifications"));
+                string livetip = text.Text;
+                Click(selector.Controls[0].Controls.OfType<LinkLabel>().First(l => l.Text == "Disclaimer"));
+                shown = new[] { tabtip, livetip, text.Text };
+            });
+            return shown;
+        }
+
+        /// <summary>Runs body while the tip service's stand-in serves folder.</summary>
+        private static void WithTipService(string folder, Action body)
+        {
+            string bin = Path.GetDirectoryName(typeof(LocationsNotesTipsTests).Assembly.Location) + "/";
+            using (Process server = Process.Start(new ProcessStartInfo("/bin/sh",
+                "-c 'exec /usr/bin/python3 \"" + bin + "../../stubs/SensorTipsService/tipserver.py\" \"" + folder + "\" 2>/dev/null'") { UseShellExecute = false }))
+            {
+                try
+                {
+                    for (int i = 0; i < 50 && SensorTipsCloud.GetCategories() == null; i++)
+                    {
+                        System.Threading.Thread.Sleep(100);
+                    }
+                    Assert.True(SensorTipsCloud.GetCategories() != null, "No tip service: has stubs/SensorTipsService/setup.sh run?");
+                    body();
+                }
+                finally
+                {
+                    server.Kill();
+                    server.WaitForExit();
+                }
+            }
+            Assert.Null(SensorTipsCloud.GetCategories());
+        }
+
+        [Fact]
+        public void TipsOfTheServiceShowAndTheKeptOnesShowWithoutIt()
+        {
+            string folder = NewFolder();
+            File.WriteAllText(folder + "categories.json", "[{\"CategoryID\": 6, \"CategoryName\": \"Sensor Specifications\"}, {\"CategoryID\": 11, \"CategoryName\": \"Disclaimer\"}]");
+            File.WriteAllText(folder + "6_4.html", "<p>NDIR sensor,<br>0 to 10000 ppm.</p>");
+            File.WriteAllText(folder + "disclaimer.html", "<p>General guidance only.</p>");
+            // What the start runs once a week (Initializer, step 8); then the service is gone.
+            WithTipService(folder, SensorTipsManager.DoPreLoadAllTips);
+            Assert.Equal(new[] { "NDIR sensor,\r\n0 to 10000 ppm.", "NDIR sensor,\r\n0 to 10000 ppm." }, ShownCarbonDioxideTips().Take(2));
+
+            File.WriteAllText(folder + "6_4.html", "<p>Keep your breath away from the probe.</p>");
+            WithTipService(folder, () =>
+                Assert.Equal(new[] { "Keep your breath away from the probe.", "Keep your breath away from the probe.", "General guidance only." }, ShownCarbonDioxideTips()));
+        }
+
+        [Fact]
+        public void TheVocListListsTheCompoundsOfTvocCsv()
+        {
+            string[] listed = null;
+            int ticks = 0;
+            InMainWindow(() =>
+            {
+                TVOCList list = Application.OpenForms.OfType<TVOCList>().FirstOrDefault();
+                // The list fills itself a moment after it opens.
+                if (list != null && ++ticks > 5)
+                {
+                    listed = Field<ComboBox>(list, "comboBoxCompound").Items.Cast<string>().ToArray();
+                    list.Close();
+                }
+            }, (form, main) =>
+            {
+                Field<WolfActionProcessor>(main, "_wolfactions").Execute("probe", "showtvoclist", null, null);
+            });
+            string[] csv = File.ReadAllLines(new WolfPaths().ApplicationFolder + "tvoc.csv").Skip(1).Select(l => l.Split(',')[0]).ToArray();
+            Assert.Contains("Toluene", csv);
+            Assert.Equal(csv, listed);
+        }
+
+        [Fact]
+        public void TheAppsTabShowsItsTilesAndATileRunsItsCommand()
+        {
+            InMainWindow(() => { }, (form, main) =>
+            {
+                WolfActionProcessor actions = Field<WolfActionProcessor>(main, "_wolfactions");
+                actions.Execute("window", "show", "Apps", null);
+                Pump(1000);
+                Panel tiles = Field<Panel>(Field<TileHolder>(Field<FeaturesTab>(main, "_apps"), "tileHolder"), "panelTiles");
+                Tile graph = tiles.Controls.OfType<Tile>().Single(t => Field<string>(t, "_command") == "window.show.Graph");
+                Assert.True(tiles.Controls.OfType<Tile>().Count() >= 8);
+                Call(graph, "DoClick");
+                Pump(2000);
+                Assert.Equal("Graph", Field<WindowPanelControl>(main, "_windowcontrol").CurrentWindow, StringComparer.OrdinalIgnoreCase);
+            });
+        }
+
+        [Fact(Skip = "The player starts once issue 17's LaunchExternalApp mend (this system's separator in FileName and WorkingDirectory) is merged.")]
+        public void PlayingAVideoNoteStartsThePlayerWithTheVideosPath()
+        {
+            string player = new WolfPaths().ApplicationFolder.Replace('\\', '/') + "modules/player/wolfplayerpc.exe";
+            string played = NewFolder() + "played.txt";
+            Directory.CreateDirectory(Path.GetDirectoryName(player));
+            File.WriteAllText(player, "#!/bin/sh\necho \"$*\" > '" + played + "'\n");
+            Process.Start("chmod", "+x \"" + player + "\"").WaitForExit();
+            string site = NewFolder();
+            File.WriteAllText(site + "room_video1.wmv", "video");
+            try
+            {
+                Assert.True(new NotesEditor(site + "room_video1.wmv", Notes.NoteType.VideoNote, null).Edit());
+                for (int i = 0; i < 50 && !File.Exists(played); i++)
+                {
+                    System.Threading.Thread.Sleep(100);
+                }
+                Assert.Equal(site + "room_video1.wmv", File.ReadAllText(played).Trim());
+            }
+            finally
+            {
+                File.Delete(player);
+            }
+        }
+    }
+}
