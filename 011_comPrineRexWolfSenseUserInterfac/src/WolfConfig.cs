@@ -105,10 +105,12 @@ namespace com.PrineRex.WolfSenseUserInterface
 		public static bool InstallModeFile(string path)
 		{
 			try{
-				string fn = Path.GetFileNameWithoutExtension(path);
+				// Lower case, as the mode name reaches Init (commands lower-case their parameters).
+				string fn = Path.GetFileNameWithoutExtension(path).ToLower();
 				string target = new OEMManager().OEMModesFolder + fn + ".sxm";
 				// Overwrites an existing mode of the same name. Any failure, such as a missing
-				// source or folder, returns false instead of throwing.
+				// source, returns false instead of throwing.
+				Directory.CreateDirectory(new OEMManager().OEMModesFolder);
 				File.Copy(path,target,true);
 				return true;
 			}catch{
