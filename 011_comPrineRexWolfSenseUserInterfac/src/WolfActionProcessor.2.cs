@@ -484,9 +484,9 @@ namespace com.PrineRex.WolfSenseUserInterface
                     if (ActivateMenu != null)
                     {
                         ActivateMenu(this, new ActivateMenuArgs(param));
-                        _wolfbar.Init(true);
                         WolfRegistry reg = new WolfRegistry("UI");
                         reg.WriteEncryptedRegistryItem("Configuration", param);
+                        _wolfbar.Init(true);
 
                         return FunctionStatus.OK;
                     }
