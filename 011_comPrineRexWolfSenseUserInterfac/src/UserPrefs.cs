@@ -51,7 +51,7 @@ namespace com.PrineRex.WolfSenseUserInterface
             WolfRegistry r = new WolfRegistry("UI");
             // The registry value is unboxed straight to int, so a stored value of another type
             // throws here.
-            this.checkBoxShortNames.Checked = ((int)r.GetRegistryItem("ShortChemNames", 0) != 0);
+            this.checkBoxShortNames.Checked = ((int)r.GetRegistryItem("ShortChemNames", 1) != 0);
 
             this.comboBoxFontSize.DropDownStyle = ComboBoxStyle.DropDownList ; 
             comboBoxFontSize.Items.Add("Normal");
