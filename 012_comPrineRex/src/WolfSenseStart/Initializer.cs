@@ -102,6 +102,7 @@ namespace com.PrineRex.WolfSenseStart
         {
             Directory.CreateDirectory(_settingsPath);
         }
+        Directory.CreateDirectory(wpaths.ThemeFolder);
     }
 
         public string AppPath
