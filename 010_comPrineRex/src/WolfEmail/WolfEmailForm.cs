@@ -174,16 +174,12 @@ namespace com.PrineRex.WolfEmail
 
             string email = comboBoxToEmails.Text.Trim();
 
+            // Plain text: clsZipAndSendEmail encodes it and turns its line breaks into <br/>.
             string body = textBoxBody.Text.Trim();
-            // The order matters: "\r\n" is replaced first so a Windows line break becomes one
-            // <BR>, not two.
-            body = body.Replace("\r\n", "<BR>");
-            body = body.Replace("\r", "<BR>");
-            body = body.Replace("\n", "<BR>");
 
             if (_sendmode == clsZipAndSendEmail.SendMailMode.Support)
             {
-                string newbody = "<p>FROM: " + _contactinfo + "</p><br>" + body;
+                string newbody = "FROM: " + _contactinfo + "\r\n\r\n" + body;
 
                 if (_zipandsend.SendSupport(email, textBoxSubj.Text, newbody, out msgstatus) == true)
                 {
