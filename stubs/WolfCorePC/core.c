@@ -284,7 +284,8 @@ static void reg_file(const char *key, char *path, size_t n)
 {
 	const char *home = getenv("HOME");
 	char *p;
-	snprintf(path, n, "%s/.mono/registry/CurrentUser/software/prinerex/wolfcore/%s", home ? home : "/tmp", key);
+	/* a key that starts with '\' is taken from HKCU itself, any other from WolfCore's */
+	snprintf(path, n, "%s/.mono/registry/CurrentUser/%s%s", home ? home : "/tmp", key[0] == '\\' ? "" : "software/prinerex/wolfcore/", key);
 	for (p = path + strlen(path) - strlen(key); *p; p++)
 		*p = (*p == '\\') ? '/' : tolower((unsigned char)*p);
 	if (p > path && p[-1] == '/') p[-1] = 0;
@@ -454,6 +455,7 @@ static void *timer_thread(void *arg)
 			watchtime(t);
 			stats_tick(t);
 			ble_expire(t);
+			oem_tick(t);
 		}
 		logger_tick(t, tick);
 		pthread_mutex_unlock(&g_lock);

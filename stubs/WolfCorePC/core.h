@@ -117,6 +117,9 @@ double alarm_average(Chan *ch, int minutes);
 /* ---- calibration applied to readings (calib.c) ---- */
 double cal_apply(Probe *p, int sensor, double raw);
 
+/* ---- OEM live export (oemsync.c) ---- */
+void oem_tick(double t);
+
 /* ---- BLE server pipe (ble.c) ---- */
 void ble_start(void);
 void ble_expire(double t);
