@@ -209,7 +209,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 
                 // The file name encodes the menu colour and the brightness, e.g. Gray and Dark
                 // give CUSTOM_C3C3C3_dark.bmp.
-                string dest = paths.ThemeFolder + "CUSTOM_";
+                string dest = paths.ThemeFolder.Replace('\\', Path.DirectorySeparatorChar) + "CUSTOM_";
 
                 string[] sa = new string[2] { "Light", "Dark" };
                 int res = WolfMessageBox.DisplayGenericCombo(this,

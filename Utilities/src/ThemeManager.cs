@@ -111,7 +111,8 @@ namespace com.PrineRex.Utilities
 		}
 
 		/// <summary>
-		/// The theme pictures of the install folder (Themes\) and the user's (imported) ones.
+		/// The theme pictures of the install folder (Themes\) and the user's (imported) ones, as
+		/// paths that System.Drawing opens (the form SelectTheme stores an import in).
 		/// </summary>
 		public IEnumerable<string> AvailableThemePaths()
 		{
@@ -121,7 +122,7 @@ namespace com.PrineRex.Utilities
 			{
 				if (Directory.Exists(folder))
 				{
-					paths.AddRange(Directory.GetFiles(folder, "*.bmp"));
+					paths.AddRange(Directory.GetFiles(folder.Replace('\\', Path.DirectorySeparatorChar), "*.bmp"));
 				}
 			}
 			return paths;
