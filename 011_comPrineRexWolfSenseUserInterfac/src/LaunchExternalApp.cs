@@ -80,8 +80,9 @@ namespace com.PrineRex.WolfSenseUserInterface
                     }
                     // Plain concatenation, so the relative module paths resolve only if
                     // ApplicationFolder ends with a separator.
-                    proc.StartInfo.FileName = drive + filename;
-                    proc.StartInfo.WorkingDirectory = folder;
+                    // Separators as the system has them: a process start does not map '\'.
+                    proc.StartInfo.FileName = (drive + filename).Replace('\\', System.IO.Path.DirectorySeparatorChar);
+                    proc.StartInfo.WorkingDirectory = folder.Replace('\\', System.IO.Path.DirectorySeparatorChar);
 
                     bool result = proc.Start();
                     // With wait set, the calling thread blocks until the helper exits.
