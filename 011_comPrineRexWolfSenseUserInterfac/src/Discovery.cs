@@ -305,7 +305,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 				                ps.UseShellExecute = false;
 				                if (!bles.EndsWith(@"\")) bles += @"\";
 				                bles += "WolfSenseBLEServer.exe";
-				                ps.FileName = bles;
+				                ps.FileName = bles.Replace('\\', System.IO.Path.DirectorySeparatorChar);
 				                ps.WindowStyle = ProcessWindowStyle.Normal;
 
 				                System.Diagnostics.Process.Start(ps);
@@ -323,7 +323,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 				                        ProcessStartInfo ps = new ProcessStartInfo();
 				                        ps.CreateNoWindow = false;
 				                        ps.UseShellExecute = false;
-				                        ps.FileName = bles;
+				                        ps.FileName = bles.Replace('\\', System.IO.Path.DirectorySeparatorChar);
 				                        ps.WindowStyle = ProcessWindowStyle.Normal;
 				                        System.Diagnostics.Process.Start(ps);
 				                        Application.DoEvents();

@@ -79,9 +79,10 @@ namespace com.PrineRex.WolfSenseUserInterface
                         proc.StartInfo.Arguments = arguments;
                     }
                     // Plain concatenation, so the relative module paths resolve only if
-                    // ApplicationFolder ends with a separator.
-                    proc.StartInfo.FileName = drive + filename;
-                    proc.StartInfo.WorkingDirectory = folder;
+                    // ApplicationFolder ends with a separator; a process start takes this
+                    // system's separator.
+                    proc.StartInfo.FileName = (drive + filename).Replace('\\', System.IO.Path.DirectorySeparatorChar);
+                    proc.StartInfo.WorkingDirectory = folder.Replace('\\', System.IO.Path.DirectorySeparatorChar);
 
                     bool result = proc.Start();
                     // With wait set, the calling thread blocks until the helper exits.

@@ -60,12 +60,11 @@ public class NotesEditor
 		if(pathextension.Length==0) //Maybe a tiny error here. Location name has a decimal valued number in it.
 			path = path+ditch+Notes.GetExtension(_notetype);
 			
-		// A location path is lowercased and every ".loc" is replaced by the note type's extension,
-		// so the note file sits beside the location file.
+		// A location path gets the note type's extension in place of its own, so the note file
+		// sits beside the location file.
 		if(pathextension.IndexOf("loc")>=0) //If _path is a location file... then set the extension to what it should be depending on the note type
 		{
-			path = path.ToLower();
-			path = path.Replace(".loc", "."+Notes.GetExtension(_notetype));
+			path = Path.ChangeExtension(path, Notes.GetExtension(_notetype));
 		}
 		_path = path;
 		if(_errorlog!=null)

@@ -146,7 +146,7 @@ namespace com.PrineRex.Utilities
 			{
 				root += "\\";
 			}
-			string folder = root + name + "\\";
+			string folder = root + name + Path.DirectorySeparatorChar;
 			if (clean)
 			{
 				FileRelated.DestroyAll(folder, false);

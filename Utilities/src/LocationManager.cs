@@ -132,7 +132,7 @@ namespace com.PrineRex.Utilities
 		/// </summary>
 		public static bool CreateOutdoorAirFile(string locpath, out string outdoorfile)
 		{
-			outdoorfile = Path.Combine(Path.GetDirectoryName(locpath), "Outdoor Air.loc");
+			outdoorfile = DirectoryRelated.GetPath(locpath) + "Outdoor Air.loc";
 			return CreateEmptyLocation(outdoorfile);
 		}
 
@@ -150,7 +150,7 @@ namespace com.PrineRex.Utilities
 			{
 				string dir = Path.GetDirectoryName(locpath);
 				string oldname = Path.GetFileNameWithoutExtension(locpath);
-				string newpath = Path.Combine(dir, newname + ".loc");
+				string newpath = DirectoryRelated.GetPath(locpath) + newname + ".loc";
 				if (File.Exists(newpath) || !File.Exists(locpath))
 				{
 					return null;

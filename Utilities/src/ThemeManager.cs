@@ -30,7 +30,7 @@ namespace com.PrineRex.Utilities
 		/// </summary>
 		public string LiveBackground
 		{
-			get { return (string)_registry.GetRegistryItem("livebackground", ""); }
+			get { return ((string)_registry.GetRegistryItem("livebackground", "")).Replace('\\', Path.DirectorySeparatorChar); }
 		}
 
 		public bool ThemeActive

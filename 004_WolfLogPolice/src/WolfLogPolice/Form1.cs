@@ -286,7 +286,7 @@ namespace WolfLogPolice
 						sinfo.UseShellExecute = false;
 						// ApplicationPath must end with a path separator, because the executable
 						// name is appended directly.
-						sinfo.FileName = sAppPath + "WolfSense.exe";						
+						sinfo.FileName = (sAppPath + "WolfSense.exe").Replace('\\', System.IO.Path.DirectorySeparatorChar);						
 						sinfo.WindowStyle = ProcessWindowStyle.Normal;
 						
 						Process wolfsense = Process.Start(sinfo);
@@ -401,7 +401,7 @@ namespace WolfLogPolice
 
 						sinfo.CreateNoWindow = false;
 						sinfo.UseShellExecute = false;
-                        sinfo.FileName = sAppPath + "BLEServer10\\WolfSenseBLEServer.exe";
+                        sinfo.FileName = (sAppPath + "BLEServer10\\WolfSenseBLEServer.exe").Replace('\\', System.IO.Path.DirectorySeparatorChar);
                         sinfo.WindowStyle = ProcessWindowStyle.Normal;
 						
 						Process wolfsense = Process.Start(sinfo);
