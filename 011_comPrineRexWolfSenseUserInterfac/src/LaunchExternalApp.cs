@@ -76,7 +76,9 @@ namespace com.PrineRex.WolfSenseUserInterface
                 {
                     if (arguments != null)
                     {
-                        proc.StartInfo.Arguments = arguments;
+                        // Quoted, so that the backslashes of a note path reach the helper under Mono too;
+                        // the helpers join their arguments.
+                        proc.StartInfo.Arguments = "\"" + arguments + "\"";
                     }
                     // Plain concatenation, so the relative module paths resolve only if
                     // ApplicationFolder ends with a separator; a process start takes this
