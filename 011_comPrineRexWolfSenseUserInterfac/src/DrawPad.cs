@@ -310,7 +310,8 @@ namespace com.PrineRex.WolfSenseUserInterface
             {
                 if (File.Exists(name))
                 {
-                    _bitmap = new Bitmap(name);
+                    // libgdiplus takes the path with this system's separator.
+                    _bitmap = new Bitmap(name.Replace('\\', Path.DirectorySeparatorChar));
                     System.Drawing.Image theimage = (System.Drawing.Image)_bitmap;
                     // Border and caption size, worked out as outer size minus client size; used to
                     // turn a screen size into a client size and back.

@@ -39,8 +39,8 @@ namespace com.PrineRex.WolfSenseUserInterface
         }
         /// <summary>
         /// The file is read as UTF-16 (Encoding.Unicode) and written back the same way. Any failure
-        /// to read leaves the editor read-only with no file name, so OK then just closes. A file
-        /// with the read-only attribute can be viewed but not saved.
+        /// to read leaves the editor read-only with no file name, so OK then just closes. A file that
+        /// is there with the read-only attribute can be viewed but not saved.
         /// </summary>
         public TextEdit(string caption, string filename)
         {
@@ -52,7 +52,7 @@ namespace com.PrineRex.WolfSenseUserInterface
             {
                 this.Value = FileRelated.ReadTextFromFile(filename, Encoding.Unicode);
                 FileInfo file = new FileInfo(filename);
-                if ((file.Attributes & FileAttributes.ReadOnly) == FileAttributes.ReadOnly)
+                if (file.Exists && (file.Attributes & FileAttributes.ReadOnly) == FileAttributes.ReadOnly)
                 {
                     _readonly = true;
                 }
