@@ -897,7 +897,8 @@ namespace com.PrineRex.WolfSenseUserInterface {
 			if (ff == null || ff.Length == 0) {
 				return path;
 			}
-			return ff[0];
+			// In the folder's own form: under Mono the found name comes back after a '/'.
+			return DirectoryRelated.GetPath(path) + System.IO.Path.GetFileName(ff[0]);
 		}
 
 		/// <summary>
