@@ -114,9 +114,12 @@ namespace com.PrineRex.Utilities
 			get { return ApplicationFolder + "WolfFlow\\"; }
 		}
 
+		/// <summary>
+		/// The user's imported wallpapers; made when asked for, as the import copies into it.
+		/// </summary>
 		public string ThemeFolder
 		{
-			get { return SettingsFolder + "Themes\\"; }
+			get { DirectoryRelated.CreateDirectory(SettingsFolder + "Themes\\"); return SettingsFolder + "Themes\\"; }
 		}
 
 		public string DefaultRegistryBackupFile
