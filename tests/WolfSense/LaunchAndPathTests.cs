@@ -1,0 +1,106 @@
+using System;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Text;
+using System.Threading;
+using com.PrineRex.Utilities;
+using com.PrineRex.WolfSenseUserInterface;
+using Xunit;
+using static WolfSense.Tests.TestSupport;
+
+namespace WolfSense.Tests.WolfSense
+{
+    /// <summary>
+    /// Paths the main program builds the Windows way, where Mono does not map them: the start of
+    /// a companion program, a note beside its location, pictures, and locations handed back.
+    /// </summary>
+    public class LaunchAndPathTests
+    {
+        /// <summary>A location as the program names it: the site root, then "Site1\Location1.loc".</summary>
+        private static string NewLocation(out string root)
+        {
+            root = NewFolder();
+            Directory.CreateDirectory(root + "Site1");
+            File.WriteAllText(root + "Site1/Location1.loc", "");
+            return root + "Site1\\Location1.loc";
+        }
+
+        [Fact]
+        public void AnAudioNoteStartsTheRecorderInTheInstallFolderWithTheLocation()
+        {
+            string loc = NewLocation(out string root);
+            string app = NewFolder();
+            WolfRegistry application = new WolfRegistry("Application");
+            string installed = (string)application.GetRegistryItem("ApplicationPath", "");
+            new WolfPaths().ApplicationFolder = app.TrimEnd('/');
+            string recorder = app + "modules/audio/CSAudioModulePC.exe";
+            Directory.CreateDirectory(Path.GetDirectoryName(recorder));
+            File.WriteAllText(recorder, "#!/bin/sh\npwd > \"$0.ran\"\necho \"$@\" >> \"$0.ran\"\n");
+            Process.Start("chmod", "+x \"" + recorder + "\"").WaitForExit();
+
+            bool started = new NotesEditor(loc, Notes.NoteType.AudioNote, null).Create();
+            application.WriteRegistryItem("ApplicationPath", installed);
+            Assert.True(started);
+            for (int i = 0; i < 50 && !File.Exists(recorder + ".ran"); i++)
+            {
+                Thread.Sleep(100);
+            }
+            Thread.Sleep(200);
+            string[] ran = File.ReadAllLines(recorder + ".ran");
+            Assert.Equal(app.TrimEnd('/'), ran[0]);
+            Assert.Equal(root + "Site1\\Location1.wav", ran[1]);
+        }
+
+        [Fact]
+        public void AnEventNoteIsWrittenBesideItsLocation()
+        {
+            string loc = NewLocation(out string root);
+            new NotesEditor(loc, Notes.NoteType.EventNote, null).AutoAddEvent(DateTime.Now, "Door opened");
+            Assert.Contains("Door opened", File.ReadAllText(root + "Site1/Location1.evt"));
+        }
+
+        [Fact]
+        public void ANewTextNoteIsSaved()
+        {
+            string loc = NewLocation(out string root);
+            string note = root + "Site1\\Location1.txt";
+            using (TextEdit editor = new TextEdit("Text Note: Location1", note))
+            {
+                editor.Value = "Damp corner";
+                Raise(editor, "buttonOK_Click");
+            }
+            Assert.Equal("Damp corner", File.ReadAllText(root + "Site1/Location1.txt", Encoding.Unicode));
+        }
+
+        [Fact]
+        public void OutdoorAirAndARenameComeBackInTheFormOfTheLocationGiven()
+        {
+            NewLocation(out string root);
+            Assert.True(LocationManager.CreateOutdoorAirFile(root + "Site1\\xxx.loc", out string outdoor));
+            Assert.Equal(root + "Site1\\Outdoor Air.loc", outdoor);
+            Assert.Equal(root + "Site1\\Porch.loc", LocationManager.RenameLocation(outdoor, "Porch"));
+            Assert.True(File.Exists(root + "Site1/Porch.loc"));
+        }
+
+        [Fact]
+        public void TempPicturesAndTheWallpaperReachGdiPlus()
+        {
+            string drawing = DirectoryRelated.MakeTempFile("pending.bmp", "PENDINGDRAW", true);
+            using (Bitmap b = new Bitmap(4, 4))
+            {
+                b.Save(drawing);
+            }
+            Assert.True(File.Exists(drawing));
+
+            string folder = NewFolder();
+            File.Copy(drawing, folder + "CUSTOM_FFFFFF_light.bmp");
+            new WolfRegistry("Themes").WriteRegistryItem("livebackground", folder.TrimEnd('/') + "\\CUSTOM_FFFFFF_light.bmp");
+            using (Bitmap wallpaper = new Bitmap(new ThemeManager().LiveBackground))
+            {
+                Assert.Equal(4, wallpaper.Width);
+            }
+            new WolfRegistry("Themes").WriteRegistryItem("livebackground", "");
+        }
+    }
+}
