@@ -76,11 +76,13 @@ namespace com.PrineRex.WolfSenseUserInterface
                 {
                     if (arguments != null)
                     {
-                        proc.StartInfo.Arguments = arguments;
+                        // Quoted, so that the backslashes of a note path reach the helper under Mono too;
+                        // the helpers join their arguments.
+                        proc.StartInfo.Arguments = "\"" + arguments + "\"";
                     }
                     // Plain concatenation, so the relative module paths resolve only if
-                    // ApplicationFolder ends with a separator.
-                    // Separators as the system has them: a process start does not map '\'.
+                    // ApplicationFolder ends with a separator; a process start takes this
+                    // system's separator.
                     proc.StartInfo.FileName = (drive + filename).Replace('\\', System.IO.Path.DirectorySeparatorChar);
                     proc.StartInfo.WorkingDirectory = folder.Replace('\\', System.IO.Path.DirectorySeparatorChar);
 
