@@ -267,7 +267,7 @@ namespace WolfSense.Tests.WolfSense
             });
         }
 
-        [Fact(Skip = "The player starts once issue 17's LaunchExternalApp mend (this system's separator in FileName and WorkingDirectory) is merged.")]
+        [Fact]
         public void PlayingAVideoNoteStartsThePlayerWithTheVideosPath()
         {
             string player = new WolfPaths().ApplicationFolder.Replace('\\', '/') + "modules/player/wolfplayerpc.exe";
