@@ -527,7 +527,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 			// Launch a browser
 			if (_calibration.StandAloneMode)
 			{
-				Process.Start("https://help.example/on-board-video-help/");
+				ProgramControl.ShellOpen("https://help.example/on-board-video-help/");
 				return;
 			}
 			// Launch service app
@@ -556,7 +556,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 			}
 			else
             {
-				Process.Start("https://help.example/on-board-video-help/");
+				ProgramControl.ShellOpen("https://help.example/on-board-video-help/");
 			}
 		}
 

@@ -301,11 +301,7 @@ public class NotesEditor
 	{
 		try
 		{
-			Process aboutit = new Process();
-			aboutit.StartInfo.WorkingDirectory = DirectoryRelated.GetPath(_path);
-			aboutit.StartInfo.FileName = _path;
-			aboutit.StartInfo.CreateNoWindow=false;
-			aboutit.Start();
+			ProgramControl.ShellOpen(_path);
 			return true;
 		}
 		catch

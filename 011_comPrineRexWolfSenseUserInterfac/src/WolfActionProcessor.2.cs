@@ -613,7 +613,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 					if (WolfMessageBox.TryToDisplayMessage(_mainform, "Manuals and other documents are available on our on-line customer self-serve portal. A browser window will now be opened.", WolfMessageBox.GenericCaptions.Info, WolfMessageBox.MessageType.Info, WolfMessageBox.MessageButtons.CancelOK, "SHCUSTPORTAL") == DialogResult.Cancel) {
 						return FunctionStatus.UserAbort;
 					}
-					Process.Start("https://sensorvendor.example/customer-selfserve/");
+					ProgramControl.ShellOpen("https://sensorvendor.example/customer-selfserve/");
 					return FunctionStatus.OK;
                 }
                 else if (verb.CompareTo("getvideohelp") == 0)
@@ -621,7 +621,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 					if (WolfMessageBox.TryToDisplayMessage(_mainform, "Help Videos are available on our website. A browser window will now be opened.", WolfMessageBox.GenericCaptions.Info, WolfMessageBox.MessageType.Info, WolfMessageBox.MessageButtons.CancelOK, "SHVIDEOHELP") == DialogResult.Cancel) {
 						return FunctionStatus.UserAbort;
 					}
-					Process.Start("https://sensorvendor.example/help-videos/");
+					ProgramControl.ShellOpen("https://sensorvendor.example/help-videos/");
 					return FunctionStatus.OK;
                 }
                 else if (verb.CompareTo("changepassword") == 0)

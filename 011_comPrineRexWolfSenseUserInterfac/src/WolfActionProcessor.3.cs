@@ -698,7 +698,7 @@ namespace com.PrineRex.WolfSenseUserInterface {
                 if (ures == DialogResult.Cancel) {
                     return FunctionStatus.UserAbort;
                 }
-                System.Diagnostics.Process.Start("https://helpvideos.example/");
+                ProgramControl.ShellOpen("https://helpvideos.example/");
 
                 return FunctionStatus.OK;
             }

@@ -410,7 +410,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 			string path = GetSelectedPath();
 			if (path != null)
 			{	try
-				{	System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo() { UseShellExecute = true, FileName = path});
+				{	com.PrineRex.Utilities.ProgramControl.ShellOpen(path);
 				}
 				catch
 				{	_actionprocessor.WolfBar.SetErrorMessage("Unable to open document.");

@@ -53,6 +53,31 @@ namespace WolfSense.Tests.WolfSense
         }
 
         [Fact]
+        public void AFieldFormsEditorHandsTheFormToXdgOpen()
+        {
+            string loc = NewLocation(out string root);
+            File.WriteAllText(root + "Site1/Location1.rtf", "form");
+            string bin = NewFolder();
+            File.WriteAllText(bin + "xdg-open", "#!/bin/sh\necho \"$@\" > \"$0.ran\"\n");
+            Process.Start("chmod", "+x \"" + bin + "xdg-open\"").WaitForExit();
+            string path = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", bin + ":" + path);
+            try
+            {
+                Assert.True(new NotesEditor(root + "Site1\\Location1.rtf", Notes.NoteType.FormNote, null).Edit());
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", path);
+            }
+            for (int i = 0; i < 50 && !File.Exists(bin + "xdg-open.ran"); i++)
+            {
+                Thread.Sleep(100);
+            }
+            Assert.Equal(root + "Site1/Location1.rtf", File.ReadAllText(bin + "xdg-open.ran").Trim());
+        }
+
+        [Fact]
         public void AnEventNoteIsWrittenBesideItsLocation()
         {
             string loc = NewLocation(out string root);
