@@ -346,6 +346,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                     {
                         _livegraph = new LiveGraph ();
                         _livegraph.WolfBar = _wolfbar;
+                        panelWindows.Controls.Add (_livegraph);
                         _livegraph.ContainerPanel = panelWindows;
                         _livegraph.ControlBackgroundColor = white;
                         _livegraph.DevicePlatform = platform;
@@ -354,7 +355,6 @@ namespace com.PrineRex.WolfSenseUserInterface
                         _livegraph.Active = false;
                         _livegraph.MainWindowForm = mainform;
                         _livegraph.Settings = _wolfsettings;
-                        panelWindows.Controls.Add (_livegraph);
                         _livegraph.Dock = DockStyle.Fill;
                         _windowcontrol.AddWindow (button, _livegraph);
                     }

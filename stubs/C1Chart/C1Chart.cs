@@ -2,8 +2,9 @@
 // builds in code and 012's Form1 places from its designer. Only the members those callers use.
 // It draws with System.Drawing: the header and footer texts, the plot area inside the margins,
 // both axes with their annotations and titles, and every series of the chart groups as lines
-// (or points) over their X values, which for dates run over time. The designer's property bag is
-// kept as given.
+// (or points) over their X values, which for dates run over time. A value equal to the chart's
+// hole value (float.MaxValue, the real chart's default) is left out of the range and the points,
+// and the line breaks there. The designer's property bag is kept as given.
 namespace C1.Win.C1Chart
 {
     using System;
@@ -15,6 +16,8 @@ namespace C1.Win.C1Chart
     public class C1Chart : Control, ISupportInitialize
     {
         private const int Ticks = 4;
+
+        private const double Hole = float.MaxValue;
 
         private bool repaint = true;
 
@@ -169,12 +172,17 @@ namespace C1.Win.C1Chart
                 ChartGroup cg = this.ChartGroups[group];
                 foreach (ChartDataSeries series in cg.ChartData.SeriesList)
                 {
-                    PointF[] points = new PointF[series.Count];
-                    for (int i = 0; i < points.Length; i++)
+                    var points = new System.Collections.Generic.List<PointF>();
+                    for (int i = 0; i <= series.Count; i++)
                     {
-                        points[i] = new PointF(px(series.X.Values[i]), py(series.Y.Values[i]));
+                        if (i < series.Count && series.X.Values[i] != Hole && series.Y.Values[i] != Hole)
+                        {
+                            points.Add(new PointF(px(series.X.Values[i]), py(series.Y.Values[i])));
+                            continue;
+                        }
+                        this.DrawSeries(g, cg, series, points.ToArray());
+                        points.Clear();
                     }
-                    this.DrawSeries(g, cg, series, points);
                 }
             }
             g.Restore(clip);
@@ -218,7 +226,7 @@ namespace C1.Win.C1Chart
             }
         }
 
-        /// <summary>The smallest and largest X (or Y) value over every series; 0 to 1 when none.</summary>
+        /// <summary>The smallest and largest X (or Y) value but holes over every series; 0 to 1 when none.</summary>
         private void Range(bool x, out double min, out double max)
         {
             min = double.MaxValue;
@@ -230,6 +238,10 @@ namespace C1.Win.C1Chart
                     double[] values = x ? series.X.Values : series.Y.Values;
                     for (int i = 0; i < series.Count; i++)
                     {
+                        if (values[i] == Hole)
+                        {
+                            continue;
+                        }
                         min = Math.Min(min, values[i]);
                         max = Math.Max(max, values[i]);
                     }

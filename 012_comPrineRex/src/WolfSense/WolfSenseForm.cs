@@ -76,11 +76,14 @@ namespace com.PrineRex.WolfSense
 
         /// <summary>
         /// The main window fills the panels, sized by now, and runs its threads, which call
-        /// Invoke on this form: its handle comes first.
+        /// Invoke on this form: its handle comes first. So does the tabs panel's: under Mono a
+        /// tab that makes its window while built (the graph draws then) and is hidden is not
+        /// moved into a parent window made later.
         /// </summary>
         private void StartMainWindow()
         {
             CreateHandle();
+            IntPtr tabs = panelWindows.Handle;
             _mainwindow = new WolfSenseMainWindow(this, Platform.Desktop, panelWindows, panelWolfBar);
             _mainwindow.SetMenuEvent(new ActivateMenuHandler(MainWindow_ActivateMenu));
 
