@@ -79,7 +79,6 @@ typedef struct {
 	double logsum; int logn;   /* samples since the last log row */
 	double minsum[480]; int minn[480]; int minidx; double mincur; int mincurn;   /* alarm averages */
 	double smin, smax, ssum; int sn;      /* statistics since the last reset, channel's unit */
-	double amin, amax, asum; int an;      /* the last whole auto-average interval */
 } Chan;
 
 typedef struct {

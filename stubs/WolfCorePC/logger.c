@@ -3,7 +3,8 @@
  * snapshots and user averages appended to a location's .loc file in the form written at the top
  * of Utilities/src/Location.cs, the review copy, the always-log (WolfSafe) file that
  * 011/AlwaysLogRecovery.cs reads, free memory, and the minimum, maximum and average per channel
- * (StatisticsDecode and StatisticsAlarmDecode forms).
+ * (StatisticsDecode and StatisticsAlarmDecode forms) of the samples taken: one at each
+ * AddToAverages, and one each interval while auto averages run.
  */
 #define _GNU_SOURCE
 #include "core.h"
@@ -218,16 +219,29 @@ static void always_log(double t)
 
 /* ---------------------------------------------------------------- per second */
 
+/* 1 while a probe of an enabled channel stabilises (not bypassed): timed rows wait for it. */
+static int stabilizing(double t)
+{
+	int i, j, stab;
+	for (i = 0; i < g_nprobes; i++)
+		for (j = 0; j < g_probes[i].nch; j++)
+			if (g_probes[i].ch[j].enabled) {
+				chan_value(&g_probes[i], j, t, &stab);
+				if (stab) return 1;
+			}
+	return 0;
+}
+
 void logger_tick(double t, int newsecond)
 {
-	int i, j;
-	for (i = 0; i < g_nprobes && L.logging && newsecond; i++)
+	int i, j, hold = L.logging && stabilizing(t);
+	for (i = 0; i < g_nprobes && L.logging && !hold && newsecond; i++)
 		for (j = 0; j < g_probes[i].nch; j++)
 			if (g_probes[i].ch[j].enabled) {
 				g_probes[i].ch[j].logsum += chan_value(&g_probes[i], j, t, NULL);
 				g_probes[i].ch[j].logn++;
 			}
-	if (L.logging && t >= L.next) {
+	if (L.logging && !hold && t >= L.next) {
 		if (!write_row(L.location, L.first, t, L.cols, L.ncols, L.average)) {
 			L.logging = 0;
 			L.error = 1;
@@ -254,10 +268,8 @@ void stats_tick(double t)
 			}
 			ch->mincur += chan_base_value(&g_probes[i], j, t);
 			ch->mincurn++;
-			if (A.on && t >= A.start + A.interval) {
-				ch->amin = ch->smin; ch->amax = ch->smax; ch->asum = ch->ssum; ch->an = ch->sn;
-				ch->sn = 0;
-			}
+			if (A.on && t >= A.start + A.interval && ch->enabled)
+				stats_sample(&g_probes[i], j, chan_value(&g_probes[i], j, t, NULL));
 		}
 	lastminute = minute;
 	if (A.on && t >= A.start + A.interval) A.start = t;
@@ -295,7 +307,6 @@ void stats_unit_changed(Probe *p, int i, int from, int to)
 		convert(ch->sensor, from, to, ch->smin, &ch->smin);
 		convert(ch->sensor, from, to, ch->smax, &ch->smax);
 	}
-	ch->an = 0;
 }
 
 /* ---------------------------------------------------------------- commands */
@@ -317,7 +328,8 @@ int logger_command(Cmd *c, Reply *r)
 		L.error = 0;
 		L.state[0] = 0;
 		L.next = t + L.interval;
-		if (!write_row(L.location, L.first, t, L.cols, L.ncols, 0)) { L.logging = 0; rerr(r, "Can not write %s", loc); }
+		if (stabilizing(t)) L.next = t;   /* the first row comes once the probes are stable */
+		else if (!write_row(L.location, L.first, t, L.cols, L.ncols, 0)) { L.logging = 0; rerr(r, "Can not write %s", loc); }
 		else fmt_time(L.lastlog, sizeof L.lastlog, t, "%Y-%m-%d %H:%M:%S");
 	} else if (!strcasecmp(m, "StopLog")) L.logging = 0;
 	else if (!strcasecmp(m, "SnapShotLog")) log_row_now(r, loc, pbool(c, "average", 0));
@@ -386,14 +398,13 @@ int stats_command(Cmd *c, Reply *r)
 		for (i = 0; i < g_nprobes; i++)
 			for (j = 0; j < g_probes[i].nch; j++) {
 				Chan *ch = &g_probes[i].ch[j];
-				int whole = A.on && ch->an > 0, n = whole ? ch->an : ch->sn, d = chan_decimals(ch) + 1;
+				int n = ch->sn, d = chan_decimals(ch) + 1;
 				if (!ch->enabled || n == 0) continue;
 				if (n > count) count = n;
 				bput(&b, "<STAT parameter=\"");
 				bxml(&b, chan_name(ch));
 				bprintf(&b, "\" unit=\"%s\" probeid=\"%d\" sensor=\"%d\" min=\"%.*f\" max=\"%.*f\" average=\"%.*f\" />", unit_name(ch->unit),
-					g_probes[i].id, ch->sensor, d, whole ? ch->amin : ch->smin, d, whole ? ch->amax : ch->smax, d,
-					(whole ? ch->asum : ch->ssum) / n);
+					g_probes[i].id, ch->sensor, d, ch->smin, d, ch->smax, d, ch->ssum / n);
 			}
 		bprintf(&r->st, "<STATISTICS count=\"%d\" error=\"%s\">", count, count ? "" : "No readings taken yet.");
 		if (b.n) bput(&r->st, b.s);
@@ -401,7 +412,7 @@ int stats_command(Cmd *c, Reply *r)
 		bfree(&b);
 	} else if (!strcasecmp(m, "ResetAverages")) {
 		for (i = 0; i < g_nprobes; i++)
-			for (j = 0; j < g_probes[i].nch; j++) g_probes[i].ch[j].sn = g_probes[i].ch[j].an = 0;
+			for (j = 0; j < g_probes[i].nch; j++) g_probes[i].ch[j].sn = 0;
 		A.start = now_seconds();
 	} else if (!strcasecmp(m, "AddToAverages")) {
 		double t = now_seconds();

@@ -457,7 +457,6 @@ static char *readings(int full, int track)
 			}
 			bput(&alarms, alarm_code(p, j, t));
 			if (track) {
-				stats_sample(p, j, v);
 				g_order[n - 1][0] = p->id;
 				g_order[n - 1][1] = j;
 			}
