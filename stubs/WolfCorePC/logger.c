@@ -422,7 +422,12 @@ int stats_command(Cmd *c, Reply *r)
 	} else if (!strcasecmp(m, "SetAutoAverageTime") || !strcasecmp(m, "StartAutoAverages")) {
 		A.interval = pint(c, "interval", A.interval > 0 ? A.interval : 60);
 		if (A.interval < 1) A.interval = 1;
-		if (!strcasecmp(m, "StartAutoAverages")) { A.on = 1; A.start = now_seconds(); }
+		if (!strcasecmp(m, "StartAutoAverages")) {   /* the statistics of this run */
+			A.on = 1;
+			A.start = now_seconds();
+			for (i = 0; i < g_nprobes; i++)
+				for (j = 0; j < g_probes[i].nch; j++) g_probes[i].ch[j].sn = 0;
+		}
 	} else if (!strcasecmp(m, "StopAutoAverages")) A.on = 0;
 	else if (!strcasecmp(m, "GetAlarmAverages")) {
 		bput(&r->st, "<ALARMAVERAGES>");
