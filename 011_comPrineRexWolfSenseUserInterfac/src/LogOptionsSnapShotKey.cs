@@ -56,7 +56,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                 if (_settings.LoggerSettings.SnapShotKey == WolfLoggerSettings.SnapShotLogKey.EnterButton)
                     selidx = i;
             }
-            if(WolfSensePlatform.Platform == Platform.PC)
+            if(WolfSensePlatform.Platform == Platform.PC || WolfSensePlatform.Platform == Platform.Desktop)
             {
                 // On PC the combo lists two keys, and the DSII log button is offered separately
                 // through _dsiisnapenabled. That lets a laptop use a keyboard key and the probe

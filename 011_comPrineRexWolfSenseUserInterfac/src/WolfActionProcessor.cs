@@ -534,9 +534,9 @@ namespace com.PrineRex.WolfSenseUserInterface
                 else
                 {
                     AcceleratorKey key = null;
-                    if (_wolfsettings.LoggerSettings.SnapShotKey == WolfLoggerSettings.SnapShotLogKey.ControlLeftArrow)
+                    if (_wolfsettings.LoggerSettings.SnapShotKey == WolfLoggerSettings.SnapShotLogKey.ControlLeftArrow || _wolfsettings.LoggerSettings.SnapShotKey == WolfLoggerSettings.SnapShotLogKey.EnterButton)
                     { key = new AcceleratorKey((Keys)System.Windows.Forms.Keys.Return); }
-                    if (_wolfsettings.LoggerSettings.SnapShotKey == WolfLoggerSettings.SnapShotLogKey.ControlSpace)
+                    if (_wolfsettings.LoggerSettings.SnapShotKey == WolfLoggerSettings.SnapShotLogKey.ControlSpace || _wolfsettings.LoggerSettings.SnapShotKey == WolfLoggerSettings.SnapShotLogKey.SpaceBar)
                     { key = new AcceleratorKey((Keys)System.Windows.Forms.Keys.Space); }
                     _wolfsensemainwindow.RegisterSnapShotAccelerator(key);
                 }
