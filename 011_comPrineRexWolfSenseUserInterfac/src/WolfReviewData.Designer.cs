@@ -22,6 +22,7 @@ namespace com.PrineRex.WolfSenseUserInterface
             this.dataGrid = new System.Windows.Forms.DataGrid();
             this.panelText = new System.Windows.Forms.Panel();
             this.linkLabelRefresh = new System.Windows.Forms.LinkLabel();
+            this.linkLabelStats = new System.Windows.Forms.LinkLabel();
             this.linkLabelLocationName = new System.Windows.Forms.LinkLabel();
             this.panelStats = new System.Windows.Forms.Panel();
             this.labelStatsInfo = new System.Windows.Forms.Label();
@@ -61,6 +62,7 @@ namespace com.PrineRex.WolfSenseUserInterface
             // panelText
             // 
             this.panelText.Controls.Add(this.linkLabelRefresh);
+            this.panelText.Controls.Add(this.linkLabelStats);
             this.panelText.Controls.Add(this.linkLabelLocationName);
             this.panelText.Dock = System.Windows.Forms.DockStyle.Top;
             this.panelText.Location = new System.Drawing.Point(0, 0);
@@ -76,6 +78,16 @@ namespace com.PrineRex.WolfSenseUserInterface
             this.linkLabelRefresh.TabIndex = 4;
             this.linkLabelRefresh.Text = "Refresh";
             this.linkLabelRefresh.Click += new System.EventHandler(this.linkLabelRefresh_Click);
+            // 
+            // linkLabelStats
+            // 
+            this.linkLabelStats.Font = new System.Drawing.Font("Tahoma", 9F, System.Drawing.FontStyle.Underline);
+            this.linkLabelStats.Location = new System.Drawing.Point(133, 7);
+            this.linkLabelStats.Name = "linkLabelStats";
+            this.linkLabelStats.Size = new System.Drawing.Size(42, 20);
+            this.linkLabelStats.TabIndex = 5;
+            this.linkLabelStats.Text = "Stats";
+            this.linkLabelStats.Click += new System.EventHandler(this.linkLabelStats_Click);
             // 
             // linkLabelLocationName
             // 
@@ -132,6 +144,7 @@ namespace com.PrineRex.WolfSenseUserInterface
         private System.Windows.Forms.Panel panelStats;
         private System.Windows.Forms.DataGrid dataGrid;
         private System.Windows.Forms.LinkLabel linkLabelRefresh;
+        private System.Windows.Forms.LinkLabel linkLabelStats;
         private System.Windows.Forms.LinkLabel linkLabelLocationName;
         private System.Windows.Forms.Timer timerRefresh;
         private System.Windows.Forms.Label labelStatsInfo;

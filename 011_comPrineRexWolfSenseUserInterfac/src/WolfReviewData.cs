@@ -167,7 +167,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                 Size containersize = new Size(ps.Width, ps.Height - 20);
                 Size textpanelsize = new Size(ps.Width, 20);
                 panelText.Size = textpanelsize;
-                panelGrid.Size = new Size(ps.Width, ps.Height - 20);
+                panelGrid.Size = new Size(ps.Width, containersize.Height - textpanelsize.Height);
 
                 panelText.Dock = System.Windows.Forms.DockStyle.Top;
                 panelGrid.Dock = System.Windows.Forms.DockStyle.Bottom;
@@ -179,7 +179,9 @@ namespace com.PrineRex.WolfSenseUserInterface
                 // Worked example: a container 244 wide gives a link width of 154. Refresh then
                 // sits at x = 2 + 154 + 3 + 41 - 20 = 180.
                 int linkWidth = containersize.Width - 75 - 15;
-                linkLabelLocationName.Size = new Size(linkWidth, 14);
+                // The Stats link takes the last 45 px of the location link's width.
+                linkLabelLocationName.Size = new Size(linkWidth - 45, 14);
+                linkLabelStats.Location = new Point(2 + linkWidth - 42, 2);
 
                 point.Offset(linkWidth + 3, 0);
                 point.Offset(41, 0);
@@ -189,6 +191,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                 // Set up label/fonts
                 Font thefont = FontManager.GetSpecializedFont(8, FontStyle.Regular);
                 linkLabelRefresh.Font = thefont;
+                linkLabelStats.Font = thefont;
                 linkLabelLocationName.Font = thefont;
                 dataGrid.Font = thefont;
             }
@@ -623,6 +626,7 @@ namespace com.PrineRex.WolfSenseUserInterface
             // housekeeping
             linkLabelLocationName.Enabled = !_interfacelocked;
             linkLabelRefresh.Enabled = !_interfacelocked;
+            linkLabelStats.Enabled = !_interfacelocked;
             dataGrid.Enabled = !_interfacelocked;
         }
 
