@@ -235,6 +235,7 @@ static int stabilizing(double t)
 void logger_tick(double t, int newsecond)
 {
 	int i, j, hold = L.logging && stabilizing(t);
+	if (hold && L.next < t) L.next = t;   /* the row waits; the next one an interval after it */
 	for (i = 0; i < g_nprobes && L.logging && !hold && newsecond; i++)
 		for (j = 0; j < g_probes[i].nch; j++)
 			if (g_probes[i].ch[j].enabled) {
