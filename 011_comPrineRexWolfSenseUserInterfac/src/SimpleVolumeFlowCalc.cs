@@ -387,8 +387,8 @@ namespace com.PrineRex.WolfSenseUserInterface
 				_area = _area / 144;	// sqfoot
 			
 
-			// Only codes 6, 47 and 5 set a result. For codes 47 and 5 the area×velocity product is
-			// multiplied by 60.
+			// Only codes 6, 47 and 5 set a result. For code 47 the area×velocity product is
+			// multiplied by 60 (cfm); for code 5 (m³/s) by 1000 for L/s or by 3600 for m³/h.
 			if (_srcunitcode == 6)
 			{
 				_calcvolflow = (_area * avgvelocity );
@@ -399,7 +399,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 			}
 			if (_srcunitcode == 5)
 			{
-				_calcvolflow = (_area * avgvelocity * 60);
+				_calcvolflow = (_area * avgvelocity * (_targetunit == 12 ? 1000 : 3600));
 			}
 			
 			// now i have scfm
