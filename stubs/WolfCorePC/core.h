@@ -71,7 +71,7 @@ int units_of(int sensor, int *list, int max);
 typedef struct {
 	int sensor, base, unit, enabled, decimals;
 	int src;                /* derived reading: source channel + 1 */
-	double d1;              /* derived: area or factor */
+	double d1;              /* derived: area (m²) or factor */
 	char label[64];         /* user reading or derived name */
 	double value;           /* BLE or user value, in base unit */
 	int stabilizing;        /* BLE: the probe says so */

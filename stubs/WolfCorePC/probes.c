@@ -180,11 +180,8 @@ double chan_base_value(Probe *p, int i, double t)
 	if (ch->src) {
 		Chan *sc = &p->ch[ch->src - 1];
 		double sv = chan_base_value(p, ch->src - 1, t);
-		convert(sc->sensor, sc->base, sc->unit, sv, &sv);
-		if (ch->sensor != 7 && ch->sensor != 172) return sv * ch->d1;
-		if (sc->unit == 5) return sv * ch->d1;
-		convert(5, sc->unit, 6, sv, &sv);
-		return sv * ch->d1 / 2118.88;
+		convert(sc->sensor, sc->base, (ch->sensor == 7 || ch->sensor == 172) ? 5 : sc->unit, sv, &sv);   /* flow: m/s × the area in m² */
+		return sv * ch->d1;
 	}
 	if (p->ble || p->user) return ch->value;
 	w = 2 * M_PI * t / s->period;
@@ -667,7 +664,7 @@ static void derived(Cmd *c, Reply *r)
 	probe_add_chan(p, sensor, (sensor == 7 || sensor == 172) ? 11 : p->ch[src].unit);
 	p->ch[p->nch - 1].unit = pint(c, "unit", p->ch[p->nch - 1].unit);
 	p->ch[p->nch - 1].src = src + 1;
-	p->ch[p->nch - 1].d1 = pdbl(c, "d1", 1);
+	p->ch[p->nch - 1].d1 = pdbl(c, "d1", 1) * ((sensor == 7 || sensor == 172) && pint(c, "unit", -1) == 8 ? 0.09290304 : 1);   /* ft² given for cfm */
 	p->ch[p->nch - 1].decimals = pint(c, "decimal", 1);
 	if (sensor != 7 && sensor != 172) snprintf(p->ch[p->nch - 1].label, 64, "TVOC (%s x%g)", chan_short(&p->ch[src]), pdbl(c, "d1", 1));
 }
