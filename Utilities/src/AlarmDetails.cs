@@ -4,7 +4,7 @@ namespace com.PrineRex.Utilities
 {
 	/// <summary>
 	/// One alarm point of a sensor in a unit: which of the four points it is, how it is judged,
-	/// and the limit. Kept under HKCU\SOFTWARE\PrineRex\WolfSense20XX\AlarmSettings, one value
+	/// and the limit. Kept under HKCU\SOFTWARE\PrineRex\WolfSense20XX\Alarms, one value
 	/// pair per sensor, unit and point.
 	/// </summary>
 	public class AlarmDetails
@@ -35,7 +35,7 @@ namespace com.PrineRex.Utilities
 			public const int Hour8 = 3;
 		}
 
-		private const string RegistryKey = "SOFTWARE\\PrineRex\\WolfSense20XX\\AlarmSettings";
+		private const string RegistryKey = "SOFTWARE\\PrineRex\\WolfSense20XX\\Alarms";
 
 		public int Sensor = -1;
 		public int Unit = -1;
