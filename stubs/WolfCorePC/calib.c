@@ -26,7 +26,7 @@ typedef struct {
 static CalRec g_cal[MAXCAL], g_pending[MAXCH];
 static int g_ncal = 0, g_npending = 0, g_loaded = 0, g_calprobe = -1, g_raw = 0;
 
-static void cal_path(char *out, size_t n, int mk)
+void core_file(char *out, size_t n, const char *name, int mk)
 {
 	const char *home = getenv("HOME");
 	snprintf(out, n, "%s/.local/share/WolfCorePC", home ? home : "/tmp");
@@ -36,7 +36,8 @@ static void cal_path(char *out, size_t n, int mk)
 			if (*p == '/') { *p = 0; mkdir(out, 0755); *p = '/'; }
 		mkdir(out, 0755);
 	}
-	strncat(out, "/calibration.txt", n - strlen(out) - 1);
+	strncat(out, "/", n - strlen(out) - 1);
+	strncat(out, name, n - strlen(out) - 1);
 }
 
 static void cal_load(void)
@@ -46,7 +47,7 @@ static void cal_load(void)
 	CalRec c;
 	if (g_loaded) return;
 	g_loaded = 1;
-	cal_path(path, sizeof path, 0);
+	core_file(path, sizeof path, "calibration.txt", 0);
 	if (!(f = fopen(path, "r"))) return;
 	memset(&c, 0, sizeof c);
 	while (g_ncal < MAXCAL && fscanf(f, "%23s %d %d %d %lf %lf %lf %lf %lf %lf %ld", c.serial, &c.sensor, &c.stabtime, &c.npts,
@@ -55,20 +56,27 @@ static void cal_load(void)
 	fclose(f);
 }
 
-static void cal_save(void)
+void core_save(const char *name, void (*write)(FILE *f))
 {
 	char path[1024], tmp[1100];
 	FILE *f;
-	int i;
-	cal_path(path, sizeof path, 1);
+	core_file(path, sizeof path, name, 1);
 	snprintf(tmp, sizeof tmp, "%s.part", path);
 	if (!(f = fopen(tmp, "w"))) return;
-	for (i = 0; i < g_ncal; i++)
-		fprintf(f, "%s %d %d %d %.10g %.10g %.10g %.10g %.0f %.0f %ld\n", g_cal[i].serial, g_cal[i].sensor, g_cal[i].stabtime,
-			g_cal[i].npts, g_cal[i].sp[0], g_cal[i].err[0], g_cal[i].sp[1], g_cal[i].err[1], g_cal[i].lastcal, g_cal[i].factory, g_cal[i].gwserial);
+	write(f);
 	fclose(f);
 	rename(tmp, path);
 }
+
+static void cal_write(FILE *f)
+{
+	int i;
+	for (i = 0; i < g_ncal; i++)
+		fprintf(f, "%s %d %d %d %.10g %.10g %.10g %.10g %.0f %.0f %ld\n", g_cal[i].serial, g_cal[i].sensor, g_cal[i].stabtime,
+			g_cal[i].npts, g_cal[i].sp[0], g_cal[i].err[0], g_cal[i].sp[1], g_cal[i].err[1], g_cal[i].lastcal, g_cal[i].factory, g_cal[i].gwserial);
+}
+
+static void cal_save(void) { core_save("calibration.txt", cal_write); }
 
 /* The record of a serial and sensor; with make, a new one (factory date now) when missing. */
 static CalRec *cal_find(const char *serial, int sensor, int make)

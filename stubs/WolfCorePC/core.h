@@ -9,6 +9,7 @@
 
 #include <pthread.h>
 #include <stddef.h>
+#include <stdio.h>
 #include <time.h>
 
 /* ---- text buffer and reply (core.c) ---- */
@@ -116,6 +117,8 @@ double alarm_average(Chan *ch, int minutes);
 
 /* ---- calibration applied to readings (calib.c) ---- */
 double cal_apply(Probe *p, int sensor, double raw);
+void core_file(char *out, size_t n, const char *name, int mk);   /* $HOME/.local/share/WolfCorePC/<name>; mk makes the folder */
+void core_save(const char *name, void (*write)(FILE *f));        /* writes that file through <name>.part */
 
 /* ---- BLE server pipe (ble.c) ---- */
 void ble_start(void);

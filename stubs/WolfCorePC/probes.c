@@ -313,9 +313,30 @@ void probe_remove(Probe *p)
 
 #define MAXALARMS 64
 static struct { int sensor, unit, point, type; double value; } g_alarms[MAXALARMS];
-static int g_nalarms = 0;
+static int g_nalarms = -1;   /* -1 until read from alarms.txt, kept there as calibration is */
 static const char *g_pointname[] = { "", "Lo Alarm", "Hi Warning", "Lo Warning", "Hi Alarm" };
 static const char *g_pointcode[] = { "-", "LA", "HW", "LW", "HA" };
+
+static void alarms_load(void)
+{
+	char path[1024];
+	FILE *f;
+	if (g_nalarms >= 0) return;
+	g_nalarms = 0;
+	core_file(path, sizeof path, "alarms.txt", 0);
+	if (!(f = fopen(path, "r"))) return;
+	while (g_nalarms < MAXALARMS && fscanf(f, "%d %d %d %d %lf", &g_alarms[g_nalarms].sensor, &g_alarms[g_nalarms].unit,
+		&g_alarms[g_nalarms].point, &g_alarms[g_nalarms].type, &g_alarms[g_nalarms].value) == 5)
+		g_nalarms++;
+	fclose(f);
+}
+
+static void alarms_write(FILE *f)
+{
+	int a;
+	for (a = 0; a < g_nalarms; a++)
+		fprintf(f, "%d %d %d %d %.10g\n", g_alarms[a].sensor, g_alarms[a].unit, g_alarms[a].point, g_alarms[a].type, g_alarms[a].value);
+}
 
 /* The point tripped (1..4) or 0 for alarm a on channel i, with the value it judged. */
 static int alarm_tripped(int a, Probe *p, int i, double t, double *judged)
@@ -338,6 +359,7 @@ static const char *alarm_code(Probe *p, int i, double t)
 	static const int rank[] = { 0, 3, 2, 1, 4 };
 	int a, best = 0, pt;
 	double v;
+	alarms_load();
 	for (a = 0; a < g_nalarms; a++)
 		if ((pt = alarm_tripped(a, p, i, t, &v)) && rank[pt] > rank[best]) best = pt;
 	return g_pointcode[best];
@@ -348,6 +370,7 @@ static void alarm_report(Cmd *c, Reply *r)
 	int a, i, j, set = 0, tripped = 0, pid = pint(c, "probeid", -1), chn = pint(c, "channel", -1);
 	double t = now_seconds(), v;
 	Buf lines = { 0 };
+	alarms_load();
 	for (a = 0; a < g_nalarms; a++) {
 		if (g_alarms[a].type == 0) continue;
 		set++;
@@ -723,6 +746,7 @@ int probe_command(Cmd *c, Reply *r)
 		g_full = 1;
 	} else if (!strcasecmp(m, "SetAlarmPoint")) {
 		int s = pint(c, "sensor", -1), u = pint(c, "unit", -1), pt = pint(c, "channel", 1);
+		alarms_load();
 		for (i = 0; i < g_nalarms; i++)
 			if (g_alarms[i].sensor == s && g_alarms[i].unit == u && g_alarms[i].point == pt) break;
 		if (pt < 1 || pt > 4) { rerr(r, "No alarm point %d", pt); return 1; }
@@ -732,7 +756,11 @@ int probe_command(Cmd *c, Reply *r)
 		g_alarms[i].point = pt;
 		g_alarms[i].type = pint(c, "type", 0);
 		g_alarms[i].value = pdbl(c, "value", 0);
-	} else if (!strcasecmp(m, "ClearAllAlarms")) g_nalarms = 0;
+		core_save("alarms.txt", alarms_write);
+	} else if (!strcasecmp(m, "ClearAllAlarms")) {
+		g_nalarms = 0;
+		core_save("alarms.txt", alarms_write);
+	}
 	else if (!strcasecmp(m, "InitializeAlarms")) {
 		for (i = 0; i < g_nprobes; i++)
 			for (j = 0; j < g_probes[i].nch; j++) {
