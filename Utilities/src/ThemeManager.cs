@@ -82,7 +82,7 @@ namespace com.PrineRex.Utilities
 
 		public Color WarningColor
 		{
-			get { return Dark ? Color.Yellow : Color.Red; }
+			get { return Color.Orange; }
 		}
 
 		public Color AlarmColor
