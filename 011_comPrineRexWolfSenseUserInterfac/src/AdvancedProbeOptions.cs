@@ -42,6 +42,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 			// stays on (false), LOD clamping is bypassed (true).
 			this.checkBoxBypassClamp.Checked = registry.GetRegistryBool("bypasszeroclamping", false);
 			this.checkBoxBypassLODClamp.Checked = registry.GetRegistryBool("bypasslodclampingv2", true);
+			this.chkShowDSIINegs.Checked = registry.GetRegistryBool("noclampduringstabilization", false);
 
 			chkShowDSIINegs.Visible = true;
 		}
