@@ -344,11 +344,10 @@ namespace com.PrineRex.WolfSenseUserInterface
                 intunit = -1;
             }
 
-            // The error is shown but the method does not return, so the add still goes out with
-            // unit -1.
             if (intunit < 0)
             {
                 labelError.Text = "Please select a unit symbol.";
+                return;
             }
 
             // get decimals... (default is 0)
