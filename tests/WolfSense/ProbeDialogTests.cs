@@ -212,7 +212,8 @@ namespace WolfSense.Tests.WolfSense
                 On<AddAlarm>(f =>
                 {
                     AlarmEntry entry = Field<AlarmEntry>(f, row);
-                    Click(Field<CheckBox>(entry, "checkBoxEnabled"));
+                    if (!Field<CheckBox>(entry, "checkBoxEnabled").Checked) Click(Field<CheckBox>(entry, "checkBoxEnabled"));
+                    Field<ComboBox>(entry, "comboBox1").SelectedIndex = 0;
                     Field<TextBox>(entry, "textBoxVal").Text = value;
                     Field<Button>(f, "buttonOK").PerformClick();
                 }),
