@@ -9,6 +9,7 @@
 
 #include <pthread.h>
 #include <stddef.h>
+#include <stdio.h>
 #include <time.h>
 
 /* ---- text buffer and reply (core.c) ---- */
@@ -71,7 +72,7 @@ int units_of(int sensor, int *list, int max);
 typedef struct {
 	int sensor, base, unit, enabled, decimals;
 	int src;                /* derived reading: source channel + 1 */
-	double d1;              /* derived: area or factor */
+	double d1;              /* derived: area (m²) or factor */
 	char label[64];         /* user reading or derived name */
 	double value;           /* BLE or user value, in base unit */
 	int stabilizing;        /* BLE: the probe says so */
@@ -115,6 +116,8 @@ double alarm_average(Chan *ch, int minutes);
 
 /* ---- calibration applied to readings (calib.c) ---- */
 double cal_apply(Probe *p, int sensor, double raw);
+void core_file(char *out, size_t n, const char *name, int mk);   /* $HOME/.local/share/WolfCorePC/<name>; mk makes the folder */
+void core_save(const char *name, void (*write)(FILE *f));        /* writes that file through <name>.part */
 
 /* ---- OEM live export (oemsync.c) ---- */
 void oem_tick(double t);
