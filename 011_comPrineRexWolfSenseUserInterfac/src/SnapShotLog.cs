@@ -281,7 +281,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                 labelStatus.Text = "Snap Shot Log successfully recorded to '" + 
                     StringRelated.SensibleLocationName(_settings.LoggerSettings.LocationName) + "' at " + StringRelated.FormatDateTime(System.DateTime.Now) + optionalmessage;
 
-                _wolfactionprocessor.Execute("logger", "snapshotlog", "execute");
+                _wolfactionprocessor.Execute("logger", "snapshotlog", "checkandexecute");
 
                 // The success message stays up for 5 s, or 1 s when QuickFeedBack is set, before
                 // Quit closes the dialog.
