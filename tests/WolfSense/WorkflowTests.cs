@@ -69,6 +69,9 @@ namespace WolfSense.Tests.WolfSense
                     Pump(1000);
                     sites = actions.WolfSettings.LoggerSettings.RootSitePath;
                     left = Application.OpenForms.Cast<Form>().Where(o => o.Visible && o != form).Select(o => o.Text).ToArray();
+                    // The user clears the simulated probe: the core keeps its probes for the next start.
+                    steps.Add(Step<SimulateProbe>(d => { Field<Button>(d, "buttonClear").PerformClick(); d.Close(); }));
+                    actions.Execute("probe", "simulateprobe");
                     form.Close();
                     Pump(1000);
                 }
