@@ -429,9 +429,9 @@ namespace com.PrineRex.WolfSenseUserInterface
             }
 
 
-            // The default is unit code 6. If any air-velocity sensor is found, the unit code of
-            // the last one in the list replaces it, and if the probe query fails or throws, the
-            // default stays.
+            // The default is unit code 6. The unit code of the last air-velocity sensor in the
+            // list replaces it when it is one of the two that HoodCal computes cfm from (47, 6);
+            // if the probe query fails or throws, the default stays.
             int LastVelocityUnitPreference = 6;  //Ft/min
             try
             {
@@ -445,7 +445,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                         int asensornum = sensorNums[i];
                         int unitcode = pcd.UnitCodes[i];
 
-                        if (Sensors.IsAirVelocity(asensornum))
+                        if (Sensors.IsAirVelocity(asensornum) && (unitcode == UnitsLib.UTCFPM || unitcode == UnitsLib.UTFPM))
                         {
                             LastVelocityUnitPreference = unitcode;
                         }
