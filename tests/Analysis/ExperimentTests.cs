@@ -118,9 +118,12 @@ namespace WolfSense.Tests.Analysis
                     }
                     Pump(3000);
                     ap.Execute("probe", "bypassstabilization", null, null);
-                    Directory.CreateDirectory(MemoryManager.TheRootSiteFolder + "Site1");
-                    // The location chosen as SelectLocation chooses it.
-                    ap.WolfSettings.LoggerSettings.LocationName = MemoryManager.TheRootSiteFolder + "Site1\\Tests.loc";
+                    // The location chosen as SelectLocation chooses it, in a site of its own: the
+                    // notes monitor of an earlier test's window (never stopped) would refresh on
+                    // its closed window when files come and go in its site.
+                    string site = "Site" + Guid.NewGuid().ToString("N");
+                    Directory.CreateDirectory(MemoryManager.TheRootSiteFolder + site);
+                    ap.WolfSettings.LoggerSettings.LocationName = MemoryManager.TheRootSiteFolder + site + "\\Tests.loc";
                     timer.Start();
                     ap.GetType().GetMethod(method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(ap, null);
                     timer.Stop();
