@@ -181,6 +181,7 @@ namespace WolfSense.Tests.WolfSense
                     WolfActionProcessor actions = Field<WolfActionProcessor>(Field<WolfSenseMainWindow>(form, "_mainwindow"), "_wolfactions");
                     actions.Execute("probe", "simulateprobe");
                     Pump(4000);
+                    actions.Execute("probe.bypassstabilization");
 
                     // A log runs (stamped with the probes' tag and LogRecovery), then the program
                     // dies: the core's log is gone, LogRecovery stays.
