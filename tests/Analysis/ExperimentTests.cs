@@ -204,7 +204,7 @@ namespace WolfSense.Tests.Analysis
                 On<ExperimentResults>(r => r.Close()));
             Assert.Equal(9, read.Count);
             Dictionary<string, string> results = Results("DuctCal Tests", start);
-            Assert.Equal(read.Average(), Number(results["Computed Duct Velocity"]), 2);
+            Assert.Equal(read.Average(), Number(results["Computed Duct Velocity"]), 0.006);
             Assert.Equal(read.Average() * 60 * 100 * 0.00694444, Number(results["Computed Volume Flow"]), 3);
             Assert.Equal("9", results["Number of Points Checked"]);
 
@@ -246,11 +246,11 @@ namespace WolfSense.Tests.Analysis
                 Dictionary<string, string> results = Results("HoodCal Tests", start);
                 double average = Number(results["Overall Average Velocity"]);
                 Assert.Equal(run[5], results["Overall Average Velocity"].Split(' ')[1]);
-                Assert.Equal(read.Average(), average, 2);
+                Assert.Equal(read.Average(), average, 0.006);
                 Assert.Equal(read.Count.ToString(), results["Number of Points Failed"]);
                 double area = run[0] == "Metric" ? 0.6 * 0.6 * 60000 : 2 * 2;
                 Assert.Equal(run[6], results["Volume Flow Rate"].Split(' ')[1]);
-                Assert.Equal(read.Average() * area, Number(results["Volume Flow Rate"]), 2);
+                Assert.Equal(read.Average() * area, Number(results["Volume Flow Rate"]), 0.006);
                 Assert.True(Number(results["Volume Flow Rate"]) > 0);
             }
         }

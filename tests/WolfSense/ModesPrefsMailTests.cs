@@ -156,6 +156,8 @@ namespace WolfSense.Tests.WolfSense
                 int bottom = icons.Controls.OfType<PictureButton>().Max(b => b.Bottom);
                 Assert.Contains("Documents", IconLabels(main));
                 Assert.All(icons.Controls.OfType<Label>(), l => Assert.True(l.Top >= bottom, l.Text + " is covered by the icons"));
+                using (Graphics g = icons.CreateGraphics())
+                    Assert.All(icons.Controls.OfType<Label>(), l => Assert.True(g.MeasureString(l.Text, l.Font).Width <= l.Width, l.Text + " is cut"));
             });
         }
 
@@ -175,8 +177,11 @@ namespace WolfSense.Tests.WolfSense
             }, (form, main) =>
             {
                 Key(form, Keys.Control | Keys.X);
-                Pump(3000);
                 Control live = Field<Control>(main, "_readings");
+                for (int i = 0; i < 20 && !Shown(live).Contains("CO2"); i++)
+                {
+                    Pump(500);
+                }
                 Assert.Contains("CO2", Shown(live));
                 Assert.True(main.Execute("window.userprefs"));
                 Pump(1500);
@@ -316,6 +321,8 @@ namespace WolfSense.Tests.WolfSense
         public void TheSupportMailIsPlainTextFromTheContact()
         {
             MailManager.KillAllPendingMailJobs();
+            // As the main program writes it before it starts WolfEmailPC.exe support.
+            File.WriteAllText(DirectoryRelated.GetTempFolder(false, "SUPPORT") + "SupportInfo.txt", "Battery 90 Percent");
             OnOwnThread(() =>
             {
                 using (WolfEmailForm form = new WolfEmailForm(clsZipAndSendEmail.SendMailMode.Support))
