@@ -18,49 +18,6 @@ namespace WolfSense.Tests.WolfSense
     /// </summary>
     public class LocationsNotesTipsTests
     {
-        /// <summary>
-        /// The main window behind the registration check (as MainWindowTests builds it); user
-        /// runs on its timer while body runs.
-        /// </summary>
-        private static void InMainWindow(Action user, Action<WolfSenseForm, WolfSenseMainWindow> body)
-        {
-            string tmp = Environment.GetEnvironmentVariable("TMPDIR");
-            Environment.SetEnvironmentVariable("TMPDIR", NewFolder());
-            try
-            {
-                OnOwnThread(() =>
-                {
-                    WolfSenseForm form = MainWindowTests.StartRefused(dialog => { });
-                    StartTests.RunChecks();
-                    using (Timer timer = new Timer { Interval = 200 })
-                    {
-                        timer.Tick += (s, e) =>
-                        {
-                            Application.OpenForms.OfType<Welcome>().FirstOrDefault()?.Close();
-                            user();
-                        };
-                        timer.Start();
-                        Call(form, "StartMainWindow");
-                        form.Show();
-                        Pump(500);
-                        try
-                        {
-                            body(form, Field<WolfSenseMainWindow>(form, "_mainwindow"));
-                        }
-                        finally
-                        {
-                            form.Close();
-                            Pump(1000);
-                        }
-                    }
-                });
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("TMPDIR", tmp);
-            }
-        }
-
         private static T Find<T>(Control c) where T : Control
         {
             return c as T ?? c.Controls.Cast<Control>().Select(Find<T>).FirstOrDefault(x => x != null);
@@ -108,7 +65,7 @@ namespace WolfSense.Tests.WolfSense
         [Fact]
         public void WithAReadyProbeTheStatusBarShowsTheLocation()
         {
-            InMainWindow(() =>
+            MainWindowTests.BehindTheCheck(form =>
             {
                 SimulateProbe simulate = Application.OpenForms.OfType<SimulateProbe>().FirstOrDefault();
                 if (simulate != null)
@@ -232,7 +189,7 @@ namespace WolfSense.Tests.WolfSense
         {
             string[] listed = null;
             int ticks = 0;
-            InMainWindow(() =>
+            MainWindowTests.BehindTheCheck(form =>
             {
                 TVOCList list = Application.OpenForms.OfType<TVOCList>().FirstOrDefault();
                 // The list fills itself a moment after it opens.
@@ -253,7 +210,7 @@ namespace WolfSense.Tests.WolfSense
         [Fact]
         public void TheAppsTabShowsItsTilesAndATileRunsItsCommand()
         {
-            InMainWindow(() => { }, (form, main) =>
+            MainWindowTests.BehindTheCheck(form => { }, (form, main) =>
             {
                 WolfActionProcessor actions = Field<WolfActionProcessor>(main, "_wolfactions");
                 actions.Execute("window", "show", "Apps", null);

@@ -25,55 +25,37 @@ namespace WolfSense.Tests.WolfSense
         /// </summary>
         private static void OnMainWindow(Action<Form> answer, Action<WolfSenseForm, WolfSenseMainWindow, WolfSettings> body)
         {
-            string tmp = Environment.GetEnvironmentVariable("TMPDIR");
-            // The core looks for a BLE server's pipe in TMPDIR: none here.
-            Environment.SetEnvironmentVariable("TMPDIR", NewFolder());
-            OnOwnThread(() =>
+            MainWindowTests.BehindTheCheck(form =>
             {
-                WolfSenseForm form = MainWindowTests.StartRefused(dialog => { });
-                StartTests.RunChecks();
-                using (Timer user = new Timer { Interval = 200 })
+                SimulateProbe simulate = Application.OpenForms.OfType<SimulateProbe>().FirstOrDefault();
+                if (simulate != null)
                 {
-                    user.Tick += (s, e) =>
-                    {
-                        Application.OpenForms.OfType<Welcome>().FirstOrDefault()?.Close();
-                        SimulateProbe simulate = Application.OpenForms.OfType<SimulateProbe>().FirstOrDefault();
-                        if (simulate != null)
-                        {
-                            Field<Button>(simulate, "buttonClear").PerformClick();
-                            Field<Button>(simulate, "buttonAdd").PerformClick();
-                            Field<Button>(simulate, "buttonOK").PerformClick();
-                        }
-                        Form other = Application.OpenForms.Cast<Form>().LastOrDefault(f => f != form && f.Visible);
-                        if (other != null && simulate == null)
-                        {
-                            answer(other);
-                        }
-                    };
-                    user.Start();
-                    Call(form, "StartMainWindow");
-                    form.Show();
-                    Pump(500);
-                    WolfSenseMainWindow main = Field<WolfSenseMainWindow>(form, "_mainwindow");
-                    WolfSettings settings = Field<WolfSettings>(main, "_wolfsettings");
-                    settings.LoggerSettings.LocationName = NewFolder() + "Site.loc";
-                    Key(form, Keys.Control | Keys.X);
-                    Pump(2000);
-                    try
-                    {
-                        body(form, main, settings);
-                    }
-                    finally
-                    {
-                        WolfCoreProcessor core = Field<WolfActionProcessor>(main, "_wolfactions").WolfCoreProcessor;
-                        core.SafeFunctionCall("Logger", "StopLog", null);
-                        core.SafeFunctionCall("Statistics", "StopAutoAverages", null);
-                        form.Close();
-                        Pump(1000);
-                    }
+                    Field<Button>(simulate, "buttonClear").PerformClick();
+                    Field<Button>(simulate, "buttonAdd").PerformClick();
+                    Field<Button>(simulate, "buttonOK").PerformClick();
+                }
+                Form other = Application.OpenForms.Cast<Form>().LastOrDefault(f => f != form && f.Visible);
+                if (other != null && simulate == null)
+                {
+                    answer(other);
+                }
+            }, (form, main) =>
+            {
+                WolfSettings settings = Field<WolfSettings>(main, "_wolfsettings");
+                settings.LoggerSettings.LocationName = NewFolder() + "Site.loc";
+                Key(form, Keys.Control | Keys.X);
+                Pump(2000);
+                try
+                {
+                    body(form, main, settings);
+                }
+                finally
+                {
+                    WolfCoreProcessor core = Field<WolfActionProcessor>(main, "_wolfactions").WolfCoreProcessor;
+                    core.SafeFunctionCall("Logger", "StopLog", null);
+                    core.SafeFunctionCall("Statistics", "StopAutoAverages", null);
                 }
             });
-            Environment.SetEnvironmentVariable("TMPDIR", tmp);
         }
 
         private static void Key(WolfSenseForm form, Keys keys)

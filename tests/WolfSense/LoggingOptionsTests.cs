@@ -153,63 +153,51 @@ namespace WolfSense.Tests.WolfSense
         [Fact]
         public void CrashRecoveryRestartsTheLogInTheSameLocationWithNoDialog()
         {
-            string tmp = Environment.GetEnvironmentVariable("TMPDIR");
-            Environment.SetEnvironmentVariable("TMPDIR", NewFolder());
-            OnOwnThread(() =>
+            bool startdialog = false;
+            MainWindowTests.BehindTheCheck(form =>
             {
-                WolfSenseForm form = MainWindowTests.StartRefused(dialog => { });
-                bool startdialog = false;
-                WithUser(() =>
+                SimulateProbe simulate = Application.OpenForms.OfType<SimulateProbe>().FirstOrDefault();
+                if (simulate != null && simulate.Visible)
                 {
-                    Application.OpenForms.OfType<Welcome>().FirstOrDefault()?.Close();
-                    SimulateProbe simulate = Application.OpenForms.OfType<SimulateProbe>().FirstOrDefault();
-                    if (simulate != null && simulate.Visible)
-                    {
-                        Field<Button>(simulate, "buttonAdd").PerformClick();
-                        Field<Button>(simulate, "buttonOK").PerformClick();
-                    }
-                    StartLogger start = Application.OpenForms.OfType<StartLogger>().FirstOrDefault();
-                    if (start != null)
-                    {
-                        startdialog = true;
-                        start.Close();
-                    }
-                }, () =>
+                    Field<Button>(simulate, "buttonAdd").PerformClick();
+                    Field<Button>(simulate, "buttonOK").PerformClick();
+                }
+                StartLogger start = Application.OpenForms.OfType<StartLogger>().FirstOrDefault();
+                if (start != null)
                 {
-                    Call(form, "StartMainWindow");
-                    form.Show();
-                    WolfActionProcessor actions = Field<WolfActionProcessor>(Field<WolfSenseMainWindow>(form, "_mainwindow"), "_wolfactions");
-                    actions.Execute("probe", "simulateprobe");
-                    Pump(4000);
-                    actions.Execute("probe.bypassstabilization");
+                    startdialog = true;
+                    start.Close();
+                }
+            }, (form, main) =>
+            {
+                WolfActionProcessor actions = Field<WolfActionProcessor>(main, "_wolfactions");
+                actions.Execute("probe", "simulateprobe");
+                Pump(4000);
+                actions.Execute("probe.bypassstabilization");
 
-                    // A log runs (stamped with the probes' tag and LogRecovery), then the program
-                    // dies: the core's log is gone, LogRecovery stays.
-                    WolfSettings settings = Field<WolfSettings>(actions, "_wolfsettings");
-                    string location = NewFolder() + "Attic.loc";
-                    settings.LoggerSettings.LocationName = location;
-                    settings.LoggerSettings.LogIntervalTrend_Secs = 60;
-                    Assert.True(actions.Execute("logger.starttrendlog.noui"));
-                    Pump(4000);
-                    actions.WolfCoreProcessor.SafeFunctionCall("Logger", "StopLog");
-                    int rows = File.ReadAllLines(location).Length;
-                    Assert.Equal(1, new WolfRegistry("Logger").GetRegistryItem("LogRecovery", 0));
+                // A log runs (stamped with the probes' tag and LogRecovery), then the program
+                // dies: the core's log is gone, LogRecovery stays.
+                WolfSettings settings = Field<WolfSettings>(actions, "_wolfsettings");
+                string location = NewFolder() + "Attic.loc";
+                settings.LoggerSettings.LocationName = location;
+                settings.LoggerSettings.LogIntervalTrend_Secs = 60;
+                Assert.True(actions.Execute("logger.starttrendlog.noui"));
+                Pump(4000);
+                actions.WolfCoreProcessor.SafeFunctionCall("Logger", "StopLog");
+                int rows = File.ReadAllLines(location).Length;
+                Assert.Equal(1, new WolfRegistry("Logger").GetRegistryItem("LogRecovery", 0));
 
-                    // The recovery the restart schedules.
-                    Call(actions, "DoLoggerRecovery");
-                    Pump(4000);
-                    Response status = actions.WolfCoreProcessor.SafeFunctionCall("Logger", "GetStatus");
-                    Assert.Equal("logging", status.GetData("status"));
-                    Assert.Equal(location, status.GetData("location").Replace('\\', '/'));
-                    Assert.Equal(rows + 1, File.ReadAllLines(location).Length);
-                    actions.WolfCoreProcessor.SafeFunctionCall("Logger", "StopLog");
-                    new WolfRegistry("Logger").WriteRegistryItem("LogRecovery", 0);
-                    form.Close();
-                    Pump(1000);
-                });
-                Assert.False(startdialog);
+                // The recovery the restart schedules.
+                Call(actions, "DoLoggerRecovery");
+                Pump(4000);
+                Response status = actions.WolfCoreProcessor.SafeFunctionCall("Logger", "GetStatus");
+                Assert.Equal("logging", status.GetData("status"));
+                Assert.Equal(location, status.GetData("location").Replace('\\', '/'));
+                Assert.Equal(rows + 1, File.ReadAllLines(location).Length);
+                actions.WolfCoreProcessor.SafeFunctionCall("Logger", "StopLog");
+                new WolfRegistry("Logger").WriteRegistryItem("LogRecovery", 0);
             });
-            Environment.SetEnvironmentVariable("TMPDIR", tmp);
+            Assert.False(startdialog);
         }
     }
 }

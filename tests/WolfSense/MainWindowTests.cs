@@ -50,6 +50,52 @@ namespace WolfSense.Tests.WolfSense
             }
         }
 
+        /// <summary>
+        /// Runs body on a thread of its own with the main window built as WolfSenseForm builds it
+        /// after its splash, behind the refused registration, in a TMPDIR of its own (the core
+        /// looks for a BLE server's pipe there: none here). Every 200 ms the Welcome is closed and
+        /// user runs, while the window starts and body runs; the window is closed after body.
+        /// </summary>
+        public static void BehindTheCheck(Action<WolfSenseForm> user, Action<WolfSenseForm, WolfSenseMainWindow> body)
+        {
+            string tmp = Environment.GetEnvironmentVariable("TMPDIR");
+            Environment.SetEnvironmentVariable("TMPDIR", NewFolder());
+            try
+            {
+                OnOwnThread(() =>
+                {
+                    WolfSenseForm form = StartRefused(dialog => { });
+                    // The splash's checks before the registration, as a registered start runs them.
+                    Assert.Equal("SX611", StartTests.RunChecks());
+                    using (Timer timer = new Timer { Interval = 200 })
+                    {
+                        timer.Tick += (s, e) =>
+                        {
+                            Application.OpenForms.OfType<Welcome>().FirstOrDefault()?.Close();
+                            user(form);
+                        };
+                        timer.Start();
+                        Call(form, "StartMainWindow");
+                        form.Show();
+                        Pump(500);
+                        try
+                        {
+                            body(form, Field<WolfSenseMainWindow>(form, "_mainwindow"));
+                        }
+                        finally
+                        {
+                            form.Close();
+                            Pump(1000);
+                        }
+                    }
+                });
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("TMPDIR", tmp);
+            }
+        }
+
         /// <summary>The texts shown on the control and inside it.</summary>
         private static string Shown(Control c)
         {

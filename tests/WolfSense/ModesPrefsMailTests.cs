@@ -30,45 +30,23 @@ namespace WolfSense.Tests.WolfSense
         /// </summary>
         private static void InMainWindow(Func<Form, bool> user, Action<WolfSenseForm, WolfSenseMainWindow> body)
         {
-            string tmp = Environment.GetEnvironmentVariable("TMPDIR");
-            Environment.SetEnvironmentVariable("TMPDIR", NewFolder());
-            OnOwnThread(() =>
+            HashSet<Form> answered = new HashSet<Form>();
+            MainWindowTests.BehindTheCheck(form =>
             {
-                WolfSenseForm form = MainWindowTests.StartRefused(dialog => { });
-                Assert.Equal("SX611", StartTests.RunChecks());
-                HashSet<Form> answered = new HashSet<Form>();
-                using (Timer timer = new Timer { Interval = 200 })
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != form && f.Visible && !answered.Contains(f)).ToArray())
                 {
-                    timer.Tick += (s, e) =>
+                    if (f is SimulateProbe)
                     {
-                        foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != form && f.Visible && !answered.Contains(f)).ToArray())
-                        {
-                            if (f is Welcome)
-                            {
-                                f.Close();
-                            }
-                            else if (f is SimulateProbe)
-                            {
-                                answered.Add(f);
-                                Field<Button>(f, "buttonAdd").PerformClick();
-                                Field<Button>(f, "buttonOK").PerformClick();
-                            }
-                            else if (user(f))
-                            {
-                                answered.Add(f);
-                            }
-                        }
-                    };
-                    timer.Start();
-                    Call(form, "StartMainWindow");
-                    form.Show();
-                    Pump(500);
-                    body(form, Field<WolfSenseMainWindow>(form, "_mainwindow"));
-                    form.Close();
-                    Pump(1000);
+                        answered.Add(f);
+                        Field<Button>(f, "buttonAdd").PerformClick();
+                        Field<Button>(f, "buttonOK").PerformClick();
+                    }
+                    else if (user(f))
+                    {
+                        answered.Add(f);
+                    }
                 }
-            });
-            Environment.SetEnvironmentVariable("TMPDIR", tmp);
+            }, body);
         }
 
         /// <summary>Clicks the visible button of that text on the form; false when there is none.</summary>

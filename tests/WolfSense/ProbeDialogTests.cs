@@ -77,25 +77,12 @@ namespace WolfSense.Tests.WolfSense
         /// </summary>
         private static void BehindTheCheck(Action<WolfActionProcessor, WolfSenseMainWindow> job)
         {
-            string tmp = Environment.GetEnvironmentVariable("TMPDIR");
-            // The core looks for a BLE server's pipe in TMPDIR: none here.
-            Environment.SetEnvironmentVariable("TMPDIR", NewFolder());
+            WolfActionProcessor ap = null;
             try
             {
-                OnOwnThread(() =>
+                MainWindowTests.BehindTheCheck(form => { }, (form, main) =>
                 {
-                    WolfSenseForm form = MainWindowTests.StartRefused(dialog => { });
-                    StartTests.RunChecks();
-                    using (Timer welcome = new Timer { Interval = 200 })
-                    {
-                        welcome.Tick += (s, e) => Application.OpenForms.OfType<Welcome>().FirstOrDefault()?.Close();
-                        welcome.Start();
-                        Call(form, "StartMainWindow");
-                        form.Show();
-                        Pump(500);
-                    }
-                    WolfSenseMainWindow main = Field<WolfSenseMainWindow>(form, "_mainwindow");
-                    WolfActionProcessor ap = Field<WolfActionProcessor>(main, "_wolfactions");
+                    ap = Field<WolfActionProcessor>(main, "_wolfactions");
                     ap.WolfCoreProcessor.SafeFunctionCall("Probe", "ClearAllProbes", null);
                     try
                     {
@@ -104,17 +91,14 @@ namespace WolfSense.Tests.WolfSense
                     finally
                     {
                         ap.WolfCoreProcessor.SafeFunctionCall("Probe", "ClearAllProbes", null);
-                        form.Close();
-                        Pump(1000);
-                        // Its reading thread would go on taking the core's readings from the
-                        // next window of this process.
-                        ap.KillReadingsThread();
                     }
                 });
             }
             finally
             {
-                Environment.SetEnvironmentVariable("TMPDIR", tmp);
+                // Its reading thread would go on taking the core's readings from the next window
+                // of this process.
+                ap?.KillReadingsThread();
             }
         }
 

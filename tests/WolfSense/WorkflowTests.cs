@@ -26,9 +26,6 @@ namespace WolfSense.Tests.WolfSense
         /// </summary>
         private static string[] RunTool(string entry, List<Tuple<Type, Action<Form>>> steps, out string root)
         {
-            string tmp = Environment.GetEnvironmentVariable("TMPDIR");
-            // The core looks for a BLE server's pipe in TMPDIR: none here.
-            Environment.SetEnvironmentVariable("TMPDIR", NewFolder());
             steps.Insert(0, Step<SimulateProbe>(d =>
             {
                 Field<ComboBox>(d, "comboBoxProbeType").SelectedIndex = 5;   // AS-201/202A
@@ -38,45 +35,30 @@ namespace WolfSense.Tests.WolfSense
             string[] left = null;
             string sites = null;
             int next = 0;
-            OnOwnThread(() =>
+            HashSet<Form> done = new HashSet<Form>();
+            MainWindowTests.BehindTheCheck(form =>
             {
-                WolfSenseForm form = MainWindowTests.StartRefused(dialog => { });
-                // The splash's checks before the registration, as a registered start runs them.
-                StartTests.RunChecks();
-                HashSet<Form> done = new HashSet<Form>();
-                using (Timer user = new Timer { Interval = 200 })
-                {
-                    user.Tick += (s, e) =>
-                    {
-                        Application.OpenForms.OfType<Welcome>().FirstOrDefault()?.Close();
-                        if (next >= steps.Count) return;
-                        Form f = Application.OpenForms.Cast<Form>().FirstOrDefault(o => o.GetType() == steps[next].Item1 && o.Visible && !done.Contains(o));
-                        if (f == null) return;
-                        done.Add(f);
-                        steps[next++].Item2(f);
-                    };
-                    user.Start();
-                    Call(form, "StartMainWindow");
-                    form.Show();
-                    Pump(500);
-                    WolfActionProcessor actions = Field<WolfActionProcessor>(Field<WolfSenseMainWindow>(form, "_mainwindow"), "_wolfactions");
-                    actions.Execute("probe", "simulateprobe");
-                    Pump(7000);
+                if (next >= steps.Count) return;
+                Form f = Application.OpenForms.Cast<Form>().FirstOrDefault(o => o.GetType() == steps[next].Item1 && o.Visible && !done.Contains(o));
+                if (f == null) return;
+                done.Add(f);
+                steps[next++].Item2(f);
+            }, (form, main) =>
+            {
+                WolfActionProcessor actions = Field<WolfActionProcessor>(main, "_wolfactions");
+                actions.Execute("probe", "simulateprobe");
+                Pump(7000);
 
-                    MenuStrip menu = Field<MenuStrip>(form, "menuStripText");
-                    ToolStripMenuItem tools = (ToolStripMenuItem)menu.Items.Cast<ToolStripItem>().Single(i => i.Text == "Tools");
-                    tools.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == entry).PerformClick();
-                    Pump(1000);
-                    sites = actions.WolfSettings.LoggerSettings.RootSitePath;
-                    left = Application.OpenForms.Cast<Form>().Where(o => o.Visible && o != form).Select(o => o.Text).ToArray();
-                    // The user clears the simulated probe: the core keeps its probes for the next start.
-                    steps.Add(Step<SimulateProbe>(d => { Field<Button>(d, "buttonClear").PerformClick(); d.Close(); }));
-                    actions.Execute("probe", "simulateprobe");
-                    form.Close();
-                    Pump(1000);
-                }
+                MenuStrip menu = Field<MenuStrip>(form, "menuStripText");
+                ToolStripMenuItem tools = (ToolStripMenuItem)menu.Items.Cast<ToolStripItem>().Single(i => i.Text == "Tools");
+                tools.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == entry).PerformClick();
+                Pump(1000);
+                sites = actions.WolfSettings.LoggerSettings.RootSitePath;
+                left = Application.OpenForms.Cast<Form>().Where(o => o.Visible && o != form).Select(o => o.Text).ToArray();
+                // The user clears the simulated probe: the core keeps its probes for the next start.
+                steps.Add(Step<SimulateProbe>(d => { Field<Button>(d, "buttonClear").PerformClick(); d.Close(); }));
+                actions.Execute("probe", "simulateprobe");
             });
-            Environment.SetEnvironmentVariable("TMPDIR", tmp);
             Assert.Equal(steps.Count, next);
             root = sites;
             return left;
