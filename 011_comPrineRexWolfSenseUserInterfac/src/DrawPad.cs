@@ -301,6 +301,15 @@ namespace com.PrineRex.WolfSenseUserInterface
         }
 
         /// <summary>
+        /// A picture's resolution, with 0 taken as 96: libgdiplus reports 0 for a JPEG that carries
+        /// no density (and for a picture it scales), where GDI+ on Windows reports 96.
+        /// </summary>
+        private static float Resolution(float resolution)
+        {
+            return resolution > 0 ? resolution : 96f;
+        }
+
+        /// <summary>
         /// Loads the file, if it exists
         /// </summary>
         /// <param name="name"></param>
@@ -319,8 +328,8 @@ namespace com.PrineRex.WolfSenseUserInterface
                     int ADJUSTOOFFSET_H = this.Height - ClientSize.Height;
 
                     // Try to preserve some resolution here!
-                    _resolutionX = _bitmap.HorizontalResolution;
-                    _resolutionY = _bitmap.VerticalResolution;
+                    _resolutionX = Resolution(_bitmap.HorizontalResolution);
+                    _resolutionY = Resolution(_bitmap.VerticalResolution);
 
                     // An image larger than the draw area is scaled to fit the primary screen's
                     // working area, less the window border, and the form is grown to fit it;
@@ -332,7 +341,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                         theimage = ImageRelated.ScaleToMax((System.Drawing.Image)_bitmap, maxw, maxh, 5);
                         _drawarea = new Bitmap(maxw, maxh, PixelFormat.Format24bppRgb);
                         // The horizontal resolution is used for both axes.
-                        _drawarea.SetResolution(theimage.HorizontalResolution, theimage.HorizontalResolution);
+                        _drawarea.SetResolution(Resolution(theimage.HorizontalResolution), Resolution(theimage.HorizontalResolution));
                         // The extra 5 and 10 pixels plus the bottom panel height leave room for
                         // the toolbar below the image.
                         System.Drawing.Size formsize = new System.Drawing.Size(theimage.Width + ADJUSTOOFFSET_W + 5, theimage.Height + ADJUSTOOFFSET_H + 10 + panelBottom.Height);
@@ -344,7 +353,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                     }
                     else
                     {
-                        _drawarea.SetResolution(theimage.HorizontalResolution, theimage.HorizontalResolution);
+                        _drawarea.SetResolution(Resolution(theimage.HorizontalResolution), Resolution(theimage.HorizontalResolution));
                         Init();
                     }
                     Graphics g = Graphics.FromImage(_drawarea);

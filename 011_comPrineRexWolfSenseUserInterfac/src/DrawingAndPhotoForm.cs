@@ -77,7 +77,8 @@ namespace com.PrineRex.WolfSenseUserInterface
             panelWolfDialog.Width = pict.Width;
             panelWolfDialog.Height = pict.Height;
             this.Text = title;
-			Init(pict);
+			// A 32-bpp copy is shown: libgdiplus on X paints nothing of a large 24-bpp picture.
+			Init(new Bitmap(pict));
 			ShowToolWindow();
 		}
  		

@@ -77,6 +77,8 @@ namespace com.PrineRex.Utilities
 					}
 				}
 			}
+			// The disclaimer too, which the tips show for sensor 0 of family Any.
+			GetTip(SensorTipsCloud.CATEGORY_DISCLAIMER, 0, SensorTipsCloud.PROBEFAMILYID_SELECT_ANY);
 			new WolfRegistry("UI").WriteRegistryDouble("LastTipsLoad", DateTime.Now.ToOADate());
 			_laststatus = "";
 		}

@@ -79,10 +79,10 @@ namespace WolfSense.Tests.CSAudioModulePC
             }
         }
 
-        /// <summary>Starts on a location whose note was saved before: seconds of silence.</summary>
-        private static FormPC StartOnSavedNote(int seconds, out string wav)
+        /// <summary>Starts on a location (by default a new one) whose note was saved before: seconds of silence.</summary>
+        private static FormPC StartOnSavedNote(int seconds, out string wav, string loc = null)
         {
-            string loc = NewLocation();
+            loc = loc ?? NewLocation();
             wav = loc.Replace(".loc", ".wav");
             using (WaveFileWriter writer = new WaveFileWriter(wav, new WaveFormat(44100, 16, 2)))
             {
@@ -123,6 +123,17 @@ namespace WolfSense.Tests.CSAudioModulePC
             TimeSpan recorded = Record(form, 500);
             SaveAndQuit(form);
             Assert.InRange(Seconds(wav), 2.4, 2 + recorded.TotalSeconds);
+        }
+
+        [Fact]
+        public void AKeptNoteNamedWithSlashesOnlyLoadsAndPlays()
+        {
+            // As the Notes tab's View/Edit hands it: the kept note's path as the notes list holds it.
+            FormPC form = StartOnSavedNote(1, out string wav, NewFolder() + "Location1.wav");
+            Assert.Equal("Audio Note: Location1", Field<Label>(form, "file_label").Text);
+            Press(form, ButtonID.Play);
+            Assert.InRange(PumpUntil(() => form._btnBitmap[(int)ButtonID.Play].Enabled).TotalSeconds, 0.9, 1.5);
+            SaveAndQuit(form);
         }
 
         [Fact]

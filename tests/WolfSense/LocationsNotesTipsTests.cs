@@ -1,5 +1,7 @@
 using System;
 using System.Diagnostics;
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -120,6 +122,47 @@ namespace WolfSense.Tests.WolfSense
             Assert.Contains(notes.GetAllNoteTagData().Cast<NoteTagData>(), t => t.Type == Notes.NoteType.TextNote);
         }
 
+        [Fact]
+        public void AnAnnotatedPhotoKeepsItsPictureUnderTheDrawing()
+        {
+            // A 640 x 480 JPEG as the camera writes it: it carries no density. The command is split
+            // at its dots, so the photo's folder has none.
+            string photo = "/tmp/wolftest-" + Guid.NewGuid().ToString("N") + "/room_photo1.jpg";
+            Directory.CreateDirectory(Path.GetDirectoryName(photo));
+            using (Bitmap picture = new Bitmap(640, 480, PixelFormat.Format24bppRgb))
+            {
+                using (Graphics g = Graphics.FromImage(picture))
+                {
+                    g.Clear(Color.SkyBlue);
+                }
+                picture.Save(photo, ImageFormat.Jpeg);
+            }
+            int ticks = 0;
+            MainWindowTests.BehindTheCheck(form =>
+            {
+                DrawPad pad = Application.OpenForms.OfType<DrawPad>().FirstOrDefault();
+                // The pad loads the photo a moment after it opens.
+                if (pad != null && ++ticks == 3)
+                {
+                    foreach (string handler in new[] { "OnMouseDown", "OnMouseMove", "OnMouseUp" })
+                    {
+                        int x = handler == "OnMouseDown" ? 100 : 300;
+                        typeof(Control).GetMethod(handler, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                            .Invoke(pad, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, 100, 0) });
+                    }
+                    Raise(pad, "buttonOK_Click");
+                }
+            }, (form, main) => Field<WolfActionProcessor>(main, "_wolfactions").Execute("note", "annotate", "Photo", photo));
+
+            using (Bitmap annotated = new Bitmap(photo))
+            {
+                Color background = annotated.GetPixel(400, 300), stroke = annotated.GetPixel(200, 100);
+                Assert.InRange(background.R, 115, 155);
+                Assert.InRange(background.B, 215, 255);
+                Assert.True(stroke.R + stroke.G + stroke.B < 150, "no stroke: " + stroke);
+            }
+        }
+
         /// <summary>The tip texts shown for Carbon Dioxide by the Tips tab and the Live reading's Sensor Tips.</summary>
         private static string[] ShownCarbonDioxideTips()
         {
@@ -177,7 +220,7 @@ namespace WolfSense.Tests.WolfSense
             File.WriteAllText(folder + "disclaimer.html", "<p>General guidance only.</p>");
             // What the start runs once a week (Initializer, step 8); then the service is gone.
             WithTipService(folder, SensorTipsManager.DoPreLoadAllTips);
-            Assert.Equal(new[] { "NDIR sensor,\r\n0 to 10000 ppm.", "NDIR sensor,\r\n0 to 10000 ppm." }, ShownCarbonDioxideTips().Take(2));
+            Assert.Equal(new[] { "NDIR sensor,\r\n0 to 10000 ppm.", "NDIR sensor,\r\n0 to 10000 ppm.", "General guidance only." }, ShownCarbonDioxideTips());
 
             File.WriteAllText(folder + "6_4.html", "<p>Keep your breath away from the probe.</p>");
             WithTipService(folder, () =>

@@ -45,9 +45,9 @@ namespace CSAudioModulePC
             string path = "";
             if (locname.Length != 0)
             {
-                // Everything before the last backslash is taken as the site directory. A non-empty
-                // name with no backslash makes LastIndexOf return -1, and Substring then throws.
-                path = locname.Substring(0, locname.LastIndexOf("\\"));
+                // Everything before the last separator, '\' or '/', is taken as the site directory. A
+                // non-empty name with neither makes LastIndexOfAny return -1, and Substring then throws.
+                path = locname.Substring(0, locname.LastIndexOfAny(new char[] { '\\', '/' }));
             }
             if (locname.Length == 0)
             {
@@ -481,7 +481,7 @@ namespace CSAudioModulePC
         public static string SensibleSiteAndLocationName(string locname, bool site)
         {
             string str = "";
-            string[] strArray = locname.Split(new char[] { '\\' });
+            string[] strArray = locname.Split(new char[] { '\\', '/' });
             int num = strArray.Length - 1;
             if (num > 1)
             {
