@@ -247,8 +247,9 @@ namespace com.PrineRex.WolfSenseUserInterface {
                 _instart = true;
                 //Start with normal priority
                 System.Diagnostics.Process velmelix = new System.Diagnostics.Process();
-                velmelix.StartInfo.WorkingDirectory = wolfpaths.ApplicationFolder;
-                velmelix.StartInfo.FileName = wolfpaths.ApplicationFolder + VELMELIXExeName;
+                // A process start takes this system's separator.
+                velmelix.StartInfo.WorkingDirectory = wolfpaths.ApplicationFolder.Replace('\\', Path.DirectorySeparatorChar);
+                velmelix.StartInfo.FileName = (wolfpaths.ApplicationFolder + VELMELIXExeName).Replace('\\', Path.DirectorySeparatorChar);
                 velmelix.Start();
                 // Saved so KillVELMELIXThread can force-kill this exact process.
                 gwlreg.WriteRegistryItem("PID", velmelix.Id);

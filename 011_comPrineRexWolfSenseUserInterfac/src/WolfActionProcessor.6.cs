@@ -754,7 +754,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                 if (descript.Length > 0)
                 {
                     string[] savethese = new[]  {"duct_shape", "ductcal_method", "ductsize1", "ductsize2", 
-                                                 "duct_avgfor", "numdiams" };
+                                                 "duct_avgfor", "numdiams", "duct_descript" };
 
                     SaveExperimentRegistry.SaveExperimentRegistryTo(defs.ExperimentDefinitionFolder + "DUCT-" + descript + ".inf", savethese);
                 }

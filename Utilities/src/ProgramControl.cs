@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Runtime.InteropServices;
 
 namespace com.PrineRex.Utilities
 {
@@ -8,25 +9,15 @@ namespace com.PrineRex.Utilities
 	/// </summary>
 	public class ProgramControl
 	{
+		[DllImport("User32.dll")]
+		private static extern IntPtr FindWindow(string lpClassName, string lpWindowName);
+
 		/// <summary>
-		/// True when a program shows a main window of that title.
+		/// True when a top-level window of that title is open, found as user32's FindWindow finds it.
 		/// </summary>
 		public static bool CanFindWindow(string title)
 		{
-			foreach (Process p in Process.GetProcesses())
-			{
-				try
-				{
-					if (p.MainWindowTitle == title)
-					{
-						return true;
-					}
-				}
-				catch
-				{
-				}
-			}
-			return false;
+			return FindWindow(null, title) != IntPtr.Zero;
 		}
 
 		/// <summary>

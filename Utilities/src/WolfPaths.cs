@@ -111,7 +111,9 @@ namespace com.PrineRex.Utilities
 
 		public string WolfFlowFolder
 		{
-			get { return ApplicationFolder + "WolfFlow\\"; }
+			// This system's separator: the programs listed from the folder and the one chosen
+			// (WorkFlowManager.MakeFullPath) then read alike.
+			get { return ApplicationFolder + "WolfFlow" + Path.DirectorySeparatorChar; }
 		}
 
 		public string ThemeFolder

@@ -1,18 +1,53 @@
 /*
  * Stands in for the Windows API entry points the programs import (user32.dll, winmm.dll and
- * the Windows CE coredll.dll), which Mono can not reach on Linux. Each answers the plainest way
- * for a machine with no other program's windows and no sound: no window is found or brought to
- * the front, a sound is not played, and the memory status is this machine's own.
+ * the Windows CE coredll.dll), which Mono can not reach on Linux. FindWindow looks the title up
+ * among the top-level windows of the X display (XQueryTree, XFetchName; Xlib from libx11-dev);
+ * the others answer the plainest way for a machine with no sound: no window is brought to the
+ * front, a sound is not played, and the memory status is this machine's own.
  * Built by WindowsApi.csproj into the install folder under the names Mono looks for.
  */
 #include <stdint.h>
 #include <string.h>
 #include <sys/sysinfo.h>
+#include <X11/Xlib.h>
 
-/* user32: FindWindow(class, title) finds no window. */
-void *FindWindow(const char *classname, const char *windowname)
+/* A window that closes while the list is read is passed over. */
+static int ignore_error(Display *display, XErrorEvent *error)
 {
 	return 0;
+}
+
+/* user32: FindWindow(class, title) gives the top-level window of that title (its WM_NAME), or 0;
+ * the class is not looked at. */
+void *FindWindow(const char *classname, const char *windowname)
+{
+	Display *display;
+	Window root, parent, *children = 0, found = 0;
+	unsigned int count = 0, i;
+	char *name;
+	XErrorHandler previous;
+
+	if (windowname == 0 || (display = XOpenDisplay(0)) == 0)
+		return 0;
+	previous = XSetErrorHandler(ignore_error);
+	if (XQueryTree(display, DefaultRootWindow(display), &root, &parent, &children, &count))
+	{
+		for (i = 0; i < count && found == 0; i++)
+		{
+			if (XFetchName(display, children[i], &name) && name != 0)
+			{
+				if (strcmp(name, windowname) == 0)
+					found = children[i];
+				XFree(name);
+			}
+		}
+		if (children != 0)
+			XFree(children);
+	}
+	XSync(display, False);
+	XSetErrorHandler(previous);
+	XCloseDisplay(display);
+	return (void *)found;
 }
 
 /* user32: ShowWindow(hwnd, cmd) returns whether the window was visible before: there is none. */

@@ -210,7 +210,9 @@ namespace WolfSense.Tests.Analysis
 
             // The saved template fills the duct page of the next run.
             decimal reloaded = 0;
+            string name = null;
             ExperimentRegistry.WriteItem("ductsize1", 0.0);
+            ExperimentRegistry.WriteItem("duct_descript", "OtherDuct");
             Run("AS-201/202A Air Velocity Probe", "DoDuctCal",
                 On<AddOnSplash>(s => Raise(s, "buttonGO_Click")),
                 On<LoadPreviousExperiment>(l =>
@@ -218,7 +220,11 @@ namespace WolfSense.Tests.Analysis
                     Field<ListBox>(l, "listBox1").SelectedItem = "TestDuct";
                     Press(l, Field<Button>(l, "buttonNext").Text);
                 }),
-                Next(),
+                On<GenericExperimentWizard>(w =>
+                {
+                    name = ((Control)Field<ArrayList>(w, "_datafields")[0]).Text;
+                    Press(w, Field<Button>(w, "buttonNext").Text);
+                }),
                 On<DuctCalSetup>(d =>
                 {
                     reloaded = Field<NumericUpDown>(d, "numericUpDown1").Value;
@@ -226,6 +232,7 @@ namespace WolfSense.Tests.Analysis
                 }),
                 Until(() => Open<DuctCalSetup>() == null, () => Press(Open<GenericExperimentWizard>(), Field<Button>(Open<GenericExperimentWizard>(), "buttonBack").Text)));
             Assert.Equal(10m, reloaded);
+            Assert.Equal("TestDuct", name);
             DeleteTemplates("DUCT-");
         }
 

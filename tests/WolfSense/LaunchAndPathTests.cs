@@ -53,6 +53,48 @@ namespace WolfSense.Tests.WolfSense
         }
 
         [Fact]
+        public void TheSyncProgramStartsOnceIsFoundRunningAndAStaleSyncEndsIt()
+        {
+            // A Wi-Fi-equipped installation with the sync system enabled.
+            WolfRegistry hardware = new WolfRegistry("Hardware"), live = new WolfRegistry("PrineRexLive");
+            hardware.WriteRegistryItem("wificardinstalled", true);
+            hardware.WriteRegistryItem("WifiCardState", (int)WiFiBlueToothCard.WiFiCardState.BuiltIn);
+            live.WriteRegistryItem("systemenabled", true);
+            int pid = 0;
+            try
+            {
+                // The main program's own (internal) class, as Start Log and the scanner use it.
+                object police = Activator.CreateInstance(typeof(WolfActionProcessor).Assembly.GetType("com.PrineRex.WolfSenseUserInterface.VELMELIXSyncPolice"), new object[] { null });
+                Func<string, object> call = method => police.GetType().GetMethod(method).Invoke(police, null);
+                Assert.Equal(true, call("StartVELMELIX"));
+                pid = (int)live.GetRegistryItem("PID", 0);
+                for (int i = 0; i < 100 && !(bool)call("IsVELMELIXRunning"); i++)
+                {
+                    Thread.Sleep(100);
+                }
+                Assert.Equal(true, call("IsVELMELIXRunning"));
+                Assert.Equal(true, call("StartVELMELIX"));
+                Assert.Equal(pid, (int)live.GetRegistryItem("PID", 0));
+                Assert.Single(Process.GetProcesses(), p => p.Id == pid);
+
+                live.WriteRegistryItem("ForceKill", true);
+                call("CheckSyncStaleness");
+                for (int i = 0; i < 200 && (bool)call("IsVELMELIXRunning"); i++)
+                {
+                    Thread.Sleep(100);
+                }
+                Assert.Equal(false, call("IsVELMELIXRunning"));
+            }
+            finally
+            {
+                hardware.WriteRegistryItem("wificardinstalled", false);
+                hardware.WriteRegistryItem("WifiCardState", (int)WiFiBlueToothCard.WiFiCardState.NotInstalled);
+                live.WriteRegistryItem("systemenabled", false);
+                ProgramControl.KillProcessByID(pid);
+            }
+        }
+
+        [Fact]
         public void AFieldFormsEditorHandsTheFormToXdgOpen()
         {
             string loc = NewLocation(out string root);

@@ -102,6 +102,11 @@ namespace WolfSense.Tests.WolfSense
             Assert.Equal(program + " Survey", caption);
             Assert.Empty(left);
             Assert.Single(Rows(root + site + "/Kitchen.loc"));
+            // The program run is the one set: workflow.select lists it as selected.
+            using (Workflow_Select select = new Workflow_Select(null))
+            {
+                Assert.Equal(program + " (Selected)", Field<ListBox>(select, "listBoxPrograms").Items.Cast<string>().Single(n => n.EndsWith("(Selected)")));
+            }
         }
 
         [Fact]
