@@ -60,6 +60,8 @@ namespace WolfSense.Tests.WolfSense
             hardware.WriteRegistryItem("wificardinstalled", true);
             hardware.WriteRegistryItem("WifiCardState", (int)WiFiBlueToothCard.WiFiCardState.BuiltIn);
             live.WriteRegistryItem("systemenabled", true);
+            // The install folder, as the splash's Initializer finds it.
+            Assert.True(new WolfPaths().FindApplication("wolfsense.exe"));
             int pid = 0;
             try
             {
