@@ -98,14 +98,14 @@ namespace com.PrineRex.WolfSenseUserInterface
 				v = Parser.AutoSenseDouble((string)ExperimentRegistry.GetItem("ductsize2","0.00"));
 				numericUpDown2.Value = (decimal)v;
 
-				// The saved averaging time is cast straight to int rather than parsed from a
-				// string like the other values.
+				// The saved averaging time and number of diameters are kept as ints and cast
+				// straight back; the sizes are parsed from strings.
 				int i = (int) ExperimentRegistry.GetItem("duct_avgfor",10);
 				numericUpDownAverage.Value = (decimal)i;
 
 				// The number of diameters is limited to 2 through 3 by its control, so any other
 				// saved value throws here.
-				i = int.Parse((string)ExperimentRegistry.GetItem("numdiams", "3"));
+				i = (int) ExperimentRegistry.GetItem("numdiams", 3);
 				numericUpDown3.Value = (decimal)i;
 
 			}

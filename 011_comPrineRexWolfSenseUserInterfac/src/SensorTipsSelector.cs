@@ -128,7 +128,8 @@ namespace com.PrineRex.WolfSenseUserInterface
 
 		/// <summary>
 		/// The categories of the kept list (categories.json in the tips folder) that have a kept
-		/// tip for the sensor and family; null when none.
+		/// tip for the sensor and family, the disclaimer left out (it has a link of its own); null
+		/// when none.
 		/// </summary>
 		private static List<jCategory> KeptCategories(int sensor, int family)
 		{
@@ -136,7 +137,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 			{
 				string folder = SensorTipsManager.TipsFolder;
 				List<jCategory> all = JsonConvert.DeserializeObject<List<jCategory>>(File.ReadAllText(folder + "categories.json", Encoding.UTF8));
-				List<jCategory> kept = all.FindAll(c => File.Exists(folder + "tip_" + c.CategoryID.ToString() + "_" + sensor.ToString() + "_" + family.ToString() + ".txt"));
+				List<jCategory> kept = all.FindAll(c => c.CategoryID != SensorTipsCloud.CATEGORY_DISCLAIMER && File.Exists(folder + "tip_" + c.CategoryID.ToString() + "_" + sensor.ToString() + "_" + family.ToString() + ".txt"));
 				return kept.Count > 0 ? kept : null;
 			}
 			catch (Exception)

@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.InteropServices;
 
 namespace com.PrineRex.Utilities
 {
@@ -7,14 +8,18 @@ namespace com.PrineRex.Utilities
 	/// </summary>
 	public class SystemSounds
 	{
+		[DllImport("User32.dll", EntryPoint = "MessageBeep")]
+		private static extern bool UserMessageBeep(uint type);
+
 		/// <summary>
-		/// The short beep that marks a step (a reading taken, a target reached).
+		/// The short beep that marks a step (a reading taken, a target reached), user32's
+		/// MessageBeep with the default sound.
 		/// </summary>
 		public static void MessageBeep()
 		{
 			try
 			{
-				global::System.Media.SystemSounds.Beep.Play();
+				UserMessageBeep(0);
 			}
 			catch
 			{

@@ -82,7 +82,9 @@ namespace com.PrineRex.Utilities
 				{
 					return defaultValue;
 				}
-				return DateTime.FromOADate(Convert.ToDouble(value, CultureInfo.InvariantCulture));
+				double date = Convert.ToDouble(value, CultureInfo.InvariantCulture);
+				// DateTime.MinValue is written as 0, and read back as such.
+				return date == 0 ? DateTime.MinValue : DateTime.FromOADate(date);
 			}
 			catch
 			{

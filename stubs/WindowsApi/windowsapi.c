@@ -3,7 +3,7 @@
  * the Windows CE coredll.dll), which Mono can not reach on Linux. FindWindow looks the title up
  * among the top-level windows of the X display (XQueryTree, XFetchName; Xlib from libx11-dev);
  * the others answer the plainest way for a machine with no sound: no window is brought to the
- * front, a sound is not played, and the memory status is this machine's own.
+ * front, a sound or beep is not played, and the memory status is this machine's own.
  * Built by WindowsApi.csproj into the install folder under the names Mono looks for.
  */
 #include <stdint.h>
@@ -58,6 +58,12 @@ int ShowWindow(void *hwnd, int cmdshow)
 
 /* user32: SetForegroundWindow(hwnd) brings no window to the front. */
 int SetForegroundWindow(void *hwnd)
+{
+	return 0;
+}
+
+/* user32: MessageBeep(type) plays nothing and says so. */
+int MessageBeep(uint32_t type)
 {
 	return 0;
 }

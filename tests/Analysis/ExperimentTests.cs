@@ -197,6 +197,7 @@ namespace WolfSense.Tests.Analysis
                     Field<NumericUpDown>(d, "numericUpDown1").Value = 10;
                     Field<NumericUpDown>(d, "numericUpDown2").Value = 10;
                     Field<NumericUpDown>(d, "numericUpDownAverage").Value = 1;
+                    Field<NumericUpDown>(d, "numericUpDown3").Value = 3;
                     Press(d, Field<Button>(d, "buttonNext").Text);
                 }),
                 Until(() => Open<DuctCalSetup>() == null, () => Press(Open<GenericExperimentWizard>(), "Next >>")),
@@ -209,7 +210,7 @@ namespace WolfSense.Tests.Analysis
             Assert.Equal("9", results["Number of Points Checked"]);
 
             // The saved template fills the duct page of the next run.
-            decimal reloaded = 0;
+            decimal reloaded = 0, diameters = 0;
             string name = null;
             ExperimentRegistry.WriteItem("ductsize1", 0.0);
             ExperimentRegistry.WriteItem("duct_descript", "OtherDuct");
@@ -228,10 +229,12 @@ namespace WolfSense.Tests.Analysis
                 On<DuctCalSetup>(d =>
                 {
                     reloaded = Field<NumericUpDown>(d, "numericUpDown1").Value;
+                    diameters = Field<NumericUpDown>(d, "numericUpDown3").Value;
                     Press(d, Field<Button>(d, "buttonBack").Text);
                 }),
                 Until(() => Open<DuctCalSetup>() == null, () => Press(Open<GenericExperimentWizard>(), Field<Button>(Open<GenericExperimentWizard>(), "buttonBack").Text)));
             Assert.Equal(10m, reloaded);
+            Assert.Equal(3m, diameters);
             Assert.Equal("TestDuct", name);
             DeleteTemplates("DUCT-");
         }

@@ -86,6 +86,18 @@ namespace WolfSense.Tests.WolfSense
                     Thread.Sleep(100);
                 }
                 Assert.Equal(false, call("IsVELMELIXRunning"));
+
+                // The next start has no sync date yet, so the next check leaves it running.
+                Assert.Equal(DateTime.MinValue, live.ReadRegistryDate("LastSync", DateTime.Now));
+                Assert.Equal(true, call("StartVELMELIX"));
+                pid = (int)live.GetRegistryItem("PID", 0);
+                for (int i = 0; i < 100 && !(bool)call("IsVELMELIXRunning"); i++)
+                {
+                    Thread.Sleep(100);
+                }
+                call("CheckSyncStaleness");
+                Thread.Sleep(2000);
+                Assert.Equal(true, call("IsVELMELIXRunning"));
             }
             finally
             {

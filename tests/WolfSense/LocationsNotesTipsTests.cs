@@ -221,6 +221,18 @@ namespace WolfSense.Tests.WolfSense
             // What the start runs once a week (Initializer, step 8); then the service is gone.
             WithTipService(folder, SensorTipsManager.DoPreLoadAllTips);
             Assert.Equal(new[] { "NDIR sensor,\r\n0 to 10000 ppm.", "NDIR sensor,\r\n0 to 10000 ppm.", "General guidance only." }, ShownCarbonDioxideTips());
+            // Temperature has no kept tip but the disclaimer: one Disclaimer link, which shows it.
+            string[] disclaimer = null;
+            OnOwnThread(() =>
+            {
+                WolfSenseSensorTipsTab tab = new WolfSenseSensorTipsTab();
+                tab.UpdateSensorList();
+                Field<ComboBox>(tab, "comboBoxParameterSelect").SelectedItem = "Temperature";
+                LinkLabel[] links = Field<SensorTipsSelector>(tab, "sensorTipsSelector").Controls[0].Controls.OfType<LinkLabel>().Where(l => l.Text == "Disclaimer").ToArray();
+                Click(links[0]);
+                disclaimer = new[] { links.Length.ToString(), Field<TextBox>(Field<SensorTipControl>(tab, "sensorTipControl"), "textBoxTip").Text };
+            });
+            Assert.Equal(new[] { "1", "General guidance only." }, disclaimer);
 
             File.WriteAllText(folder + "6_4.html", "<p>Keep your breath away from the probe.</p>");
             WithTipService(folder, () =>
