@@ -102,9 +102,21 @@ namespace WolfSense.Tests.WolfSense
                     {
                         g.CopyFromScreen(area.Location, Point.Empty, area.Size);
                     }
-                    Func<Color, bool> near = c => Math.Abs(c.R - line.R) + Math.Abs(c.G - line.G) + Math.Abs(c.B - line.B) < 40;
-                    int rows = Enumerable.Range(0, shot.Height).Count(y => Enumerable.Range(0, shot.Width).Any(x => near(shot.GetPixel(x, y))));
-                    Assert.True(rows > area.Height / 4, rows + " rows of " + area.Height + " show the series");
+                    // The axis spans the logging interval, so the line is almost upright and
+                    // anti-aliasing shares its colour between two columns: a pixel on the blend of
+                    // the series colour and the background (not grey text), a quarter of the way
+                    // or more, is the line's, and its rows' extent counts.
+                    Color back = chart.BackColor;
+                    int[] d = { line.R - back.R, line.G - back.G, line.B - back.B };
+                    Func<Color, bool> near = c =>
+                    {
+                        int[] q = { c.R - back.R, c.G - back.G, c.B - back.B };
+                        double t = (d[0] * q[0] + d[1] * q[1] + d[2] * q[2]) / (double)(d[0] * d[0] + d[1] * d[1] + d[2] * d[2]);
+                        return t >= 0.25 && Enumerable.Range(0, 3).All(i => Math.Abs(q[i] - t * d[i]) < 16);
+                    };
+                    int[] rows = Enumerable.Range(0, shot.Height).Where(y => Enumerable.Range(0, shot.Width).Any(x => near(shot.GetPixel(x, y)))).ToArray();
+                    int extent = rows.Length == 0 ? 0 : rows.Last() - rows.First() + 1;
+                    Assert.True(extent > area.Height / 4, extent + " rows of " + area.Height + " show the series");
                 }
             });
         }
