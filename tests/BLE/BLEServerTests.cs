@@ -110,7 +110,10 @@ namespace WolfSense.Tests.BLE
         [Fact]
         public void ForceSearchStartsTheSearchAgainOnce()
         {
+            // The worker's JSON says Running before the search is forced: a JSON it built while
+            // Running can then not come after the one that says Searching.
             _form.manager.ThreadStatus = DSII_BLEManager.ThreadStatusTypes.Running;
+            Assert.True(SpinWait.SpinUntil(() => _form.manager.GetThreadSafeJSON().Contains("\"Running\""), 5000));
             RegistryRelated.WriteRegistryItem(Key, "ForceSearch", 1);
             for (int i = 0; i < 5; i++)
             {

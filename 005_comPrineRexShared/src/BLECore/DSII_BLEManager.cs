@@ -425,11 +425,14 @@ namespace com.PrineRex.Shared.BLECore
 							foreach (DSIIBLE d in _devices)
 							{
 								//have we seen this device before
-								if (loopcounts.ContainsKey(d.FoundServerID) == false)
+								// The id is read once: a searching link's id is set by its
+								// discovery callback on another thread, between these lines.
+								string serverid = d.FoundServerID;
+								if (loopcounts.ContainsKey(serverid) == false)
 								{
-									loopcounts.Add(d.FoundServerID, 0);
+									loopcounts.Add(serverid, 0);
 								}
-								int LoopCounter = (int)loopcounts[d.FoundServerID];
+								int LoopCounter = (int)loopcounts[serverid];
 
 								if ((d.IsConnected) && (d.HasDiscoveredDSIIProbe) && (d.StructuredDiscovered))
 								{
