@@ -84,6 +84,12 @@ namespace WolfSense.Tests.WolfSense
                         }
                         finally
                         {
+                            // The notes monitors poll their folders for the program's life: a
+                            // closed window's would invoke on it when its folder's files change.
+                            foreach (NoteBar bar in Bars(form))
+                            {
+                                typeof(NoteBar).GetField("_monitorthreadrunning", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(bar, false);
+                            }
                             form.Close();
                             Pump(1000);
                         }
@@ -94,6 +100,11 @@ namespace WolfSense.Tests.WolfSense
             {
                 Environment.SetEnvironmentVariable("TMPDIR", tmp);
             }
+        }
+
+        private static System.Collections.Generic.IEnumerable<NoteBar> Bars(Control c)
+        {
+            return c.Controls.Cast<Control>().SelectMany(x => x is NoteBar ? new[] { (NoteBar)x } : Bars(x));
         }
 
         /// <summary>The texts shown on the control and inside it.</summary>
