@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Threading;
@@ -60,6 +62,12 @@ namespace WolfSense.Tests
         public static object Call(object target, string method)
         {
             return target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, null);
+        }
+
+        /// <summary>Every control inside c, at any depth.</summary>
+        public static IEnumerable<Control> Descendants(Control c)
+        {
+            return c.Controls.Cast<Control>().SelectMany(k => new[] { k }.Concat(Descendants(k)));
         }
 
         /// <summary>A new empty folder, its path ending in a separator.</summary>

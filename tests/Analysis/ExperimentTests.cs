@@ -47,13 +47,8 @@ namespace WolfSense.Tests.Analysis
         /// <summary>Clicks the visible button of that text on the form.</summary>
         private static void Press(Control c, string text)
         {
-            Button b = All(c).OfType<Button>().First(x => x.Visible && x.Enabled && x.Text.Replace("&", "") == text);
+            Button b = Descendants(c).OfType<Button>().First(x => x.Visible && x.Enabled && x.Text.Replace("&", "") == text);
             b.PerformClick();
-        }
-
-        private static IEnumerable<Control> All(Control c)
-        {
-            return c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
         }
 
         private static Step Entries(params string[] values)

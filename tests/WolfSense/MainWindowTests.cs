@@ -86,7 +86,7 @@ namespace WolfSense.Tests.WolfSense
                         {
                             // The notes monitors poll their folders for the program's life: a
                             // closed window's would invoke on it when its folder's files change.
-                            foreach (NoteBar bar in Bars(form))
+                            foreach (NoteBar bar in Descendants(form).OfType<NoteBar>())
                             {
                                 typeof(NoteBar).GetField("_monitorthreadrunning", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(bar, false);
                             }
@@ -100,11 +100,6 @@ namespace WolfSense.Tests.WolfSense
             {
                 Environment.SetEnvironmentVariable("TMPDIR", tmp);
             }
-        }
-
-        private static System.Collections.Generic.IEnumerable<NoteBar> Bars(Control c)
-        {
-            return c.Controls.Cast<Control>().SelectMany(x => x is NoteBar ? new[] { (NoteBar)x } : Bars(x));
         }
 
         /// <summary>The texts shown on the control and inside it.</summary>

@@ -60,11 +60,6 @@ namespace WolfSense.Tests.WolfSense
             Descendants(form).OfType<Button>().First(c => c.Text == text).PerformClick();
         }
 
-        private static IEnumerable<Control> Descendants(Control c)
-        {
-            return c.Controls.Cast<Control>().SelectMany(k => new[] { k }.Concat(Descendants(k)));
-        }
-
         /// <summary>A click of the user on a control (a check box toggles).</summary>
         private static void Click(Control c)
         {
