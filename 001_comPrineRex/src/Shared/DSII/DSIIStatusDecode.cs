@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Xml;
 
@@ -269,32 +270,34 @@ namespace com.PrineRex.Shared.DSII
                 else
                     return;
 
-                // Without a STATUS child, the attributes are read from the root element itself.
+                // Without a STATUS child, the attributes are read from the HEARTBEAT child.
                 XmlElement status = d.DocumentElement["STATUS"];
                 if(status == null ) { 
                         // older versions don't include a <STATUS> node - they just populate Heartbeat
-                        status = d.DocumentElement;
+                        status = d.DocumentElement["HEARTBEAT"];
                 }
 
                 // These attributes are required. A missing one throws NullReferenceException,
                 // which the outer catch swallows, leaving ParseOK false with any fields already
-                // set. double.Parse and Int32.Parse use the current culture, so "4.21" depends on
+                // set. Doubles are parsed with the invariant culture, so "4.21" does not depend on
                 // the machine's decimal separator.
                 _freeram = Int32.Parse(status.Attributes["freeram"].Value);
                 _batterypercent = Int32.Parse(status.Attributes["batterypercent"].Value);
-                _batteryvolts = double.Parse(status.Attributes["batteryvolts"].Value);
+                _batteryvolts = double.Parse(status.Attributes["batteryvolts"].Value, CultureInfo.InvariantCulture);
                 _powerupseconds = Int64.Parse(status.Attributes["powerupseconds"].Value);
-                _sensorvolts = double.Parse(status.Attributes["sensorvolts"].Value);
+                _sensorvolts = double.Parse(status.Attributes["sensorvolts"].Value, CultureInfo.InvariantCulture);
                 _probeerrorcode = int.Parse(status.Attributes["errorcode"].Value);
-                _crc = UInt32.Parse(status.Attributes["crc"].Value);
+                // A heartbeat carries no crc.
+                if (status.Attributes["crc"] != null)
+                    _crc = UInt32.Parse(status.Attributes["crc"].Value);
                 // not sent in heartbeat
                 try
                 {
                     // Optional attributes. The first missing or bad one stops the rest of this
                     // block, while earlier ones keep their parsed values.
-                    _internaltemp1 = double.Parse(status.Attributes["internaltemp1"].Value);
-                    _internaltemp2 = double.Parse(status.Attributes["internaltemp2"].Value);
-                    _batterytemp = double.Parse(status.Attributes["batterytemp"].Value);
+                    _internaltemp1 = double.Parse(status.Attributes["internaltemp1"].Value, CultureInfo.InvariantCulture);
+                    _internaltemp2 = double.Parse(status.Attributes["internaltemp2"].Value, CultureInfo.InvariantCulture);
+                    _batterytemp = double.Parse(status.Attributes["batterytemp"].Value, CultureInfo.InvariantCulture);
                     _fantach = int.Parse(status.Attributes["fantach"].Value);
                     _fanrpm = int.Parse(status.Attributes["fanrpm"].Value);
                     _powerstate = int.Parse(status.Attributes["powerstate"].Value);
