@@ -195,14 +195,14 @@ namespace com.PrineRex.Analysis
 		}
 
 		/// <summary>
-		/// The metric branch multiplies by 2.54, and a length of exactly 36 falls through to 5
+		/// The metric branch converts centimetres to inches, and a length of exactly 36 falls through to 5
 		/// points.
 		/// </summary>
 		public static int NumPointsRequiredRECT(double length, bool ismetric)
 		{
 
 			double d = length;
-			if (ismetric)d = length * 2.54;
+			if (ismetric)d = length / 2.54;
 			int npoints = 5;
 			if (d>30 && d<36) npoints = 6;
 			if (d>36) npoints = 7;
@@ -217,7 +217,7 @@ namespace com.PrineRex.Analysis
 		public static int NumPointsRequiredCIRC(int numdiams, double length, bool ismetric)
 		{
 			double d = length;
-			if (ismetric)d = length * 2.54;
+			if (ismetric)d = length / 2.54;
 
 			int npoints = 6;
 			if (d>36) npoints = 10;
