@@ -229,7 +229,7 @@ namespace com.PrineRex.Analysis
 
 		public ArrayList Keys{get{return _keys;}}
 		/// <summary>
-		/// Name, unit and text are inserted without XML escaping; any failure leaves "error" in the
+		/// Name, type, unit and text are XML-escaped; any failure leaves "error" in the
 		/// data and, if it happened before the type was read, in the type as well.
 		/// </summary>
 		public string XMLData(string name)
@@ -268,7 +268,7 @@ namespace com.PrineRex.Analysis
 				}
 			}
 			catch {}
-			return "<data name=\"" + name + "\" type=\"" + type + "\" unit=\"" + unit + "\">"+data+"</data>";
+			return "<data name=\"" + System.Security.SecurityElement.Escape(name) + "\" type=\"" + System.Security.SecurityElement.Escape(type) + "\" unit=\"" + System.Security.SecurityElement.Escape(unit) + "\">"+System.Security.SecurityElement.Escape(data)+"</data>";
 		}
 
 		/// <summary>
@@ -292,10 +292,10 @@ namespace com.PrineRex.Analysis
 					double d = (double)o;
 					if (decs>=0)
 					{
-						data = d.ToString("N" + decs.ToString());
+						data = d.ToString("N" + decs.ToString(), forcsv ? System.Globalization.CultureInfo.InvariantCulture : System.Globalization.CultureInfo.CurrentCulture);
 					}
 					else
-						data = d.ToString();
+						data = d.ToString(forcsv ? System.Globalization.CultureInfo.InvariantCulture : System.Globalization.CultureInfo.CurrentCulture);
 				}
 				if (t.ToLower().CompareTo("int")==0)
 				{
