@@ -33,8 +33,8 @@ namespace com.PrineRex.Analysis
 
 		public string GetResultsXML()
 		{
-			// Title and entry values go into the markup unescaped.
-			string xml = "<results desc=\"" + Title + "\" datetime=\"" + TimeStamp.ToShortTimeString() + " " + TimeStamp.ToShortDateString() + "\">";
+			// The title is escaped for the attribute; entry values go into the markup as XMLData returns them.
+			string xml = "<results desc=\"" + System.Security.SecurityElement.Escape(Title) + "\" datetime=\"" + TimeStamp.ToShortTimeString() + " " + TimeStamp.ToShortDateString() + "\">";
 			string summary = "<summary desc=\"Summary\">";
 			for (int i=0; i<ResultsSummary.Keys.Count; i++)
 			{
