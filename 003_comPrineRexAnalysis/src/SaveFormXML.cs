@@ -48,9 +48,8 @@ namespace com.PrineRex.Analysis
 					newnode.Attributes.Append(att2);
 					newnode.Attributes.Append(att3);
 					newnode.Attributes.Append(att1);
-					// The value is set as InnerXml, so markup characters in it are parsed rather
-					// than escaped and may make the save fail and return false.
-					newnode.InnerXml = ss;
+					// The value is set as InnerText, so markup characters in it are escaped.
+					newnode.InnerText = ss;
 
 					rootnode.AppendChild(newnode);
 				}
@@ -95,7 +94,7 @@ namespace com.PrineRex.Analysis
 				foreach (XmlNode g in xd.DocumentElement.ChildNodes)
 				{
 					string name = g.Attributes[xml_name].Value;
-					string val = g.InnerXml;
+					string val = g.InnerText;
 					ExperimentRegistry.WriteItem(name, val);
 				}
 				return true;
