@@ -226,8 +226,12 @@ namespace com.PrineRex.Analysis
                         _expdata.HeadingData.Add("Test Results Generated", dtNow.ToShortDateString() + " " + dtNow.ToShortTimeString());
 
                         // Results are saved only when the fit succeeds; if the linear fit fails,
-                        // Process returns with no problem reported.
+                        // Process reports a problem instead.
                         ResultsStore.SaveResults(_expdata.GetResultsXML(), ExperimentTypes.VENT_RATE, locationname);
+                    }
+                    else
+                    {
+                        problems.Add("The Ventilation Data could not be fitted to a decay curve.");
                     }
                 }
                 else
