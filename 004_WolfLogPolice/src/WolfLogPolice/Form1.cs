@@ -61,6 +61,8 @@ namespace WolfLogPolice
 				// Application.Exit does not stop the constructor, so the return is needed to keep
 				// the timers from being started.
 				Application.Exit();
+				// Exit has no effect before the message loop runs, so close the form once it loads.
+				this.Load += delegate { this.BeginInvoke(new MethodInvoker(this.Close)); };
 				return;
 			}
 
