@@ -124,7 +124,13 @@ namespace com.PrineRex.Utilities
 			// I'm not sure why you would ever want to append a value to a format string, but, if you insist....
 			if( (message.Contains("{") == true) && (message.Contains("}") == true) )
 			{
-					s = String.Format(message, data);
+					try
+					{
+						s = String.Format(message, data);
+					}
+					catch (FormatException)
+					{
+					}
 			} // end if
 
 			Log(level,s);
@@ -140,7 +146,15 @@ namespace com.PrineRex.Utilities
 		public void Log(ErrorMessageLevel level, string message, double data)
 		{
 			// This overload always formats, so a message with no placeholder drops the value.
-			string s = String.Format(message, data);
+			string s;
+			try
+			{
+				s = String.Format(message, data);
+			}
+			catch (FormatException)
+			{
+				s = message + " Data= [" + data.ToString() + "]";
+			}
 			Log(level,s);
 		}
 
