@@ -193,7 +193,7 @@ namespace com.PrineRex.Shared.BLECore
                     doneCO2 = true;
                 // Reaching a multiple of four ends the round early, and the next round starts
                 // again with CO2/PID.
-                if ((newList.Count % 4) == 0)
+                if (co2ids.Count > 0 && (newList.Count % 4) == 0)
                     continue;
                 if (co2ids.Count > 1)
                 {
@@ -208,7 +208,7 @@ namespace com.PrineRex.Shared.BLECore
                     if (co2Item >= 0)
                         newList.Add(co2Item);
                 }
-                if ((newList.Count % 4) == 0)
+                if (co2ids.Count > 0 && (newList.Count % 4) == 0)
                     continue;
 
                 if (ecids.Count > 0)
@@ -225,7 +225,7 @@ namespace com.PrineRex.Shared.BLECore
                 }
                 else
                     doneEC = true;
-                if ((newList.Count % 4) == 0)
+                if (ecItem >= 0 && (newList.Count % 4) == 0)
                     continue;
 
                 if (otherids.Count > 0)
@@ -240,6 +240,8 @@ namespace com.PrineRex.Shared.BLECore
                     if (otherItem >= 0)
                         newList.Add(otherItem);
                 }
+                else
+                    doneOther = true;
                 if (doneCO2 && doneOther && doneEC) break;
             }
             // The keys are mapped back to slot indices in ChannelDataSet, keeping the interleaved
@@ -1142,6 +1144,7 @@ namespace com.PrineRex.Shared.BLECore
                                 data.STEL = BitConverter.ToSingle(bytes, 2);
                                 data.Samples = samples;
                                 StoreForLater(channel, data);
+                                return true;
                             }
                         }
                     }
