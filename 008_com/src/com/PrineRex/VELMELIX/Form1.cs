@@ -476,15 +476,14 @@ namespace com.PrineRex.VELMELIX
 							else
 								{
 								// The reply is read as "host|user|pwd". The check only guarantees
-								// two fields, so a reply with exactly two makes endpointdata[2]
-								// throw, which ends the tick through the outer catch.
+								// two fields, so a reply with exactly two gets an empty password.
 								string[] endpointdata = endpointresult.Split('|');
 								if (endpointdata.Length >= 2)
 									{
 									_ftplogin = new FTPLoginInfo();
 									_ftplogin.host = endpointdata[0];
 									_ftplogin.user = endpointdata[1];
-									_ftplogin.pwd = endpointdata[2];
+									_ftplogin.pwd = endpointdata.Length > 2 ? endpointdata[2] : "";
 									_ftplogin.TransferType = FTPLoginInfo.TransferTypes.FTP;
 									}
 								}
