@@ -24,7 +24,7 @@ namespace com.PrineRex.VELMELIX
         static void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)
         {
             // This handler only logs the crash to a fixed file; the process still terminates.
-            string msg = "Terminating VELMELIX at " + StringRelated.FormatDateTime(DateTime.Now) + " EXCEPTION " + e.ToString();
+            string msg = "Terminating VELMELIX at " + StringRelated.FormatDateTime(DateTime.Now) + " EXCEPTION " + e.ExceptionObject;
             FileRelated.WriteTextFile(@"\Storage Card\WolfSenseLogs\UNHANDLED.txt", msg, true);
         }
     }
