@@ -924,13 +924,14 @@ namespace com.PrineRex.WolfCameraPC
 		private void CameraForm_FormClosing(object sender, FormClosingEventArgs e)
 		{
 			// save layout
-			_registy.WriteRegistryItem("XPOS", this.Location.X);
-			_registy.WriteRegistryItem("YPOS", this.Location.Y);
-			_registy.WriteRegistryItem("XSIZE", this.Width);
-			_registy.WriteRegistryItem("YSIZE", this.Height);
+			Rectangle bounds = (this.WindowState == FormWindowState.Minimized) ? this.RestoreBounds : this.Bounds;
+			_registy.WriteRegistryItem("XPOS", bounds.X);
+			_registy.WriteRegistryItem("YPOS", bounds.Y);
+			_registy.WriteRegistryItem("XSIZE", bounds.Width);
+			_registy.WriteRegistryItem("YSIZE", bounds.Height);
 
 			// Only maximized or not is stored; a minimized window is saved as state 0 along with
-			// its current position and size.
+			// its restored position and size.
 			if (this.WindowState == FormWindowState.Maximized)
 			{
 				_registy.WriteRegistryItem("STATE", 1);
