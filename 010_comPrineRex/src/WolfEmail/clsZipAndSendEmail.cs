@@ -36,8 +36,11 @@ namespace com.PrineRex.WolfEmail
 
         public const string EMAILTEMPLATEURL = "https://apps.example/emailservicecredentials/htmltemplate.html";
 
+        private static int liveInstances = 0;
+
         public clsZipAndSendEmail()
         {
+            System.Threading.Interlocked.Increment(ref liveInstances);
             // *** Clean out old attachments ***
             ZipLocManager.CleanUp();
 
@@ -48,12 +51,13 @@ namespace com.PrineRex.WolfEmail
 
         /// <summary>
         /// The finaliser runs on the GC thread at an unpredictable time and clears the shared
-        /// attachment folder. An instance collected while another one is still building a job can
-        /// delete that job's pending files.
+        /// attachment folder. An instance collected while another one is still alive leaves the
+        /// folder alone.
         /// </summary>
         ~clsZipAndSendEmail()
         {
             // *** Clean out old attachments ***
+            if (System.Threading.Interlocked.Decrement(ref liveInstances) > 0) return;
             ZipLocManager.CleanUp();
             DirectoryRelated.GetTempFolder(true, "WolfMailAttachments");
         }
@@ -361,10 +365,10 @@ namespace com.PrineRex.WolfEmail
                     if (attachcsv && OpenAddCSV(manager, locfile, out errormessage) == false)
                     {
                         mastererrormessage += errormessage;
-                        // A CSV failure returns true without queueing the job. The files attached
-                        // so far stay in the unsaved mail folder, and the caller sees success plus
-                        // an error message.
-                        return true;
+                        // A CSV failure returns false without queueing the job, and the files
+                        // attached so far are removed with the unsaved mail folder.
+                        MailManager.DeleteMail(manager.MailPath);
+                        return false;
                     }
                 }
                 else
@@ -388,7 +392,8 @@ namespace com.PrineRex.WolfEmail
                         if (attachcsv && OpenAddCSV(manager, lcpath, out errormessage) == false)
                         {
                             mastererrormessage += errormessage;
-                            return true;
+                            MailManager.DeleteMail(manager.MailPath);
+                            return false;
                         }
                     }
                 }
@@ -474,6 +479,7 @@ namespace com.PrineRex.WolfEmail
             }
             catch
             {
+                errormessage = "Can not attach notes and CSV file.";
             }
             return false;
         }
@@ -702,6 +708,9 @@ namespace com.PrineRex.WolfEmail
 
                         string mailfolder = next;
 
+                        try
+                        {
+
                         MimeMessage message = new MimeMessage();
                         message.From.Add(MailboxAddress.Parse(emailfrom));
 
@@ -728,9 +737,6 @@ namespace com.PrineRex.WolfEmail
                         }
 
                         message.Body = builder.ToMessageBody();
-
-                        try
-                        {
 
                             client.Send(message);
                             logtxt = DateTime.Now.ToString("MMM-dd-yyyy HH:mm") +
