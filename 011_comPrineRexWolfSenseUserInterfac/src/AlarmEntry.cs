@@ -71,21 +71,30 @@ namespace com.PrineRex.WolfSenseUserInterface
 		// For UI efficiency, toggle between disabled/Readings mode when checkbox is changed.
 		private void checkBoxEnabled_CheckStateChanged(object sender, System.EventArgs e)
 		{
-			// Checking keeps any non-disabled type already held. Only a Disabled type becomes
-			// Readings.
+			// Checking keeps any non-disabled type already held. A Disabled type takes the type
+			// still shown in the combo, or Readings when none is selected.
 			if(checkBoxEnabled.Checked)
 			{
 				if(_details.AlarmType == com.PrineRex.Utilities.AlarmDetails.AlarmTypes.Disabled)
-					_details.AlarmType = com.PrineRex.Utilities.AlarmDetails.AlarmTypes.Readings;
+				{
+					if(comboBox1.SelectedIndex == (int)ReadingType.EightHr)
+						_details.AlarmType = com.PrineRex.Utilities.AlarmDetails.AlarmTypes.Hour8;
+					else if(comboBox1.SelectedIndex == (int)ReadingType.FifteenMin)
+						_details.AlarmType = com.PrineRex.Utilities.AlarmDetails.AlarmTypes.Min15;
+					else
+						_details.AlarmType = com.PrineRex.Utilities.AlarmDetails.AlarmTypes.Readings;
+				}
 			}
 			else
 				_details.AlarmType = com.PrineRex.Utilities.AlarmDetails.AlarmTypes.Disabled;
 
-			// The setter re-records the baseline, so the saved check state is restored to keep
-			// Changed true after the user toggles.
+			// The setter re-records the baseline, so the saved check state and combo selection are
+			// restored to keep Changed true after the user toggles.
 			bool saved = _checkstate;
+			int savedSel = _selcombo;
 			Details = _details;			// Refresh UI.
 			_checkstate = saved;
+			_selcombo = savedSel;
 		}
 
 		public com.PrineRex.Utilities.AlarmDetails Details
