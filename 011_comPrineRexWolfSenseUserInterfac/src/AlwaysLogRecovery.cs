@@ -439,7 +439,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 							{
 								//keep track of data
 								
-								if(local>=_startsearch&&(lastheadnode!=null)&&filename==null)
+								if(local>=_startsearch&&(lastheadnode!=null)&&filename==null&&lastchecksum_ok)
 								{
 									//make this filename
 									data=new ArrayList();
@@ -447,7 +447,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 									filename=_destinationpath;
 								}
 								// The window is half-open: start is included and stop is excluded.
-								if(local>=_startsearch&&local<_stopsearch)
+								if(local>=_startsearch&&local<_stopsearch&&lastchecksum_ok)
 								{
 									data.Add(datarow);
 									dates.Add(local);
