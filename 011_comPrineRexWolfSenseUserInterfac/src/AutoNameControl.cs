@@ -207,6 +207,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                 // text appears only at the next GiveInstructions call.
                 if (isactive)
                 {
+                    Show();
                     DoLayout();
                     _instructionmode = InstructionMode.Quick; // in case it's modified
                 }
