@@ -151,6 +151,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 
         private void buttonCancel_Click(object sender, EventArgs e)
         {
+            timerStartTest.Enabled = false;
             DialogResult = DialogResult.Cancel;
         }
 
@@ -372,11 +373,10 @@ namespace com.PrineRex.WolfSenseUserInterface
                 softParameter.high = 600;
                 _parameterdecode.Add(softParameter);
                 comboBoxParameter.Items.Add(s.LookupSensorName(sensornum));
+                ok = true;
             }
 
-            // ok is set only by a calibrated parameter; if the only entry is the added HCHO EC
-            // one, the "cannot be user-calibrated" message is shown even though the list has an
-            // item.
+            // ok is set by any listed parameter, including the added HCHO EC one.
             if (ok)
             {
                 labelInstruct1.Text = "Select probe and parameter...";
@@ -389,6 +389,8 @@ namespace com.PrineRex.WolfSenseUserInterface
             else
             {
                 labelInfo.Text = "No sensors can be user-calibrated.";
+                SetControls(true, false);
+                comboBoxProbes.Visible = true;
             }
         }
 
@@ -446,11 +448,11 @@ namespace com.PrineRex.WolfSenseUserInterface
                         _BumpThreshold = this._parameterdecode[si].high - (latitude * span) / 100.0;
                         surrogate = "\r\n" + "\r\n" + "Please start flow on SPAN gas with is either " + valuetestpoint + " " + unitsym + " " + _sensorname + " or a surrogate gas that will illicit the same response.";
                     }
-                    // Setting DialogResult on a modal form closes it once this handler returns,
-                    // but the channel search below still runs first.
+                    // Setting DialogResult on a modal form closes it once this handler returns.
                     if (WolfMessageBox.DisplayMessage(this, startstr + surrogate, "Bump Test", WolfMessageBox.MessageType.Info, WolfMessageBox.MessageButtons.CancelOK) == DialogResult.Cancel)
                     {
                         DialogResult = DialogResult.Cancel;
+                        return;
                     }
                     // maintain a good copy of message.
                     SetControls(false, true);
