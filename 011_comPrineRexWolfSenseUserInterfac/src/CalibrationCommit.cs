@@ -352,6 +352,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                 // On failure, Send and Cancel are enabled again so the whole sequence can be
                 // retried from the beginning.
                 buttonSend.Enabled = true;
+                buttonSend.Visible = true;
                 buttonCancel.Enabled = true;
                 buttonCancel.Focus();
                 return;
@@ -477,7 +478,10 @@ namespace com.PrineRex.WolfSenseUserInterface
             {
                 if (WolfMessageBox.DisplayMessage(this, "Calibration was not sent to probe! Are you sure you want to quit?",
                     "Calibration", WolfMessageBox.MessageType.Question, WolfMessageBox.MessageButtons.YesNo) != DialogResult.Yes)
+                {
+                    this.DialogResult = DialogResult.None;
                     return;
+                }
 
             }
             this.DialogResult = DialogResult.Cancel;
@@ -541,7 +545,6 @@ namespace com.PrineRex.WolfSenseUserInterface
             // 
             // buttonCancel
             // 
-            this.buttonCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
             this.buttonCancel.Location = new System.Drawing.Point(3, 212);
             this.buttonCancel.Name = "buttonCancel";
             this.buttonCancel.Size = new System.Drawing.Size(64, 39);
