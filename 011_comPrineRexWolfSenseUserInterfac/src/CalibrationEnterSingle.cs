@@ -189,7 +189,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 
             // For a nonzero index, resp is still the GetFactoryValue result, so its error state
             // decides the outcome below.
-            if (_calibration.CurrentCalIndex == 0)
+            if (resp.IsOK && (_calibration.CurrentCalIndex == 0))
             {
                 parm = new Parameters();
                 parm.Add("sensor", _calibration.Sensor);
