@@ -240,8 +240,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 						displayConstants = true;
 				}
 				
-				// In file mode both flags stay false, so the text always ends with "FAIL", with no
-				// point list because dec is null.
+				// In file mode nothing is checked, so no pass/fail line is added below.
 				_calinfo.PopulateTextControl(textBox1, _selectedprobeinfo.id, _selectedprobeinfo.probemodelnum);
 				
 				if (WolfSensePlatform.Platform != Platform.Notebook)
@@ -249,7 +248,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 					textBox1.Font = new System.Drawing.Font(System.Drawing.FontFamily.GenericSansSerif, 8F, System.Drawing.FontStyle.Regular);
 				}
 	
-				if (!displayConstants)
+				if (!displayConstants && _actionprocessor != null)
 				{
 					if (defaultConstants)
 					{
