@@ -550,8 +550,8 @@ namespace com.PrineRex.WolfSenseUserInterface
 			if (_helptarget != null)
 			{
 				Cursor.Current = Cursors.WaitCursor;
-				// The timer only restores the default cursor on its first tick, so the wait cursor
-				// shows briefly.
+				// The timer launches the help target and restores the default cursor on its first
+				// tick, so the wait cursor shows briefly.
 				timerLaunchVideoHelp.Enabled = true;
 			}
 			else
@@ -584,6 +584,7 @@ namespace com.PrineRex.WolfSenseUserInterface
         private void timerLaunchVideoHelp_Tick(object sender, EventArgs e)
         {
 			timerLaunchVideoHelp.Enabled = false;
+			ProgramControl.ShellOpen(_helptarget);
 			Cursor.Current = Cursors.Default;
 		}
 
