@@ -25,6 +25,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 		private Calibration			_calibration;
 		private int					_measurecount;
 		private ArrayList			_measuresums = new ArrayList();
+		private ArrayList			_measurecounts = new ArrayList();
 		/// <summary>
 		/// This is reset when Start Calibration is clicked, so the stabilisation time counts from
 		/// that click, not from when the form opened.
@@ -247,10 +248,12 @@ namespace com.PrineRex.WolfSenseUserInterface
 			// The sums are rebuilt with one boxed double per channel on every Measure. The unbox
 			// cast in the tick handler needs a double here, and an int would throw.
 			_measuresums.Clear();
+			_measurecounts.Clear();
 			double z = 0;
 			for (int i=0;i<this._calibration.MultiZeroCount;i++)
 			{
 				this._measuresums.Add(z);
+				this._measurecounts.Add(0);
 			}
 			_measurestated = DateTime.Now;
 			buttonMeasure.Enabled = false;
@@ -336,6 +339,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 									double x = (double)this._measuresums[i];
 									x += raw;
 									_measuresums[i]=x;
+									_measurecounts[i] = (int)_measurecounts[i] + 1;
 									// The temperature is overwritten each tick, so the stored
 									// value is the last one read.
 									this._calibration.CalTemp = temp;
@@ -381,10 +385,9 @@ namespace com.PrineRex.WolfSenseUserInterface
 					{
 						for (int i=0;i<this._calibration.MultiZeroCount;i++)
 						{
-							// One count per tick is shared by every channel, so each sum is
-							// divided by the number of ticks, not by that channel's own successful
-							// reads.
-							double count = (double) _measurecount;
+							// Each sum is divided by that channel's own successful reads; the
+							// tick count is used only when the channel had none.
+							double count = (int)_measurecounts[i] > 0 ? (double)(int)_measurecounts[i] : (double) _measurecount;
 							double ds = (double)_measuresums[i] / count;
 							_calibration.SetMultiZeroErrorPoint(i,ds);
 						}
