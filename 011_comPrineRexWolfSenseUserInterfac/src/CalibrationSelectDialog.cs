@@ -65,6 +65,12 @@ namespace com.PrineRex.WolfSenseUserInterface
 		/// </summary>
 		Calibration _calibration = null;
 
+		/// <summary>
+		/// True while Factory builds its calibration, so StartCalibration uses the selected sensor
+		/// even when multi-zero is checked.
+		/// </summary>
+		bool _factorysingle = false;
+
 		#endregion
 
 		#region Wolf Dialog
@@ -372,7 +378,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 
 		/// <summary>
 		/// Builds _calibration from the probe's channel list. Multi-zero takes precedence over any
-		/// list selection. Returns false, with an error already shown, when the probe query fails
+		/// list selection, except for a Factory reset. Returns false, with an error already shown, when the probe query fails
 		/// or no channel matches the selected sensor.
 		/// </summary>
 		bool StartCalibration()
@@ -389,7 +395,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 
 			_calibration = null;
 
-			if (checkBoxMultiZero.Checked)
+			if (checkBoxMultiZero.Checked && !_factorysingle)
 			{
 				_calibration = new Calibration();
 				_calibration.ProbeID = _selectedprobeinfo.id;
@@ -515,8 +521,8 @@ namespace com.PrineRex.WolfSenseUserInterface
 
 		/// <summary>
 		/// With no row selected this resets the whole probe after two confirmations, using Sensor =
-		/// -1. Otherwise StartCalibration resolves the single sensor first; if multi-zero is
-		/// checked, its calibration is used, whose Sensor stays at the default.
+		/// -1. Otherwise StartCalibration resolves the single selected sensor first, even if
+		/// multi-zero is checked.
 		/// </summary>
 		private void buttonFactory_Click(object sender, System.EventArgs e)
 		{
@@ -562,7 +568,17 @@ namespace com.PrineRex.WolfSenseUserInterface
 
 			}
 
-			if (!StartCalibration()) return;
+			bool started;
+			_factorysingle = true;
+			try
+			{
+				started = StartCalibration();
+			}
+			finally
+			{
+				_factorysingle = false;
+			}
+			if (!started) return;
 			
 			string message = "Are you sure you want to remove all USER calibrations for '" + _calibration.SensorName + "' and return to Factory Defaults?";
 
