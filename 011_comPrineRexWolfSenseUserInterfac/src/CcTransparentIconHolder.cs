@@ -60,7 +60,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 				// the control.
 				Rectangle rect = new Rectangle(0, 0, imagesize.Width, imagesize.Height);
 				e.Graphics.DrawImage(_image, rect, 0, 0, imagesize.Width, imagesize.Height, GraphicsUnit.Pixel, imagatt);
-				e.Dispose();
+				imagatt.Dispose();
 			}
 		}
 
