@@ -257,7 +257,8 @@ namespace com.PrineRex.WolfSenseUserInterface
 
         private void ChangeUnit_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
-            _wolfcaptionbar.EndInput();
+            if (_wolfcaptionbar != null)
+                _wolfcaptionbar.EndInput();
         }
 
         #region AutoGenned Windows Form Designer stuff...
