@@ -111,11 +111,12 @@ namespace com.PrineRex.WolfSenseUserInterface
       // Whole seconds are subtracted, so with 2 min 1 s the first tick shows about 120 and the
       // last shown value is 0 before closing.
       int timeleft = (int)_countdownlength.TotalSeconds - (int)elapsed.TotalSeconds;
-      // Abort is set only after the remaining time goes below zero; the timer is not stopped here,
-      // but setting DialogResult on a modal form closes it.
+      // Abort is set only after the remaining time goes below zero; the timer is stopped here,
+      // and setting DialogResult on a modal form closes it.
       if (timeleft < 0)
       {
         timeleft = 0;
+        timerCountDown.Enabled = false;
         this.DialogResult = DialogResult.Abort;
       }
       labelCountDown.Text = "System will " + _verb + " in " + timeleft.ToString() + " secs.";
@@ -153,6 +154,10 @@ namespace com.PrineRex.WolfSenseUserInterface
       if (disposing && components != null)
       {
         components.Dispose();
+      }
+      if (disposing && timerCountDown != null)
+      {
+        timerCountDown.Dispose();
       }
       base.Dispose(disposing);
     }
