@@ -101,6 +101,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 		private bool _threadrunning = false;
 	    private bool _BLEenaled;
 	    private bool _threadalive = false;
+		private volatile bool _probesinitialized = false;
 		private MultiPlatformTextDisplay multiPlatformTextDisplayInstructs;
 
 		public Discovery(WolfActionProcessor ap)
@@ -389,12 +390,17 @@ namespace com.PrineRex.WolfSenseUserInterface
 					_laststep = _currentstep;
 			}
 
-		// Reaching Complete initializes the probes and closes the dialog with OK. The worker also
-		// initializes the probes at Complete, so this can happen twice.
+		// Reaching Complete closes the dialog with OK once the worker has exited. The probes are
+		// initialized here only if the worker did not already initialize them.
 		if (_currentstep == FindProcess.Complete)
 		{
-			
-			_actionprocessor.WolfCoreProcessor.SafeFunctionCall("Probe", "InitializeProbes", null);
+			if (_workerthread != null && _workerthread.IsAlive)
+			{
+				timerProcess.Enabled = true;
+				return;
+			}
+			if (!_probesinitialized)
+				_actionprocessor.WolfCoreProcessor.SafeFunctionCall("Probe", "InitializeProbes", null);
 			DialogResult = DialogResult.OK;
 			return;
 		}
@@ -504,8 +510,11 @@ namespace com.PrineRex.WolfSenseUserInterface
 					// done
 					if (_currentstep == FindProcess.Complete)
 					{
-						// The worker returns here without clearing _threadrunning or _threadalive.
+						// The worker returns here without clearing _threadrunning; a Cancel pressed
+						// meanwhile does not wait for it.
 						_actionprocessor.WolfCoreProcessor.SafeFunctionCall("Probe", "InitializeProbes", null);
+						_probesinitialized = true;
+						_threadalive = false;
 						return;
 					}
 					_probeticker ++;
