@@ -339,6 +339,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                         int maxw = Screen.PrimaryScreen.WorkingArea.Width - ADJUSTOOFFSET_W;
                         int maxh = Screen.PrimaryScreen.WorkingArea.Height - ADJUSTOOFFSET_H;
                         theimage = ImageRelated.ScaleToMax((System.Drawing.Image)_bitmap, maxw, maxh, 5);
+                        _drawarea.Dispose();
                         _drawarea = new Bitmap(maxw, maxh, PixelFormat.Format24bppRgb);
                         // The horizontal resolution is used for both axes.
                         _drawarea.SetResolution(Resolution(theimage.HorizontalResolution), Resolution(theimage.HorizontalResolution));
@@ -441,10 +442,15 @@ namespace com.PrineRex.WolfSenseUserInterface
             panelColorPicker.Dock = DockStyle.Left;
             // The bitmap follows the whole client size, including the area under the bottom panel,
             // and is always cleared, so callers needing the old picture must snapshot it first.
+            if (_drawarea != null) { _drawarea.Dispose(); }
             _drawarea = new Bitmap(ClientSize.Width, ClientSize.Height, PixelFormat.Format24bppRgb);
             _drawarea.SetResolution(_resolutionX, _resolutionY);
             InitializeDrawArea();
 
+            while (panelColorPicker.Controls.Count > 0)
+            {
+                panelColorPicker.Controls[0].Dispose();
+            }
             panelColorPicker.Controls.Clear();
             int left = 1;
             int top = 1;
