@@ -265,12 +265,17 @@ namespace com.PrineRex.WolfSenseUserInterface
 			/// save it
 			try
 			{
-				// Any save error is swallowed, and the dialog still closes with OK.
+				// If the save fails, the user can stay in the dialog to try again or close it with Cancel.
 				_events.Save();
 			}
-			catch
+			catch(Exception ex)
 			{
-
+				if(MessageBox.Show(this, ex.Message, Text, MessageBoxButtons.RetryCancel, MessageBoxIcon.Error) == DialogResult.Retry)
+				{
+					return;
+				}
+				this.DialogResult = DialogResult.Cancel;
+				return;
 			}
 			this.DialogResult = DialogResult.OK;
 		}
