@@ -135,7 +135,7 @@ namespace com.PrineRex.WolfSenseUserInterface {
 
             try {
                 // walk the xml document and put in the grid.
-                GetXMLData(_xml.ChildNodes[0], null);
+                GetXMLData(_xml.DocumentElement, null);
                 return true;
             }
             catch(Exception ) {
