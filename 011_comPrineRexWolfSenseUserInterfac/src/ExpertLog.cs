@@ -131,6 +131,9 @@ namespace com.PrineRex.WolfSenseUserInterface {
 
         void SetSelMode() {
             _init = true;
+            if(_selecttype == SelectType.Append && _showappend == false) {
+                _selecttype = SelectType.Selected;
+            }
             radioButtonAutoInc.Checked = (_selecttype == SelectType.AutoInc);
             radioButtonDateTime.Checked = (_selecttype == SelectType.DateTime);
             radioButtonManual.Checked = (_selecttype == SelectType.Manual);
