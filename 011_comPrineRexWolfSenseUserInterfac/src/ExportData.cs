@@ -23,8 +23,8 @@ namespace com.PrineRex.WolfSenseUserInterface
 		private string 					_selecteddrive = "";
 		private ArrayList				_foundfiles    = new ArrayList();
 		/// <summary>
-		/// Index of the next file to copy. It is never reset between exports, so a second export in
-		/// the same dialog starts where the last one stopped.
+		/// Index of the next file to copy. Each export starts it at the first file, so an export
+		/// pressed again after a failure copies the whole list.
 		/// </summary>
 		private int						_foundfilecursor;
 		private string					_lasterror     = "";
@@ -189,6 +189,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 			_lasterror = "";
 			// Counters are cleared per export so messages reflect only this run.
 			_skiplargefile = 0;
+			_foundfilecursor = 0;
 
 			_foundfiles = LocationManager.GetAllLocationFiles();
 
@@ -335,14 +336,16 @@ namespace com.PrineRex.WolfSenseUserInterface
 				}
 				else
 				{
-					// Re-arming happens only on success; any exception lands in the empty catch
-					// and leaves the timer off, so the export stops silently.
+					// Re-arming happens only on success; any exception lands in the catch, which
+					// reports it and leaves the timer off, so the export stops.
 					this.timerExport.Enabled = true;
 				}
 			}
-			catch
+			catch ( Exception ex )
 			{
-
+				progressBar1.Visible = false;
+				labelError.Text = "Export failed: " + ex.Message;
+				this.buttonExport.Enabled = true;
 			}
 		}
 
