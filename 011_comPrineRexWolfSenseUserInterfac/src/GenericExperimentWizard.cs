@@ -295,9 +295,9 @@ namespace com.PrineRex.WolfSenseUserInterface
                 Label labelunits = null;
                 ComboBox combobox = null;
                 EventHandler combowatch = null;
-                // measureindex is never changed in the code shown, so it stays 1. A panel value of
-                // "*" therefore means 2, and any positive panel number other than 1 starts a new
-                // page.
+                // measureindex is the number of the page being filled, starting at 1. A panel value
+                // of "*" therefore means the next page, and any positive panel number other than
+                // the current one starts a new page.
                 int measureindex = 1;
                 // The width of the label column before any widening for notes. A row that has
                 // units always puts the width back to this value.
@@ -350,6 +350,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                     if (npanel > 0 & npanel != measureindex)
                     {
                         AddAPanel();
+                        measureindex = npanel;
                         notesIndent = false;
                         unitwidth = defaultunitwidth;
                         panel = (Panel)_dialogpanels[_dialogpanels.Count - 1];
@@ -1481,7 +1482,7 @@ namespace com.PrineRex.WolfSenseUserInterface
         }
 
         /// <summary>
-        /// Only a dialog with more than one page is handled here. Moving past the last page
+        /// Every dialog with at least one page is handled here. Moving past the last page
         /// validates the input and checks the location. If both pass, the dialog closes with Yes.
         /// Otherwise the user is taken back to the first page, and the entries are kept.
         /// </summary>
@@ -1489,7 +1490,7 @@ namespace com.PrineRex.WolfSenseUserInterface
         {
             //To reset any previous error messages explaining why we couldn't move forward
             labelError.Text = "";
-            if (NumPanels > 1)
+            if (NumPanels > 0)
             {
                 _panelposition++;
                 if (_panelposition >= NumPanels)
