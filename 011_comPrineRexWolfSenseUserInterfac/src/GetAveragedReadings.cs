@@ -52,7 +52,7 @@ namespace com.PrineRex.WolfSenseUserInterface
         /// <summary>
         /// Flag to indicate command complete.
         /// </summary>
-        private bool _commandcomplete = false;
+        private volatile bool _commandcomplete = false;
 
         /// <summary>
         /// Countdown of averaged seconds.
@@ -237,7 +237,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                 {
                     int icount = 0;
                     //Need some software timing
-                    while (icount < _averagesecs)
+                    while ((icount < _averagesecs) && !_commandcomplete)
                     {
                         while (DateTime.Now < datetime)
                         {
@@ -307,9 +307,10 @@ namespace com.PrineRex.WolfSenseUserInterface
                     }
                     //Calculate the average.
                     double count = icount;
-                    // With no counted readings Average keeps double.MinValue, MinValue keeps
-                    // double.MaxValue and MaxValue keeps double.MinValue.
-                    if (count > 0)
+                    // With no counted readings, or when the close timer forced completion, Average
+                    // keeps double.MinValue, MinValue keeps double.MaxValue and MaxValue keeps
+                    // double.MinValue.
+                    if ((count > 0) && (icount >= _averagesecs))
                     {
                         // For example, readings 2.0, 3.0 and 4.0 over three seconds give an
                         // average of 3.0, a minimum of 2.0 and a maximum of 4.0.
