@@ -442,6 +442,20 @@ private System.ComponentModel.IContainer components;
 			double minv=double.MaxValue;
 			double maxv=double.MinValue;
 
+			// Average of the measured points, used as the centre of the tolerance band.
+			double avgband = 0;
+			int nband = 0;
+			foreach (AirVelocityMeasurePoint bp in al)
+			{
+				if (bp.Measured)
+				{
+					avgband += bp.Data.Velocity;
+					nband ++;
+				}
+			}
+			if (nband > 0)
+				avgband /= nband;
+
 			foreach (AirVelocityMeasurePoint pt in al)
 			{
 				if (pt.Measured)
@@ -461,10 +475,10 @@ private System.ComponentModel.IContainer components;
 					bool passed=true;
 				
 					//Relative numbers..
-					double rel = v*rangeper;
-					// The band is taken around the point's own reading, v ± v·rangeper.
-					double vmin = v - rel;
-					double vmax = v + rel;
+					double rel = avgband*rangeper;
+					// The band is taken around the average of the measured points, avg ± avg·rangeper.
+					double vmin = avgband - rel;
+					double vmax = avgband + rel;
 
 					if (rangeper > 0.0)
 					{
@@ -477,9 +491,8 @@ private System.ComponentModel.IContainer components;
 
 					}
 
-					// Both checks can fail for the same point, so _pointsfailed may grow by two
-					// for one point. Passed plus failed therefore need not equal checked.
-					if ((v<minvelCM) || (v>maxvelCM))
+					// A point already failed on tolerance keeps its single detail entry and count.
+					if (passed && ((v<minvelCM) || (v>maxvelCM)))
 					{
 						_experiment.Data.ResultsDetail.Add(pt.Data.Position, "Failed (out of range).");
 						_pointsfailed ++;
@@ -665,7 +678,7 @@ private System.ComponentModel.IContainer components;
 				volumeUnitStr = unitSystem.LookupUnitName(UnitsLib.UCFM);
 				//Convert sq in to sq ft
 				double areasqft = areainsqr*0.00694444;
-				alrthrough = avgvel*60*areasqft;
+				alrthrough = avgvel*((velUnitCode == UnitsLib.UTFPM) ? 1 : 60)*areasqft;
 				// Imperial flow is shown to 3 decimals. Metric flow is shown to 4, because the
 				// flow in m² units is small.
 				digitsToShow=3;
