@@ -229,6 +229,7 @@ namespace com.PrineRex.WolfSenseUserInterface
         public void CreateLayoutGrid(int sipheight)
         {
             _startrowdefined = false;
+            _ytweak = 0;
             _verticalspace = _panel.Height;
             if (_panel.Height > 100)
             {
