@@ -696,14 +696,13 @@ namespace com.PrineRex.WolfSenseUserInterface
         // The _updatinglist flag stops the SelectedIndexChanged handler from calling DoRestart
         // while the selection is set from code. Without it, the restart would loop back into a
         // reload. The index stored in _saveselindex is kept when it is still in range; otherwise
-        // the first parameter is chosen. If the table has no parameter columns, index 0 is out of
-        // range and throws.
+        // the first parameter is chosen. If the table has no parameter columns, nothing is selected.
         _updatinglist = true;
         if ((_saveselindex >= 0)&&(_saveselindex < comboBoxParameters.Items.Count))
         {
           comboBoxParameters.SelectedIndex = _saveselindex;
         }
-        else
+        else if (comboBoxParameters.Items.Count > 0)
         {
           comboBoxParameters.SelectedIndex = 0;
         }
@@ -785,14 +784,14 @@ namespace com.PrineRex.WolfSenseUserInterface
           _chart.Footer.Text = "";
           return;
         }
-        if (_parameterlistdirty) UpdateParameterList();
+        if (_parameterlistdirty || (_templocation.CompareTo(_savelocation)!=0)) UpdateParameterList();
         TransferData(_targetposition);
       }
       UpdateTextElements();
 
       // A change of source file marks the parameter list for rebuilding on the next redraw,
-      // because a different log can have different columns. The rebuild happens on the next tick,
-      // not this one.
+      // because a different log can have different columns. A changed file is also rebuilt
+      // before its data is transferred on this tick.
       if(_templocation.CompareTo(_savelocation)!=0)
       {
         _parameterlistdirty = true;
