@@ -27,6 +27,7 @@ namespace com.PrineRex.WolfSenseUserInterface
             checkBoxDelaySnap.Checked = _settings.LoggerSettings.DelaySnapShot_Secs > 0;
             checkBoxIncludeIcon.Checked = _settings.LoggerSettings.IncludeSnapShotIcon;
             checkBoxQuickFeedback.Checked = _settings.LoggerSettings.QuickFeedBack;
+            _dsiisnapenabled.Checked = new WolfRegistry("DSII").GetRegistryBool("logbuttonenabled", false);
             int selidx = 0;
 
             // Index 0 is always "Disabled" and maps to None. The Anders/FT4 branch relies on this,
@@ -136,8 +137,7 @@ namespace com.PrineRex.WolfSenseUserInterface
             int idx = this.comboBoxOptions.SelectedIndex;
             WolfRegistry wolreg = new WolfRegistry("DSII");
             // The checkbox value is written first for every platform. On Anders/FT4 it is then
-            // overwritten below by the combo choice, and the checkbox there was never initialised
-            // from the registry.
+            // overwritten below by the combo choice.
             wolreg.WriteRegistryItem("logbuttonenabled", _dsiisnapenabled.Checked);
             if (_actionprocessor != null)
                 _actionprocessor.DSIILogButtonEnabled = _dsiisnapenabled.Checked;
