@@ -299,8 +299,8 @@ namespace com.PrineRex.WolfSenseUserInterface
 			// cleared and refilled below.
 			CleanUp();
 
-			foreach(Control cc in Controls)
-				cc.Dispose();
+			for(int ci = Controls.Count-1; ci>=0; ci--)
+				Controls[ci].Dispose();
 
 			Controls.Clear();
 			_notedata.Clear();
