@@ -84,8 +84,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 
 		/// <summary>
 		/// This clears the note lists but leaves the pooled controls in place, so they are reused
-		/// by the next AddIcon calls. Panels that are not re-added keep their current visibility
-		/// until they are reused.
+		/// by the next AddIcon calls. All pooled panels are hidden until they are reused.
 		/// </summary>
 		public void ClearItems()
 		{
@@ -93,6 +92,8 @@ namespace com.PrineRex.WolfSenseUserInterface
 			_panels.Clear();
 			_icons.Clear();
 			_maxattachedindex = -1;
+			foreach (Panel p in _panelbuttons)
+			{p.Visible = false;}
 			// Image slots: 0 is the add picture, 1 the attached picture and 2 the delete picture,
 			// matching their use in Reflow.
 			pictureButtonAdd.Picture = imageListAddAttached.Images[0];
@@ -124,6 +125,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 				panel.Controls.Add(pbmain);
 				panel.Controls.Add(pbalt);
 				panel.Controls.Add(label);
+				this.Controls.Add(panel);
 			}
 			else
 			{
@@ -346,7 +348,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 			try
 			{
 				// This flag blocks a second hit while NoteSelected is still running. If a handler
-				// throws, the catch leaves it set, and every later hit is then ignored.
+				// throws, the catch clears it again.
 				if (_hitlock)
 					return;
 
@@ -377,7 +379,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 				#endregion
 				_hitlock = false;
 			}
-			catch{}
+			catch{_hitlock = false;}
 		}
 
 		
