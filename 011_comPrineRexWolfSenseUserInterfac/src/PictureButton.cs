@@ -188,7 +188,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                 Rectangle newImageRect = new Rectangle(_xoffset, _yoffset, imgsize.Width, imgsize.Height);
 
                 e.Graphics.DrawImage(img, newImageRect, 0, 0, imgsize.Width, imgsize.Height, GraphicsUnit.Pixel, imgAttr);
-                e.Dispose();
+                imgAttr.Dispose();
             }
         }
 
