@@ -37,7 +37,7 @@ namespace com.PrineRex.WolfSenseUserInterface
         public void Kill()
 		{
 			timerAnimation.Enabled = false;
-            // The timer is created without a container, so Dispose(bool) does not release it. Kill
+            // The timer is created without a container, so Dispose(bool) releases it by hand. Kill
             // stops it first so no Tick touches the disposed holder.
             timerAnimation.Dispose();
             transparentIconHolder1.Dispose();
@@ -72,9 +72,11 @@ namespace com.PrineRex.WolfSenseUserInterface
             Point pt = transparentIconHolder1.Location;
             if (_runinplace == false)
             {
-                // Nothing here moves the image back. Starting from x=6, it passes the 732 px width
-                // after about 104 ticks, roughly 19 s.
+                // Once the image passes the control width, it moves back to just left of the
+                // control and runs in again.
                 pt.Offset(7, 0);
+                if (pt.X > Width)
+                    pt.X = -transparentIconHolder1.Width;
                 transparentIconHolder1.Location = pt;
             }
         }
@@ -89,6 +91,11 @@ namespace com.PrineRex.WolfSenseUserInterface
         {
             if (disposing)
             {
+                if (timerAnimation != null)
+                {
+                    timerAnimation.Enabled = false;
+                    timerAnimation.Dispose();
+                }
                 if (components != null)
                 {
                     components.Dispose();
