@@ -191,7 +191,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                 {
                     // Example with limit 10 and "alpha beta gamma": 6+1+4=11 ends the first group
                     // at "alpha ", giving the groups "alpha ", "beta " and "gamma ".
-                    if ((tmp.Length + 1 + words[i].Length) >= _maxcharstodisplay)   // If this word would exceed max display chars
+                    if (tmp.Length > 0 && (tmp.Length + 1 + words[i].Length) >= _maxcharstodisplay)   // If this word would exceed max display chars
                         break;                                                      // then we are done with this display set
                     tmp += words[i] + " ";          // add current word to temp vector
                     last = i;                       // Keep track of last coord added here
