@@ -53,14 +53,14 @@ namespace com.PrineRex.WolfSenseUserInterface
             lnkPPHelp.LinkClicked += new LinkLabelLinkClickedEventHandler(this.LnkPPHelp_LinkClicked);
 
             // Runs before the registry is read, so the PDAAS rule that clears chkDS2 is
-            // overwritten by the stored SCAN_DS2 value; only the disabled state survives.
+            // applied again when the stored SCAN_DS2 value is read.
             SetupWolfDialog();
             WolfRegistry wreg = new WolfRegistry("Probe");
 
             chkDS1.Checked = wreg.GetRegistryBool("SCAN_DS1", false);
             // DirectSense II is the one family scanned by default when nothing has been stored
             // yet.
-            chkDS2.Checked = wreg.GetRegistryBool("SCAN_DS2", true);
+            chkDS2.Checked = _actionprocessor.DevicePlatform != Platform.PDAAS && wreg.GetRegistryBool("SCAN_DS2", true);
             chkAV101.Checked = wreg.GetRegistryBool("SCAN_AV101", false);
             chkFM801.Checked = wreg.GetRegistryBool("SCAN_FM801", false);
             chkLightHouse.Checked = wreg.GetRegistryBool("SCAN_PC3016", false);
