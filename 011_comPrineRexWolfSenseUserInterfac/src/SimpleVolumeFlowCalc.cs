@@ -472,7 +472,9 @@ namespace com.PrineRex.WolfSenseUserInterface
 				}
 				catch
 				{
-					labelInfo.Text = "An error occured during ACFM Calculation.";
+					_calcvolflow = Double.MinValue;
+					SetErrorCondition ("An error occured during ACFM Calculation.");
+					return;
 				}
 			
 			}
@@ -892,6 +894,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 			this.comboBoxProbes.Name = "comboBoxProbes";
 			this.comboBoxProbes.Size = new System.Drawing.Size(224, 23);
 			this.comboBoxProbes.TabIndex = 32;
+			this.comboBoxProbes.SelectedIndexChanged += new System.EventHandler(this.comboBoxProbes_SelectedIndexChanged);
 			// 
 			// labelSampleTime
 			// 
