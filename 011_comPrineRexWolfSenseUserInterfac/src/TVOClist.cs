@@ -248,7 +248,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 			{
 				if (Sensors.IsPID(sensornums[x1]))
 				{
-					buttonAdd.Enabled = true;
+					buttonAdd.Enabled = _tvocfactor > 0;
 					_pid_probeid = pnames.Ids[x1];
 					_pid_sensor = sensornums[x1];
 					_pid_channel = pnames.Channels[x1];
