@@ -340,7 +340,10 @@ namespace com.PrineRex.WolfSenseUserInterface
             pictureButtonCLOSE.Size = new Size(32, 32);
             pictureButtonBACK.Location = new Point(3,3);
 			pictureButtonNEXT.Location = new Point(panelButtons.Width - 33 - 32,3);
+            Control[] oldTiles = new Control[panelTiles.Controls.Count];
+            panelTiles.Controls.CopyTo(oldTiles, 0);
             panelTiles.Controls.Clear();
+            foreach (Control oldTile in oldTiles) { oldTile.Dispose(); }
 			// Filtering removes items in place and steps j back after each removal, so the element
 			// shifted into the freed slot is still tested.
 			if(_tiles == null)
@@ -388,6 +391,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 					if(ypos > panelTiles.Height)
 					{
 						_overflowtiles=true;
+						t.Dispose();
 						break;
 					}
 				}
@@ -396,6 +400,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 				if(ypos+STANDARDTILEHEIGHT+STANDARDTILEHEIGHTSPACER > panelTiles.Height)
 				{
 					_overflowtiles=true;
+					t.Dispose();
 					break;
 				}
 				t.Location = new Point(xpos,ypos);
