@@ -251,6 +251,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 				this.buttonNext.Visible = true;
 			}
 
+			buttonBack.Enabled = true;
 			if (_startat + _numcontrolsdisplayed > _datacollection.Count-1)
 			{
 				buttonNext.Enabled = false;
