@@ -870,8 +870,10 @@ namespace com.PrineRex.WolfSenseUserInterface
 					
 				this.multiPlatformTextDisplayMiddle.Text = "CO2 = " + valstr + " " + this._unit;
 
+				// Readings are kept for one minute more than the required duration, as in the
+				// equalizing step, so the kept span can reach the duration.
 				int totalsecs = (int) (this._duration_min*60);
-				TimeSpan needsduration = new TimeSpan(0, 0, totalsecs);
+				TimeSpan needsduration = new TimeSpan(0, 0, totalsecs + 60);
 				DateTime cutoff = DateTime.Now - needsduration;
 				for (int i = 0; i < this._times.Count - 1; i++)
 				{
@@ -888,6 +890,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 				if (dur.TotalMinutes < this._duration_min)
 				{
 					this.multiPlatformTextDisplayBottom.Text = "Awaiting decrease.";
+					return;
 				}
 
 				// Look alternations
