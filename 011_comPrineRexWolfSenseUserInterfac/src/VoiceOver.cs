@@ -240,7 +240,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                     if (_voiceovermode == VoiceOverMode.Human) { return; }
                     if (_voiceovermode == VoiceOverMode.HumanThanSilent) { return; }
                 }
-                string fullfilepath = SoundFilePath(type, forcesounds);
+                string fullfilepath = SoundFilePath(type, forcesounds || _voiceovermode == VoiceOverMode.Mute);
                 if(fullfilepath == null || fullfilepath.Length == 0){return;}
                 if(File.Exists(fullfilepath) == false){return;}
                 // The cue plays asynchronously, so a new cue cuts off one already playing. Errors
