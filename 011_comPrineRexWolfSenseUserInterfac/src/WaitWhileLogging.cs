@@ -192,6 +192,7 @@ public class WaitWhileLogging : Form, IWolfDialog, IActionDialog
 				timerUpdate.Enabled = false;
 				this.multiPlatformTextDisplay1.Text = "The logger has stopped due to an error.";
 				linkLabelManual.Enabled = false;
+				this.DialogResult = DialogResult.Abort;
 				return;
 			}
 			else if (this._actionprocessor.LoggerControl.IsLoggerRunning())

@@ -708,6 +708,11 @@ namespace com.PrineRex.WolfSenseUserInterface
                     return FunctionStatus.ModalDialogLock;
                 if (r == DialogResult.Cancel)
                     return FunctionStatus.UserAbort;
+                if (r == DialogResult.Abort)
+                {
+                    _wolfbar.SetErrorMessage("The logger has stopped due to an error.");
+                    return FunctionStatus.ErrorDisplayed;
+                }
                 return FunctionStatus.OK;
             }
             if (verb.CompareTo("displaycurrentreadings") == 0)
