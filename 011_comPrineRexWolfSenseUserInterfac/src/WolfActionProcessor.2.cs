@@ -98,6 +98,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                 string error;
                 if (!_loggercontrol.CanStartLogger(false, out error, StartLogMode.Trend))
                 {
+                    _wolfsettings.LoggerSettings.AutoAppendTrendLog = currentappendmode;
                     _wolfbar.SetErrorMessage(error);
                     return FunctionStatus.ErrorDisplayed;
                 }
@@ -509,7 +510,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                 }
                 else if (verb.CompareTo("lockinterface") == 0)
                 {
-                    if (param.ToLower().CompareTo("execute") == 0)
+                    if (param != null && param.ToLower().CompareTo("execute") == 0)
                         return LockInterface(false);
                     else
                         return LockInterface(true);
