@@ -658,6 +658,7 @@ namespace com.PrineRex.WolfSenseUserInterface {
             // Switches to the Review window, then raises the "openfile" message so that listeners
             // can start the open dialog there.
             if (verb.CompareTo("openfile") == 0) {
+                    if (_windowcontrol == null) { return FunctionStatus.UnknownCommand; }
                     _windowcontrol.SwitchToWindow("Review");
                     _wolfbar.UpdateIcons();
                     if (WolfWindowMessageSent != null) {
