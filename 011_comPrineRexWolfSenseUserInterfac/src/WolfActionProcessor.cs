@@ -166,6 +166,8 @@ namespace com.PrineRex.WolfSenseUserInterface
             }
             catch
             {
+                _activemodaldialog = null;
+                return DialogResult.Retry;
             }
             _errorlog.Log(WolfErrorLog.ErrorMessageLevel.Info, "Modal DialogBox Collision showing " + f.Text);
             return DialogResult.Retry;
