@@ -471,9 +471,8 @@ namespace com.PrineRex.WolfSenseUserInterface
                     {
                         if (userwarnings && DialogResult.Yes != WolfMessageBox.DisplayMessage(_mainform, "Rescanning probes will temporarily reset and remove all probes. Are you sure you want to continue?", WolfMessageBox.GenericCaptions.Confirm, WolfMessageBox.MessageType.Question, WolfMessageBox.MessageButtons.YesNo))
                         {
-                            // A No answer clears alltrue, but it only blocks stopping the logger;
-                            // the rescan below still goes ahead.
-                            alltrue = false;
+                            // A No answer ends the command before anything is reset.
+                            return FunctionStatus.UserAbort;
                         }
                     }
                     if (_loggercontrol.IsLoggerRunning())
@@ -481,6 +480,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                         if (userwarnings && DialogResult.Yes != WolfMessageBox.DisplayMessage(_mainform, "Rescanning probes will STOP logging. Are you sure you want to continue?", WolfMessageBox.GenericCaptions.Confirm, WolfMessageBox.MessageType.Question, WolfMessageBox.MessageButtons.YesNo))
                         {
                             alltrue = false;
+                            return FunctionStatus.UserAbort;
                         }
                         if (alltrue)
                         {
