@@ -319,6 +319,9 @@ namespace com.PrineRex.WolfSenseUserInterface {
 
             // Fills _nexticonpos as the index of the item kept for the overflow slot.
             ArrayList ordered=_iconmanager.SelectAndOrderIcons(_allmenus,out _nexticonpos);
+            for (int c=panelIcons.Controls.Count-1;c>=0;c--) {
+                panelIcons.Controls[c].Dispose();
+            }
             panelIcons.Controls.Clear();
 
             int curx=4;
@@ -450,7 +453,7 @@ namespace com.PrineRex.WolfSenseUserInterface {
             int x=0;
             Pen p=new Pen(Color.Black,1);
             e.Graphics.DrawLine(p,0,y,this.Width-x,y);
-            e.Dispose();
+            p.Dispose();
             
         }
 
