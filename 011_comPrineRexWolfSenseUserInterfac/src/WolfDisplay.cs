@@ -394,9 +394,9 @@ namespace com.PrineRex.WolfSenseUserInterface
                 }
                 if (_currentpage < 0)
                 {
-                    // When _numpages is 0, meaning everything fits on one page, any value wraps to
-                    // 0 by the first check, so this branch is not reached.
-                    _currentpage = _numpages - 1;
+                    // When _numpages is 0, meaning everything fits on one page, this goes to page
+                    // 0.
+                    _currentpage = Math.Max(_numpages - 1, 0);
                 }
                 MakePageVisible(_currentpage);
             }
@@ -1151,9 +1151,9 @@ namespace com.PrineRex.WolfSenseUserInterface
 
             string[] alms = alarms.Split(sep);
 
-            // A single value with no commas counts as no alarms, so the list needs at least two
-            // entries before any alarm colours are applied.
-            _hasalarmsorwarnings = (alms != null && alms.Length > 1);
+            // A single value with no commas counts as no alarms unless exactly one reading is
+            // shown and the value is not empty.
+            _hasalarmsorwarnings = (alms != null && (alms.Length > 1 || (_readinglabellist.Count == 1 && alarms.Length > 0)));
 
             _numtrippedalarms = 0;
             _numtrippedwarnings = 0;
