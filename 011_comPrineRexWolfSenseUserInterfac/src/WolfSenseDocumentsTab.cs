@@ -407,6 +407,9 @@ namespace com.PrineRex.WolfSenseUserInterface
 
 		private void DoOpen()
 		{
+			if (_interfacelocked)
+			{	return;
+			}
 			string path = GetSelectedPath();
 			if (path != null)
 			{	try
@@ -420,6 +423,9 @@ namespace com.PrineRex.WolfSenseUserInterface
 
 		private void DoDelete()
 		{
+			if (_interfacelocked)
+			{	return;
+			}
 			string path = GetSelectedPath();
 			if (path != null)
 			{	string name = DirectoryRelated.RemovePath(path);
@@ -435,6 +441,9 @@ namespace com.PrineRex.WolfSenseUserInterface
 
 		private void DoAdd()
 		{
+			if (_interfacelocked)
+			{	return;
+			}
 			// The dialog starts at the root of the current drive.
 			string path = @"\";
 			OpenFileDialog dlg = new OpenFileDialog();
