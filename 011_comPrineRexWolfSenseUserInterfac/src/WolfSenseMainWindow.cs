@@ -926,9 +926,10 @@ namespace com.PrineRex.WolfSenseUserInterface
 
         public void AfterResize (Panel windowPanel, Panel windowWolfBar)
         {
-            // _readings is used without a null check, so AfterResize throws if the Live tab was
-            // not configured.
-            _readings.ContainerPanel = windowPanel;
+            // _readings is null when the Live tab was not
+            // configured.
+            if (_readings != null)
+                _readings.ContainerPanel = windowPanel;
             _wolfbar.ContainerPanel = windowWolfBar;
             if (_locations != null)
                 _locations.ContainerPanel = windowPanel;
