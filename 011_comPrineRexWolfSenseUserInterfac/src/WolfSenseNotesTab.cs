@@ -266,6 +266,8 @@ namespace com.PrineRex.WolfSenseUserInterface
 					{
 					return;
 					}
+				// Item 0 is the selected site itself, as item 0 is the location in a data set.
+				this.comboBoxNav.Items.Add(_locationnote.ShortSiteName + "\\");
 				for (int i = 0; i < this._sitenotes.Length; i++)
 					{
 					this._sitenotes[i].IsSite = true;
