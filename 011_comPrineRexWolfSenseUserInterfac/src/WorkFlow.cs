@@ -63,17 +63,22 @@ namespace com.PrineRex.WolfSenseUserInterface
 		/// </summary>
 		int RunStep(int step)
 		{
+			WorkFlowData data = null;
+			string infolnsave = null;
+			string parmsave = null;
+			bool saved = false;
 			try
 			{
-				WorkFlowData data = GetStep(step);
+				data = GetStep(step);
 				string infoln = data.InfoLine;
 				string parm = data.Parameters;
 
 				//save orig for restore
-				string infolnsave = infoln;
+				infolnsave = infoln;
 				// Placeholders are expanded only while the step runs, then restored. A step
 				// repeated or returned to is expanded again with current values.
-				string parmsave = parm;
+				parmsave = parm;
+				saved = true;
 
 				WolfRegistry re = new WolfRegistry("WolfFlow_Variables");
 				string sitename = (string)re.GetRegistryItem("SiteName","Error!");
@@ -132,7 +137,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 							if(act != null)
 							{
 								// The action gets the expanded parameters; the original text is
-								// put back only on success.
+								// put back afterwards.
 								w.Data.Parameters = parm;
 								//run action
 								if(act.Process(w.Data))
@@ -157,6 +162,14 @@ namespace com.PrineRex.WolfSenseUserInterface
 			catch(Exception except)
 			{
 				_errorlog.Log(WolfErrorLog.ErrorMessageLevel.Error,"Error running workflow program",except);
+			}
+			finally
+			{
+				if(saved && data != null)
+				{
+					data.InfoLine = infolnsave;
+					data.Parameters = parmsave;
+				}
 			}
 			return -1;
 		}
