@@ -185,8 +185,8 @@ namespace com.PrineRex.WolfSenseUserInterface
                 // x=20, so the icon and text do not overlap at design size.
                 Rectangle dest = new Rectangle(2, 1, 16, 16); 
 				e.Graphics.DrawImage(_image, dest, 0, 0, 16, 16, System.Drawing.GraphicsUnit.Pixel, imageAttr);
+				imageAttr.Dispose();
 			}
-            e.Dispose();
 		}
 
 	}

@@ -58,7 +58,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                 Rectangle r = new Rectangle(0, 0, sz.Width, sz.Height);
 
                 e.Graphics.DrawImage(_image, r, 0, 0, sz.Width, sz.Height, GraphicsUnit.Pixel, imgAttrib);
-                e.Dispose();
+                imgAttrib.Dispose();
             }
         }
 
