@@ -251,6 +251,7 @@ namespace com.PrineRex.WolfSenseUserInterface {
 
 		#region Button handlers
 		private void btnNewLoc_Click(object sender, EventArgs e) {
+			if (_interfacelocked) return;
 			try {
 				string newsite = "";
 
@@ -378,6 +379,7 @@ namespace com.PrineRex.WolfSenseUserInterface {
 		}
 
 		private void btnNewSite_Click(object sender, EventArgs e) {
+			if (_interfacelocked) return;
 			try {
 				string newsite = "";
 
@@ -474,6 +476,7 @@ namespace com.PrineRex.WolfSenseUserInterface {
 
 
 		private void btnRename_Click(object sender, EventArgs e) {
+			if (_interfacelocked) return;
 			try {
 				string filename = "";
 				string sel = "";
@@ -529,6 +532,7 @@ namespace com.PrineRex.WolfSenseUserInterface {
 		}
 
 		private void btnDel_Click(object sender, EventArgs e) {
+			if (_interfacelocked) return;
 			try {
 
 				string filename = "";
@@ -577,6 +581,7 @@ namespace com.PrineRex.WolfSenseUserInterface {
 
 
 		private void btnOutdoor_Click(object sender, EventArgs e) {
+			if (_interfacelocked) return;
 			DoOutdoorAir();
 		}
 		#endregion
