@@ -800,11 +800,10 @@ namespace com.PrineRex.WolfSenseUserInterface
                 box.Dispose();
             }
             // Also disposes status and link lines, which have no list of their own. Disposing a
-            // control removes it from the collection being iterated, so some controls may be
-            // skipped here; the Clear call that follows detaches the rest.
-            foreach (Control c in _parentpanel.Controls)
+            // control removes it from the collection, so the loop runs from the end.
+            for (int ci = _parentpanel.Controls.Count - 1; ci >= 0; ci--)
             {
-                c.Dispose();
+                _parentpanel.Controls[ci].Dispose();
             }
             _parentpanel.Controls.Clear();
             _paramlabellist.Clear();
