@@ -175,6 +175,14 @@ namespace WolfSense.Tests.Analysis
         }
 
         [Fact]
+        public void DuctCalTakesTheMetricSizeInCentimetres()
+        {
+            // 80 cm is 31.5 in, 60 cm is 23.6 in.
+            Assert.Equal(6, DuctCal.NumPointsRequiredRECT(80, true));
+            Assert.Equal(6, DuctCal.NumPointsRequiredCIRC(3, 60, true));
+        }
+
+        [Fact]
         public void DuctCalOfATenByTenInchDuctGivesThePointsMeanAndItsFlowAndItsTemplateReloads()
         {
             DeleteTemplates("DUCT-");

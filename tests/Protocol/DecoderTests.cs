@@ -1,8 +1,11 @@
 using System;
 using System.Data;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
+using com.PrineRex.Shared.DSII;
 using com.PrineRex.Utilities;
 using Xunit;
 
@@ -84,6 +87,26 @@ namespace WolfSense.Tests.Protocol
 			Assert.Equal("COM3: USB Serial Port\r\n", new PortStatusDecode(s).AllInfo);
 			Assert.Equal("", new PortStatusDecode(Struct("<PROBESTATUS />")).AllInfo);
 			Assert.True(new ProbeStatusDecode(Struct("<PROBESTATUS />")).AllProbesReady);
+		}
+
+		[Fact]
+		public void AnOlderProbeGivesItsStatusFromItsHeartbeatInAnyCulture()
+		{
+			CultureInfo was = Thread.CurrentThread.CurrentCulture;
+			Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+			try
+			{
+				DSIIStatusDecode status = new DSIIStatusDecode("<GWDSII format=\"v1.0\"><HEADER><SN>1001</SN></HEADER>"
+					+ "<HEARTBEAT freeram=\"67344\" batterypercent=\"80\" batteryvolts=\"4.21\" powerupseconds=\"32\" sensorvolts=\"13.65\" ext=\"0\" errorcode=\"0\" /></GWDSII>");
+				Assert.True(status.ParseOK);
+				Assert.Equal(80, status.BatteryPercent);
+				Assert.Equal(4.21, status.BatteryVolts);
+				Assert.Equal(13.65, status.SensorVolts);
+			}
+			finally
+			{
+				Thread.CurrentThread.CurrentCulture = was;
+			}
 		}
 
 		[Fact]

@@ -52,7 +52,10 @@ namespace WolfSense.Tests.WolfLogPolice
             Assert.Contains("WolfPolice NOT ENABLED. Goodbye.", logged);
             Assert.False(Field<Timer>(form, "timerCheckLogger").Enabled);
             Assert.False(Field<Timer>(form, "timerCheckBLE").Enabled);
-            form.Dispose();
+            // The tray program ends: its form closes as soon as it loads.
+            form.Show();
+            Pump(500);
+            Assert.True(form.IsDisposed);
         }
 
         [Fact]
