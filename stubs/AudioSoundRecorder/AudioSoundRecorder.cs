@@ -1,5 +1,5 @@
 // Stand-in for the commercial AudioSoundRecorder recording control that the audio note recorder
-// (006 FormPC) places on its form. Only the members FormPC uses. There is no sound device here:
+// (FormPC) places on its form. Only the members FormPC uses. There is no sound device here:
 // the one input device records a generated tone in real time, from Start to Stop, into memory.
 namespace AudioSoundRecorder
 {

@@ -1,5 +1,5 @@
-// Stand-in for the commercial C1Chart control (C1.Win.C1Chart) that the live graph (011 LiveGraph)
-// builds in code and 012's Form1 places from its designer. Only the members those callers use.
+// Stand-in for the commercial C1Chart control (C1.Win.C1Chart) that the live graph (LiveGraph)
+// builds in code and WolfSense's Form1 places from its designer. Only the members those callers use.
 // It draws with System.Drawing: the header and footer texts, the plot area inside the margins,
 // both axes with their annotations and titles, and every series of the chart groups as lines
 // (or points) over their X values, which for dates run over time. A value equal to the chart's

@@ -1,5 +1,5 @@
 #!/usr/bin/env bash
-# The FTP server the VELMELIX sync program (008) uploads to: Debian's python3-pyftpdlib on
+# The FTP server the VELMELIX sync program uploads to: Debian's python3-pyftpdlib on
 # 127.0.0.1. Usage: start.sh <folder> [port (2121)] [user (sync)] [password (secret)]
 # The device service stand-in hands it out as "127.0.0.1:<port>|<user>|<password>".
 set -euo pipefail

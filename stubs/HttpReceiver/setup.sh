@@ -1,5 +1,5 @@
 #!/usr/bin/env bash
-# Points api.thingspeak.com, the fixed ThingSpeak address in the VELMELIX sync program (008), at
+# Points api.thingspeak.com, the fixed ThingSpeak address in the VELMELIX sync program, at
 # this machine through its name lookup (/etc/hosts), where the HttpReceiver stand-in answers.
 set -euo pipefail
 host=api.thingspeak.com

@@ -1,5 +1,5 @@
 // Stand-in for the NativeWifi wrapper of the Windows wireless LAN API that the probe's Wi-Fi
-// dialog (011 DSIIWiFi) uses to name the network this machine is connected to. Only the members
+// dialog (DSIIWiFi) uses to name the network this machine is connected to. Only the members
 // it and the Wi-Fi program's stand-in (stubs/PrineRexWifi) call. The interfaces are this machine's wireless network interfaces (none on a machine
 // without a wireless card); the current connection's network name is read with the system's
 // iwgetid tool, and an interface that is down or whose network cannot be read has no current

@@ -1,4 +1,4 @@
-// Stand-in for Rebex.Net.Ftp, the paid FTP client that 008's FTPSync uploads with: only the
+// Stand-in for Rebex.Net.Ftp, the paid FTP client that VELMELIXSync's FTPSync uploads with: only the
 // members FTPSync calls, handing the work to the FluentFTP package.
 using System;
 using System.IO;

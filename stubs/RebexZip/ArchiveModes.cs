@@ -1,4 +1,4 @@
-// Stand-in for the Rebex ZIP library's archive options (010 ZipLocManager).
+// Stand-in for the Rebex ZIP library's archive options (ZipLocManager).
 namespace Rebex.IO.Compression
 {
     /// <summary>Create starts a new archive, written on Close; Open reads an existing one.</summary>

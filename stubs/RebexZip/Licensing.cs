@@ -1,4 +1,4 @@
-// Stand-in for the licence hooks of the paid Rebex library (010 ZipLocManager, WolfEmailForm).
+// Stand-in for the licence hooks of the paid Rebex library (ZipLocManager, WolfEmailForm).
 // The stand-in asks for no key: the keys set are kept and nothing checks them.
 using System.Collections.Generic;
 

@@ -1,4 +1,4 @@
-// Stand-in for the Rebex ZIP library's archive (010 ZipLocManager): only the members
+// Stand-in for the Rebex ZIP library's archive (ZipLocManager): only the members
 // ZipLocManager calls. The zip work is SharpZipLib's: entries are stored under the folder they
 // were added to, AES-256 encrypted with the password when one is set.
 using System;

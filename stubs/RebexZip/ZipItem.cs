@@ -1,4 +1,4 @@
-// Stand-in for an entry of a Rebex ZIP archive (010 ZipLocManager.UnPack). Path is the entry's
+// Stand-in for an entry of a Rebex ZIP archive (ZipLocManager.UnPack). Path is the entry's
 // path in the archive from its root, "\Site1\Loc.loc"; Name its file name.
 using System.IO;
 using ICSharpCode.SharpZipLib.Zip;

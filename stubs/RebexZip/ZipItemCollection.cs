@@ -1,4 +1,4 @@
-// Stand-in for the Rebex ZIP library's list of archive entries (010 ZipLocManager.UnPack).
+// Stand-in for the Rebex ZIP library's list of archive entries (ZipLocManager.UnPack).
 using System.Collections;
 using System.Collections.Generic;
 

@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
 # Prepares this machine for the local stand-in of the sensor tip service (tipserver.py), which
-# the code reads at https://tipservice.example/api/ (001 SensorTipsCloud; run as root, run again
+# the code reads at https://tipservice.example/api/ (SensorTipsCloud; run as root, run again
 # at will): makes a self-signed certificate for tipservice.example in /var/lib/wolftips, has the
 # system and Mono trust it, and points the name at 127.0.0.1 in /etc/hosts.
 set -euo pipefail

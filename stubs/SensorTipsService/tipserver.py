@@ -1,5 +1,5 @@
 #!/usr/bin/python3
-# Stand-in for the sensor tip web service the main program reads (001 SensorTipsCloud,
+# Stand-in for the sensor tip web service the main program reads (SensorTipsCloud,
 # https://tipservice.example/api/SensorTips/ and /api/VOCList/, pointed at this machine by
 # setup.sh). An HTTPS server on 127.0.0.1 that serves the tips kept in a folder given at its
 # start, answering as SensorTipsCloud reads the service: each answer is a JSON string (the

@@ -1,5 +1,5 @@
 #!/usr/bin/python3
-# Stand-in for the outgoing mail server the e-mail program (010 WolfEmail) sends through
+# Stand-in for the outgoing mail server the e-mail program (WolfEmail) sends through
 # (mail.authsmtp.com:2525, STARTTLS, login). A local SMTP server built on Debian's
 # python3-aiosmtpd: it offers STARTTLS with the certificate setup.sh makes, accepts any login
 # once the link is encrypted (the code's password is hidden and is not decoded here), and keeps

@@ -1,5 +1,5 @@
 // Stands in for the enumerations of VisioForge.Types (commercial VisioForge Video Capture SDK,
-// not served here) that CameraForm (009) names: each with the members the form uses.
+// not served here) that CameraForm names: each with the members the form uses.
 
 namespace VisioForge.Types
 {

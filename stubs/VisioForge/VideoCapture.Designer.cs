@@ -1,6 +1,6 @@
 // Stands in for the designer properties of VisioForge.Controls.WinForms.VideoCapture, the
 // video capture control of the commercial VisioForge Video Capture SDK (not served here).
-// Generated from the assignments in CameraForm.InitializeComponent (009): one plain
+// Generated from the assignments in CameraForm.InitializeComponent: one plain
 // auto-property for each property the designer sets, of the type the designer assigns. The
 // stand-in (VideoCapture.cs) reads the few it acts on; the rest keep their values and do nothing.
 using System.Drawing;

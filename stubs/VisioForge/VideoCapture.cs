@@ -1,5 +1,5 @@
 // Stands in for VisioForge.Controls.WinForms.VideoCapture, the video capture control of the
-// commercial VisioForge Video Capture SDK (not served here), with the members CameraForm (009)
+// commercial VisioForge Video Capture SDK (not served here), with the members CameraForm
 // calls. There is no camera: the control offers one capture device whose frames it draws itself
 // (colour bars, a moving ball, the time and the frame number), at the chosen format's size and
 // frame rate, and shows them while in preview or capture. Frame_Save writes the current frame as a

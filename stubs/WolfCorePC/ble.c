@@ -1,7 +1,7 @@
 /*
  * Stand-in for the BLE link of the native core WolfCorePC.dll: the probes that the BLE server
- * (007_WolfSenseBLEServer) serves over the named pipe "WolfSenseProbes1" become probes of the
- * core. Each message is the JSON of BLEMasterJson (005/BLECore/BLE_Consts.cs) followed by a 0.
+ * (WolfSenseBLEServer) serves over the named pipe "WolfSenseProbes1" become probes of the
+ * core. Each message is the JSON of BLEMasterJson (Shared/BLECore/BLE_Consts.cs) followed by a 0.
  * Under Mono the pipe is a Unix socket at $TMPDIR/CoreFxPipe_WolfSenseProbes1 (TMPDIR defaults
  * to /tmp), which is where Mono's NamedPipeServerStream puts it.
  */

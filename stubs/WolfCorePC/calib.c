@@ -3,7 +3,7 @@
  * calibration started, set, stored and written per probe and sensor, kept in a file
  * ($HOME/.local/share/WolfCorePC/calibration.txt) and applied to the readings, with the summary
  * (CalibrationDecode form), reminders (CalibrationReminderDecode), factory values and the OEM
- * constants (OEMDecode) that the calibration screens of 011 read.
+ * constants (OEMDecode) that the calibration screens of WolfSenseUserInterface read.
  */
 #define _GNU_SOURCE
 #include "core.h"

@@ -1,6 +1,6 @@
 /*
  * Stand-in for the native probe core WolfCorePC.dll: the two entry points the user interface
- * imports (011/WolfCoreProcessor.cs), GWSS_Call(BSTR command, ref BSTR reply) and
+ * imports (WolfSenseUserInterface/src/WolfCoreProcessor.cs), GWSS_Call(BSTR command, ref BSTR reply) and
  * GWSS_Read(ref BSTR readings). Commands come in the form written at the top of
  * Utilities/src/Function.cs, replies go out in the form at the top of Utilities/src/Response.cs.
  * This file holds the text and BSTR plumbing, the registry under Mono, the timer thread, and the

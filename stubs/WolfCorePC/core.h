@@ -1,6 +1,6 @@
 /*
  * Stand-in for the native probe core WolfCorePC.dll (GWSS_Call, GWSS_Read), which the user
- * interface calls through 011/WolfCoreProcessor.cs. Shared declarations of the stand-in: the
+ * interface calls through WolfSenseUserInterface/src/WolfCoreProcessor.cs. Shared declarations of the stand-in: the
  * command read from the Function form, the reply written in the Response form, the probes and
  * their channels, and the parts (probes.c, logger.c, calib.c, ble.c) that answer the commands.
  */

@@ -2,7 +2,7 @@
  * Stand-in for the logger and statistics of the native core WolfCorePC.dll: timed logs,
  * snapshots and user averages appended to a location's .loc file in the form written at the top
  * of Utilities/src/Location.cs, the review copy, the always-log (WolfSafe) file that
- * 011/AlwaysLogRecovery.cs reads, free memory, and the minimum, maximum and average per channel
+ * WolfSenseUserInterface/src/AlwaysLogRecovery.cs reads, free memory, and the minimum, maximum and average per channel
  * (StatisticsDecode and StatisticsAlarmDecode forms) of the samples taken: one at each
  * AddToAverages, and one each interval while auto averages run.
  */

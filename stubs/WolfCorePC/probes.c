@@ -1,9 +1,9 @@
 /*
  * Stand-in for the probe side of the native core WolfCorePC.dll: the simulated probes that
- * 011/SimulateProbe.cs adds (each model and gas set), the probes of the BLE server, their
+ * WolfSenseUserInterface/src/SimulateProbe.cs adds (each model and gas set), the probes of the BLE server, their
  * channels, sensor codes (Utilities/src/Sensors.cs) and units (Utilities/src/Units.cs), unit
  * conversion, alarms, derived and user readings, environment values, the DirectSense II
- * settings, and the readings XML that 011/WolfDisplay.cs shows (ProbeReadingsDecode form).
+ * settings, and the readings XML that WolfSenseUserInterface/src/WolfDisplay.cs shows (ProbeReadingsDecode form).
  */
 #define _GNU_SOURCE
 #include "core.h"
