@@ -16,7 +16,7 @@ using static WolfSense.Tests.TestSupport;
 namespace WolfSense.Tests.WolfSense
 {
     /// <summary>
-    /// Locations, notes, sensor tips, the VOC list and the Apps tab as a user meets them (issue 18).
+    /// Locations, notes, sensor tips, the VOC list and the Apps tab as a user meets them.
     /// </summary>
     public class LocationsNotesTipsTests
     {

@@ -14,7 +14,7 @@ namespace WolfSense.Tests.WolfSense
 {
     /// <summary>
     /// Logging, the live graph, the statistics and the review, behind the registration check with
-    /// a simulated DSII-8 (issue 22).
+    /// a simulated DSII-8.
     /// </summary>
     public class LoggingGraphTests
     {

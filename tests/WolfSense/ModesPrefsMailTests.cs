@@ -18,7 +18,7 @@ namespace WolfSense.Tests.WolfSense
 {
     /// <summary>
     /// Interface modes, preferences, wallpaper, tips, toolbar, OEM live export, Wi-Fi program and
-    /// mail bodies (issue 19), as a user runs them.
+    /// mail bodies, as a user runs them.
     /// </summary>
     public class ModesPrefsMailTests
     {
