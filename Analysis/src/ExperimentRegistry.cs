@@ -18,12 +18,12 @@ namespace com.PrineRex.Analysis
 		{
 			try
 			{
-				RegistryKey b_64r = Registry.CurrentUser.OpenSubKey(@"SOFTWARE", true); 
-				RegistryKey b_prinerex = b_64r.OpenSubKey(@"PrineRex", true);
+				RegistryKey b_software = Registry.CurrentUser.OpenSubKey(@"SOFTWARE", true); 
+				RegistryKey b_prinerex = b_software.OpenSubKey(@"PrineRex", true);
 				if (b_prinerex == null)
 				{
-					b_64r.CreateSubKey(@"PrineRex"); 
-					b_prinerex = b_64r.OpenSubKey(@"PrineRex",true);
+					b_software.CreateSubKey(@"PrineRex"); 
+					b_prinerex = b_software.OpenSubKey(@"PrineRex",true);
 				}
 				RegistryKey b_wolf = b_prinerex.OpenSubKey(@"WolfSense20XX", true);
 				if (b_wolf == null)

@@ -74,7 +74,7 @@ namespace com.PrineRex.Analysis{
 
                 _expdata.HeadingData.Add("Location Name", locationname);
                 _expdata.HeadingData.Add("Operator Name", _operator_name);
-                _expdata.HeadingData.Add("Test Results Generated", (string)(finish.ToShortDateString() + " " + finish.ToShortTimeString()));
+                _expdata.HeadingData.Add("Test Results Generated", finish.ToShortDateString() + " " + finish.ToShortTimeString());
 
                 ResultsStore.SaveResults(_expdata.GetResultsXML(), ExperimentTypes.HoodCal, locationname);
             }

@@ -118,10 +118,10 @@ namespace com.PrineRex.Analysis{
                 rmsu += (y - yfit) * (y - yfit);
             }
             // Standard error of the fit, using n - 2 degrees of freedom for two fitted parameters.
-            double rmsu_mean = (double)Math.Sqrt(rmsu / (df - 2));
+            double rmsu_mean = Math.Sqrt(rmsu / (df - 2));
             //-------------------------------------------------
             //calculate the mean square sample
-            double weirdo = 0;
+            double sumsquares = 0;
             for (int i = 0; i < rows; i++)
             {
                 DataRow datarow = input.Rows[i];
@@ -130,9 +130,9 @@ namespace com.PrineRex.Analysis{
                 x = datetime.Subtract(first).TotalHours;
                 // Spread of x around elapsedhours / 2, which stands in for the mean time only when
                 // the samples are evenly spread over elapsedhours.
-                weirdo += (x - (elapsedhours / 2)) * (x - (elapsedhours / 2)); ;
+                sumsquares += (x - (elapsedhours / 2)) * (x - (elapsedhours / 2)); ;
             }
-            double mss = Math.Sqrt(weirdo);
+            double mss = Math.Sqrt(sumsquares);
             //calculate the confidence level
             double confidence = 0;
             if (mss != 0)
@@ -276,9 +276,9 @@ namespace com.PrineRex.Analysis{
             // unchanged.
             if (numdecimals > 8) { return d; }
             double nd = (double)numdecimals;
-            double divisor = (double)(Math.Pow((double)10, nd));
+            double divisor = Math.Pow((double)10, nd);
             // Rounds half up. For 2.345 with 2 decimals, 234.5 + 0.5 floors to 235, giving 2.35.
-            return (double)(Math.Floor(d * divisor + 0.5) / divisor);
+            return Math.Floor(d * divisor + 0.5) / divisor;
         }
 
 		public static double SimpleAverage(ref System.Collections.ArrayList values){

@@ -69,11 +69,11 @@ namespace com.PrineRex.Analysis
 		/// </summary>
 		public static string CreateResultsFile(ExperimentTypes et, string locname)
 		{
-			string rrr = MemoryManager.TheRootSiteFolder;
+			string root = MemoryManager.TheRootSiteFolder;
 			string file = "";
 			string d = ResultsStore.GetFolder(et);
 			d = d + "\\";
-			string targetd = rrr + d;
+			string targetd = root + d;
 			string refer = ResultsStore.GetReference(et);
 			
 			DirectoryRelated.CreateDirectory(targetd);

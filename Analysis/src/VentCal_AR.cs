@@ -114,7 +114,7 @@ namespace com.PrineRex.Analysis
                 
                 // Equal return and outdoor CO2 would divide by zero, so % OA then stays MinValue
                 // and a fatal warning follows.
-                if (_return_co2 != (double)_outdoor_co2)
+                if (_return_co2 != _outdoor_co2)
                 {
                     //(Return_CO2 - Supply_CO2) / (Return_CO2 - Outdoor_CO2) * 100
                     
@@ -141,7 +141,7 @@ namespace com.PrineRex.Analysis
 
                 if (_percent_OA != double.MinValue)
                 {
-                    _expdata.ResultsSummary.Add("Percent Outdoor Air", (double)_percent_OA, "%", 2);
+                    _expdata.ResultsSummary.Add("Percent Outdoor Air", _percent_OA, "%", 2);
                 }
                 else
                 {
@@ -158,7 +158,7 @@ namespace com.PrineRex.Analysis
                     _expdata.ResultsDetail.Add("Volume Flow at Supply", _volumeflow_supply_co2, _volflowunits, 1);
                     if (_numoccupants > 0)
                     {
-                        double ach2po = ach2peroccupant((double)air_changes, (double)_numoccupants, (double)_rmvolume);
+                        double ach2po = ach2peroccupant((double)air_changes, _numoccupants, _rmvolume);
                         _expdata.ResultsDetail.Add("Occupants", _numoccupants, _occupancy_type, 1);
                         _expdata.ResultsSummary.Add("Outdoor Air per Occupant ", ach2po, _volflowunits + " per occupant", 2);
                     }
@@ -169,7 +169,7 @@ namespace com.PrineRex.Analysis
                     }
                     if (_havearea)
                     {
-                        double ach2pa = ach2perarea((double)air_changes, (double)_rmlength, (double)_rmwidth, (double)_rmvolume);
+                        double ach2pa = ach2perarea((double)air_changes, _rmlength, _rmwidth, _rmvolume);
                         _expdata.ResultsSummary.Add("Outdoor Air per Zone", ach2pa, _volflowunits + " per " + _areaunits, 2);
                     }
                     else
@@ -182,7 +182,7 @@ namespace com.PrineRex.Analysis
                         string value = _rmwidth.ToString() + " x " + _rmlength.ToString() + " x " + _rmheight.ToString() + " " + _lengthunits;
                         _expdata.ResultsDetail.Add("Room Size", value);
                     }
-                    _expdata.ResultsDetail.Add("Room Volume", (double)_rmvolume, _volumeunits, 2);
+                    _expdata.ResultsDetail.Add("Room Volume", _rmvolume, _volumeunits, 2);
                 }
                 else
                 {
@@ -190,16 +190,16 @@ namespace com.PrineRex.Analysis
                         "Volume Flow data not provided, unable to calculate Air Changes per hour.");
                 }
 
-                string DisplayMessage = _expdata.SetupData.GetString("location_name", ref errors);
-                _expdata.ResultsDetail.Add("Location Path", DisplayMessage);
-                string sitename = com.PrineRex.Utilities.StringRelated.SensibleSiteAndLocationName(DisplayMessage);
-                DisplayMessage = com.PrineRex.Utilities.DirectoryRelated.GetLocationName(DisplayMessage);
+                string location = _expdata.SetupData.GetString("location_name", ref errors);
+                _expdata.ResultsDetail.Add("Location Path", location);
+                string sitename = com.PrineRex.Utilities.StringRelated.SensibleSiteAndLocationName(location);
+                location = com.PrineRex.Utilities.DirectoryRelated.GetLocationName(location);
 
-                _expdata.HeadingData.Add("Location Name", DisplayMessage);
+                _expdata.HeadingData.Add("Location Name", location);
                 _expdata.HeadingData.Add("Operator Name", _operator_name);
-                _expdata.HeadingData.Add("Test Results Generated", (string)(finish.ToShortDateString() + " " + finish.ToShortTimeString()));
+                _expdata.HeadingData.Add("Test Results Generated", finish.ToShortDateString() + " " + finish.ToShortTimeString());
 
-                ResultsStore.SaveResults(_expdata.GetResultsXML(), ExperimentTypes.VentCalAirRatio, DisplayMessage);
+                ResultsStore.SaveResults(_expdata.GetResultsXML(), ExperimentTypes.VentCalAirRatio, location);
             }
             catch (System.Exception lEx)
             {
@@ -250,7 +250,7 @@ namespace com.PrineRex.Analysis
                 // are skipped.
                 if (_rmwidth == double.MinValue || _rmlength == double.MinValue || _rmheight == double.MinValue)
                 {
-                    volume = (double)_rmvolume;
+                    volume = _rmvolume;
                 }
                 else
                 {

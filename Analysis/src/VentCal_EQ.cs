@@ -123,16 +123,17 @@ namespace com.PrineRex.Analysis
                 double people = _numoccupants;
                 double met = _activity_metunit;
                 double weight = _occupant_weight;
-                double ventpertoilet = 0.83;
+                double respiratoryquotient = 0.83;
                 if(!_ismetric)
                 {
                     // The generation formula needs kilograms, so imperial weights are converted
                     // first.
                     weight = MathHelper.convLBStoKG(weight);
                 }
-                // Per-person CO2 generation is 0.00276 * 0.83 * MET * kg, here scaled by the head
-                // count. The next step divides it back out.
-                s += people * (ventpertoilet * met * 0.0035 * weight);
+                // Per-person CO2 generation in L/min is RQ 0.83 * MET * 0.0035 L O2 per kg per
+                // minute (1 MET) * kg, here scaled by the head count. The next step divides it
+                // back out.
+                s += people * (respiratoryquotient * met * 0.0035 * weight);
 
                 double concdiff = 0;
                 double ac = 0;//the *actual* air change rate.
@@ -178,7 +179,7 @@ namespace com.PrineRex.Analysis
                     _expdata.ResultsSummary.Add("Air Changes", (double)air_changes, "per hour", 2);
                     if (_numoccupants > 0)
                     {
-                        double ach2po = ach2peroccupant((double)air_changes, (double)_numoccupants, (double)_rmvolume);
+                        double ach2po = ach2peroccupant((double)air_changes, _numoccupants, _rmvolume);
                         _expdata.ResultsDetail.Add("Occupants", _numoccupants, _occupancy_type, 1);
                         _expdata.ResultsSummary.Add("Outdoor Air per Occupant ", ach2po, _volflowunits + " per occupant", 2);
                         _expdata.ResultsDetail.Add("Avg Occupant Weight", _occupant_weight, _weightunits, 1);
@@ -192,7 +193,7 @@ namespace com.PrineRex.Analysis
                     }
                     if (_havearea)
                     {
-                        double ach2pa = ach2perarea((double)air_changes, (double)_rmlength, (double)_rmwidth, (double)_rmvolume);
+                        double ach2pa = ach2perarea((double)air_changes, _rmlength, _rmwidth, _rmvolume);
                         _expdata.ResultsSummary.Add("Outdoor Air per Zone", ach2pa, _volflowunits + " per " + _areaunits, 2);
                     }
                     else
@@ -205,7 +206,7 @@ namespace com.PrineRex.Analysis
                         string value = _rmwidth.ToString() + " x " + _rmlength.ToString() + " x " + _rmheight.ToString() + " " + _lengthunits;
                         _expdata.ResultsDetail.Add("Room Size", value);
                     }
-                    _expdata.ResultsDetail.Add("Room Volume", (double)_rmvolume, _volumeunits, 2);
+                    _expdata.ResultsDetail.Add("Room Volume", _rmvolume, _volumeunits, 2);
                 }
                 else
                 {
@@ -220,7 +221,7 @@ namespace com.PrineRex.Analysis
 
                 _expdata.HeadingData.Add("Location Name", locname);
                 _expdata.HeadingData.Add("Operator Name", _operator_name);
-                _expdata.HeadingData.Add("Test Results Generated", (string)(finish.ToShortDateString() + " " + finish.ToShortTimeString()));
+                _expdata.HeadingData.Add("Test Results Generated", finish.ToShortDateString() + " " + finish.ToShortTimeString());
 
                 ResultsStore.SaveResults(_expdata.GetResultsXML(), ExperimentTypes.VentCalEquilibrium, locname);
             }
@@ -295,7 +296,7 @@ namespace com.PrineRex.Analysis
                 double volume = 0;
                 if (_rmwidth == double.MinValue || _rmlength == double.MinValue || _rmheight == double.MinValue)
                 {
-                    volume = (double)_rmvolume;
+                    volume = _rmvolume;
                 }
                 else
                 {

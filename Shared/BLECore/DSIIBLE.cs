@@ -23,7 +23,7 @@ namespace com.PrineRex.Shared.BLECore
         string _serverID = "";
         string _foundServerID = "";
 
-        private BLEDataSet[] ChannelDataSet = new BLEDataSet[30];
+        private BLEDataSet[] ChannelDataSet = new BLEDataSet[MAXBLECHANNELS];
         private BLEDataSet ProbeDataSet = null;
         int PROBESTATUSBYTELEN = 10;
         int SENSORDATABYTELEN = 9;
@@ -690,17 +690,17 @@ namespace com.PrineRex.Shared.BLECore
                         {
                             try
                             {
-                                byte[] guidByteArray = client.ReadValue(tgt.ServiceID, tgt.CharacteristicID, tgt.DescriptorID);
+                                byte[] bytes = client.ReadValue(tgt.ServiceID, tgt.CharacteristicID, tgt.DescriptorID);
                                 // A null read counts as a failure. The other characteristics of
                                 // the same type are tried next.
-                                if (guidByteArray == null)
+                                if (bytes == null)
                                 {
                                     _connectFailCount++;
                                 }
                                 else
                                 {
                                     _connectFailCount = 0;
-                                    return guidByteArray;
+                                    return bytes;
                                 }
                             }
                             catch (Exception ex)
@@ -844,7 +844,7 @@ namespace com.PrineRex.Shared.BLECore
         private bool SendSimpleCommand(byte command, ushort commandid)
         {
             byte[] one_command = new byte[BLE_SIZE_COMMAND_EXECUTE];
-            for (int i = 0; i < 15; i++)
+            for (int i = 0; i < BLE_SIZE_COMMAND_EXECUTE; i++)
             {
                 one_command[i] = 0;
             }
@@ -866,7 +866,7 @@ namespace com.PrineRex.Shared.BLECore
         private bool SendCommand(byte command, ushort commandid, byte[] payload)
         {
             byte[] one_command = new byte[BLE_SIZE_COMMAND_EXECUTE];
-            for (int i = 0; i < 15; i++)
+            for (int i = 0; i < BLE_SIZE_COMMAND_EXECUTE; i++)
             {
                 one_command[i] = 0;
             }
@@ -881,7 +881,7 @@ namespace com.PrineRex.Shared.BLECore
             {
                 // The payload plus the 3 header bytes must stay under 15, so at most 11 payload
                 // bytes fit. A longer payload sends nothing and returns false.
-                if ((payload.Length + curr) >= 15)
+                if ((payload.Length + curr) >= BLE_SIZE_COMMAND_EXECUTE)
                     return false;
                 for (int j = 0; j < payload.Length; j++)
                     one_command[curr++] = payload[j];
@@ -979,36 +979,31 @@ namespace com.PrineRex.Shared.BLECore
         public bool DSIIPing()
         {
             byte command = (byte)BLEControl.BLECommands.DSII_Ping;
-            bool gel = SendSimpleCommand(command, GetNextCommandID());
-            return gel;
+            return SendSimpleCommand(command, GetNextCommandID());
         }
         public bool LocalPing()
         {
             byte command = (byte)BLEControl.BLECommands.Local_Ping;
-            bool gel = SendSimpleCommand(command, GetNextCommandID());
-            return gel;
+            return SendSimpleCommand(command, GetNextCommandID());
         }
         public bool PowerDown()
         {
             byte command = (byte)BLEControl.BLECommands.Power_Down;
-            bool gel = SendSimpleCommand(command, GetNextCommandID());
-            return gel;
+            return SendSimpleCommand(command, GetNextCommandID());
         }
 
         public bool ReadBytes(byte[] bytes)
         {
 
             byte command = (byte)BLEControl.BLECommands.Write_Read_Bytes;
-            bool gel = SendCommand(command, GetNextCommandID(), bytes);
-            return gel;
+            return SendCommand(command, GetNextCommandID(), bytes);
         }
         public bool SetToIdle()
         {
 
             byte command = (byte)BLEControl.BLECommands.Set_To_Idle;
             // Idle is sent with command id 0 rather than a fresh id.
-            bool gel = SendSimpleCommand(command, 0);
-            return gel;
+            return SendSimpleCommand(command, 0);
         }
         public bool GetData(BLECharacteristic.Characteristics target, int channel, out BLEDataSet data)
         {

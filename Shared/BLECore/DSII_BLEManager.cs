@@ -659,15 +659,15 @@ namespace com.PrineRex.Shared.BLECore
 							//look for the one sevice, that most recently found a server
 							if (d.FoundServerID.CompareTo(_CommandServerID) == 0)
 							{
-								byte chartype;
-								chartype = d.LookForCommandResponse(out byte[] payload);
-								if (chartype != 0)
+								byte responsecode;
+								responsecode = d.LookForCommandResponse(out byte[] payload);
+								if (responsecode != 0)
 								{
 									//KeepAlive request response
 									_CommandResponse = CommandResponseType.Error;
-									if (chartype == ACK) _CommandResponse = CommandResponseType.ACK;
-									if (chartype == NAK) _CommandResponse = CommandResponseType.NAK;
-									if (chartype == STX)
+									if (responsecode == ACK) _CommandResponse = CommandResponseType.ACK;
+									if (responsecode == NAK) _CommandResponse = CommandResponseType.NAK;
+									if (responsecode == STX)
 									{
 										_CommandResponse = CommandResponseType.ACKnDATA;
 										// Copied only when there is 1 to 31 bytes; otherwise

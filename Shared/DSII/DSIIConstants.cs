@@ -173,8 +173,7 @@ namespace com.PrineRex.Shared.DSII
         public const int SHUTDOWN_COMMSIDLE = 6;
 
         /// <summary>
-        /// ProbeErrorCodeTranslate compares against these numbers as literals, so a change here
-        /// must be repeated there.
+        /// DSIIStatusDecode.ProbeErrorCodeTranslate maps these codes to text.
         /// </summary>
         public const int HEARTBEAT_ERROR_BATTERYCRITICAL = 2;
         public const int HEARTBEAT_ERROR_NORHTEMP = 3;

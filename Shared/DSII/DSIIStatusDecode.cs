@@ -114,42 +114,42 @@ namespace com.PrineRex.Shared.DSII
         /// </summary>
         public static string ProbeErrorCodeTranslate(int ec)
         {
-            string yas = "OK";
+            string result = "OK";
 
-            if (ec == 4)
+            if (ec == DSIIConstants.HEARTBEAT_ERROR_BADRTC)
                 return "Probe Clock fault";
 
-            if (ec == 6)
+            if (ec == DSIIConstants.HEARTBEAT_ERROR_BADSENSORVOLTAGE)
                 return "Sensor Voltage fault";
 
-            if (ec == 2)
+            if (ec == DSIIConstants.HEARTBEAT_ERROR_BATTERYCRITICAL)
                 return "Probe Battery critical";
 
-            if (ec == 7)
+            if (ec == DSIIConstants.HEARTBEAT_ERROR_FANFAULT)
                 return "Fan Fault detected";
 
-            if (ec == 3)
+            if (ec == DSIIConstants.HEARTBEAT_ERROR_NORHTEMP)
                 return "RH/Temp sensor not found";
 
-            if (ec == 5)
+            if (ec == DSIIConstants.HEARTBEAT_ERROR_NOSENSORS)
                 return "No sensors detected";
 
-            if (ec == 9)
+            if (ec == DSIIConstants.HEARTBEAT_ERROR_WIFIDISCONNECT)
                 return "Wi-Fi disconnected";
 
-            if (ec == 8)
+            if (ec == DSIIConstants.HEARTBEAT_ERROR_INTERNALTEMP)
                 return "Excessive Internal Temperature detected";
 
-            if (ec == 17)
+            if (ec == DSIIConstants.HEARTBEAT_ERROR_SENSORERROR)
                 return "Sensor Error";
 
-            if (ec == 16)
+            if (ec == DSIIConstants.HEARTBEAT_ERROR_LOWMEMORY)
                 return "Low Memory";
 
-            if (ec == 18)
+            if (ec == DSIIConstants.HEARTBEAT_ERROR_CALERROR)
                 return "Cal Error";
 
-            return yas;
+            return result;
         }
         public string ProbeErrorCodeText
         {
@@ -183,7 +183,7 @@ namespace com.PrineRex.Shared.DSII
             {
                 // Default text for values outside the SHUTDOWN_* constants; for example 9 gives
                 // "Error code 9".
-                string s = $"Error code {(int)_poweroffreason}" ;
+                string s = $"Error code {_poweroffreason}" ;
                 if (_poweroffreason == DSIIConstants.SHUTDOWN_NONE)
                     s = "None";
 
@@ -330,10 +330,10 @@ namespace com.PrineRex.Shared.DSII
             {
                 try
                 {
-                    int validflag = Int32.Parse(powerNode.Attributes["deadBattery"].Value);
+                    int deadbatteryflag = Int32.Parse(powerNode.Attributes["deadBattery"].Value);
                     _powerRecordValid = (Int32.Parse(powerNode.Attributes["valid"].Value) > 0 );
                     _deadbatterydetected = false;
-                    if (validflag > 0) _deadbatterydetected = true;
+                    if (deadbatteryflag > 0) _deadbatterydetected = true;
                          
                   }
                 catch { }

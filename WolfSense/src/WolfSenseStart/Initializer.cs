@@ -250,9 +250,9 @@ namespace com.PrineRex.WolfSenseStart
                         if (!found)
                         {
                             Directory.CreateDirectory(mm.RootSiteFolder + "Site1");
-                            string test1 = mm.RootSiteFolder + "Site1\\Location1.loc";
-                            FileRelated.CreateEmptyFile(test1);
-                            ws.LoggerSettings.LocationName = test1;
+                            string firstlocation = mm.RootSiteFolder + "Site1\\Location1.loc";
+                            FileRelated.CreateEmptyFile(firstlocation);
+                            ws.LoggerSettings.LocationName = firstlocation;
                         }
                     }
                     catch {}
