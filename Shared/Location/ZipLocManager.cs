@@ -154,8 +154,7 @@ namespace com.PrineRex.Shared.Location
                 di.Attributes = FileAttributes.Hidden | FileAttributes.Directory;
                 if (addguid)
                 {
-                    string guid = Guid.NewGuid().ToString();
-                    path += guid;
+                    path += Guid.NewGuid().ToString();
                     Directory.CreateDirectory(path);
                     path += "\\";
                 }

@@ -208,11 +208,11 @@ namespace com.PrineRex.Utilities
 			int t =  Environment.TickCount;
 			if (_timinghash.Contains(name) == true)
 			{
-				_timinghash[name]=(int)t;
+				_timinghash[name]=t;
 			}
 			else
 			{ // not contained so this is new, add it here.
-				_timinghash.Add(name,(int)t);
+				_timinghash.Add(name,t);
 			} // end if
 		} // end fn
 		

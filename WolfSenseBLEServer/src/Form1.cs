@@ -40,7 +40,7 @@ namespace WolfSenseBLEServer
 		{
 			InitializeComponent();
 
-			EnsureRegistryExits();
+			EnsureRegistryExists();
 
 			timerUpdate.Enabled = true;
 			// Overrides the designer's 500 ms. The 5-tick countdowns and the status refresh assume
@@ -88,7 +88,7 @@ namespace WolfSenseBLEServer
 		/// Creates the key only when it is missing, so the other registry methods can open it.
 		/// Errors are ignored.
 		/// </summary>
-		private void EnsureRegistryExits()
+		private void EnsureRegistryExists()
 		{
 			try
 			{

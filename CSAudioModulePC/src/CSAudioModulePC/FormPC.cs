@@ -35,8 +35,8 @@ namespace CSAudioModulePC
             // to ".wav" below, so either form gives the same audio path.
             locname = locname.Replace(".wav", ".loc");
             this.InitializeComponent();
-            this.InitalizeButtons();
-            this.InitalizeAudioRecorder();
+            this.InitializeButtons();
+            this.InitializeAudioRecorder();
             // The designer back colour is captured before the form turns white so the OK button
             // keeps its original look.
             Color backColor = this.BackColor;
@@ -70,12 +70,12 @@ namespace CSAudioModulePC
                 try
                 {
                     // Free bytes divided by 0x100000 gives whole megabytes.
-                    long num = new DriveInfo(info.Directory.Root.ToString()).AvailableFreeSpace / 0x100000L;
+                    long freeMegabytes = new DriveInfo(info.Directory.Root.ToString()).AvailableFreeSpace / 0x100000L;
                     // This is the megabytes per minute assumed for a 44.1 kHz recording. The cast
                     // below truncates it to 10, so 2048 MB shows as 204 minutes.
-                    double num2 = 10.3359375;
-                    long num3 = num / (long)num2;
-                    this.memory_label.Text = string.Format("Available Memory: " + SensibleSiteAndLocationName(info.DirectoryName, true) + " = {0:0.#} MB or approximately {1:0.#} minutes of recording at 44.1KHz.", num, num3);
+                    double megabytesPerMinute = 10.3359375;
+                    long minutes = freeMegabytes / (long)megabytesPerMinute;
+                    this.memory_label.Text = string.Format("Available Memory: " + SensibleSiteAndLocationName(info.DirectoryName, true) + " = {0:0.#} MB or approximately {1:0.#} minutes of recording at 44.1KHz.", freeMegabytes, minutes);
                 }
                 catch
                 {
@@ -107,19 +107,19 @@ namespace CSAudioModulePC
         {
             switch (arg.buttonID)
             {
-                case 0:
+                case (int)ButtonID.Erase:
                     this.Erase();
                     return;
 
-                case 1:
+                case (int)ButtonID.Play:
                     this.Play();
                     return;
 
-                case 2:
+                case (int)ButtonID.Stop:
                     this.Stop();
                     return;
 
-                case 3:
+                case (int)ButtonID.Record:
                     this.Record();
                     return;
             }
@@ -223,7 +223,7 @@ namespace CSAudioModulePC
             this.SetButtonStates(this.audioState);
         }
 
-        private void InitalizeAudioRecorder()
+        private void InitializeAudioRecorder()
         {
             this._audioSoundRecorder = new AudioSoundRecorder();
             this._audioSoundRecorder.EncodeAacCustomString = null;
@@ -257,7 +257,7 @@ namespace CSAudioModulePC
             base.Controls.Add(this._audioSoundRecorder);
         }
 
-        private void InitalizeButtons()
+        private void InitializeButtons()
         {
             Stream manifestResourceStream = null;
             this._btnBitmap[0] = new BitmapButton();
@@ -266,7 +266,7 @@ namespace CSAudioModulePC
             this._btnEnabledImage[0] = new Bitmap(manifestResourceStream);
             manifestResourceStream = base.GetType().Assembly.GetManifestResourceStream("CSAudioModulePC.Resources.erase_dis.bmp");
             this._btnDisabledImage[0] = new Bitmap(manifestResourceStream);
-            this._btnBitmap[0].ButtonID = 0;
+            this._btnBitmap[0].ButtonID = (int)ButtonID.Erase;
             this._btnBitmap[0].BitmapButtonClicked += new BitmapButtonClickedHandler(this.bbm_BitmapButtonClicked);
             base.Controls.Add(this._btnBitmap[0]);
             this._btnBitmap[1] = new BitmapButton();
@@ -275,7 +275,7 @@ namespace CSAudioModulePC
             this._btnEnabledImage[1] = new Bitmap(manifestResourceStream);
             manifestResourceStream = base.GetType().Assembly.GetManifestResourceStream("CSAudioModulePC.Resources.play_dis.bmp");
             this._btnDisabledImage[1] = new Bitmap(manifestResourceStream);
-            this._btnBitmap[1].ButtonID = 1;
+            this._btnBitmap[1].ButtonID = (int)ButtonID.Play;
             this._btnBitmap[1].BitmapButtonClicked += new BitmapButtonClickedHandler(this.bbm_BitmapButtonClicked);
             base.Controls.Add(this._btnBitmap[1]);
             this.label1.Location = new System.Drawing.Point(90, this.label1.Location.Y);
@@ -285,7 +285,7 @@ namespace CSAudioModulePC
             this._btnEnabledImage[2] = new Bitmap(manifestResourceStream);
             manifestResourceStream = base.GetType().Assembly.GetManifestResourceStream("CSAudioModulePC.Resources.stop_dis.bmp");
             this._btnDisabledImage[2] = new Bitmap(manifestResourceStream);
-            this._btnBitmap[2].ButtonID = 2;
+            this._btnBitmap[2].ButtonID = (int)ButtonID.Stop;
             this._btnBitmap[2].BitmapButtonClicked += new BitmapButtonClickedHandler(this.bbm_BitmapButtonClicked);
             base.Controls.Add(this._btnBitmap[2]);
             this.label2.Location = new System.Drawing.Point(0x97, this.label2.Location.Y);
@@ -295,7 +295,7 @@ namespace CSAudioModulePC
             this._btnEnabledImage[3] = new Bitmap(manifestResourceStream);
             manifestResourceStream = base.GetType().Assembly.GetManifestResourceStream("CSAudioModulePC.Resources.record_dis.bmp");
             this._btnDisabledImage[3] = new Bitmap(manifestResourceStream);
-            this._btnBitmap[3].ButtonID = 3;
+            this._btnBitmap[3].ButtonID = (int)ButtonID.Record;
             this._btnBitmap[3].BitmapButtonClicked += new BitmapButtonClickedHandler(this.bbm_BitmapButtonClicked);
             base.Controls.Add(this._btnBitmap[3]);
             this.label3.Location = new System.Drawing.Point(208, this.label3.Location.Y);

@@ -14,7 +14,7 @@ namespace com.PrineRex.WolfCameraPC
         static void Main(string[] args)
         {
             // Arguments are joined and the switches matched in any case, so "/VIDEO" and "/video"
-            // match alike; the camera parameter keeps its case (file names are case-sensitive off
+            // match alike; the location path keeps its case (file names are case-sensitive off
             // Windows).
             string str = String.Join(" ", args);
 
@@ -25,12 +25,12 @@ namespace com.PrineRex.WolfCameraPC
                 defaultvideo = true;
             }
             
-            // Whatever is left after removing both mode switches is the camera selection; with no
+            // Whatever is left after removing both mode switches is the location path; with no
             // other arguments it is an empty string.
-            string cameraParm = Regex.Replace(str, "/video|/photo", "", RegexOptions.IgnoreCase).Trim();
+            string locname = Regex.Replace(str, "/video|/photo", "", RegexOptions.IgnoreCase).Trim();
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            Application.Run(new com.PrineRex.WolfCameraPC.CameraForm(cameraParm, defaultvideo));
+            Application.Run(new com.PrineRex.WolfCameraPC.CameraForm(locname, defaultvideo));
 
         }
     }

@@ -97,7 +97,7 @@ namespace com.PrineRex.WolfEmail
         {
             string linktext = "";
 
-            if (dropSendWhat.SelectedIndex == 0)
+            if (dropSendWhat.SelectedIndex == (int)clsZipAndSendEmail.WolfMailSendWhat.Location)
             {
                 linktext = StringRelated.CondensedLocationName(_selectedlocationpath);
             }
@@ -200,14 +200,13 @@ namespace com.PrineRex.WolfEmail
             else
             {
                 bool issite = false;
-                clsZipAndSendEmail.WolfMailSendFormat format =  (clsZipAndSendEmail.WolfMailSendFormat)dropSendFormat.SelectedIndex;
-                _zipandsend.SendFormat = format;
+                _zipandsend.SendFormat = (clsZipAndSendEmail.WolfMailSendFormat)dropSendFormat.SelectedIndex;
                 _zipandsend.SendWhat = (clsZipAndSendEmail.WolfMailSendWhat)dropSendWhat.SelectedIndex;
                 // Index 0 sends the location path, index 1 the site path; the flag tells
                 // ZipAndQueue which of the two it got.
                 string select = _selectedlocationpath;
 
-                if (dropSendWhat.SelectedIndex == 1)
+                if (dropSendWhat.SelectedIndex == (int)clsZipAndSendEmail.WolfMailSendWhat.Site)
                 {
                     select = _selectedsitepath;
                     issite = true;
@@ -310,7 +309,7 @@ namespace com.PrineRex.WolfEmail
 
         private void linkLabelLocation_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            if (dropSendWhat.SelectedIndex == 0)
+            if (dropSendWhat.SelectedIndex == (int)clsZipAndSendEmail.WolfMailSendWhat.Location)
             {
                 // Selecting edits the stored LocationName, so the old value is written back
                 // afterwards; the choice is kept only in this form.

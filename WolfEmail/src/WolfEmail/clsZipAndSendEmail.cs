@@ -203,10 +203,10 @@ namespace com.PrineRex.WolfEmail
             {
                 if (emaillist == null || emaillist.Length == 0) return;
 
-                WolfRegistry templ = new WolfRegistry("MailList");
-                templ.OverrideKey = WOLFMAILREGKEY;
+                WolfRegistry registry = new WolfRegistry("MailList");
+                registry.OverrideKey = WOLFMAILREGKEY;
 
-                string currlist = (string)templ.GetRegistryItem("EmailList", "");
+                string currlist = (string)registry.GetRegistryItem("EmailList", "");
                 // Once the stored list passes 4000 characters, new addresses are silently dropped
                 // rather than trimming old ones.
                 if (currlist.Length > 4000) return;
@@ -215,7 +215,7 @@ namespace com.PrineRex.WolfEmail
 
                 if (currlist.Length > 0) currlist += ";";
                 currlist += emaillist;
-                templ.WriteRegistryItem("EmailList", currlist);
+                registry.WriteRegistryItem("EmailList", currlist);
             }
             catch
             { }
@@ -225,10 +225,10 @@ namespace com.PrineRex.WolfEmail
         {
             try
             {
-                WolfRegistry templ = new WolfRegistry("MailList");
-                templ.OverrideKey = WOLFMAILREGKEY;
+                WolfRegistry registry = new WolfRegistry("MailList");
+                registry.OverrideKey = WOLFMAILREGKEY;
 
-                templ.WriteRegistryItem("EmailList", "");
+                registry.WriteRegistryItem("EmailList", "");
             }
             catch
             { }
@@ -239,12 +239,11 @@ namespace com.PrineRex.WolfEmail
         {
             try
             {
-                WolfRegistry templ = new WolfRegistry("MailList");
-                templ.OverrideKey = WOLFMAILREGKEY;
-                string currlist = (string)templ.GetRegistryItem("EmailList", "");
+                WolfRegistry registry = new WolfRegistry("MailList");
+                registry.OverrideKey = WOLFMAILREGKEY;
+                string currlist = (string)registry.GetRegistryItem("EmailList", "");
                 // An empty stored list gives a one-element array holding "", not an empty array.
-                string[] list = currlist.Split(new char[] { ';' });
-                return list;
+                return currlist.Split(new char[] { ';' });
             }
             catch
             { }
@@ -255,17 +254,17 @@ namespace com.PrineRex.WolfEmail
         {
             get
             {
-                WolfRegistry templ = new WolfRegistry("Email");
-                templ.OverrideKey = WOLFMAILREGKEY;
+                WolfRegistry registry = new WolfRegistry("Email");
+                registry.OverrideKey = WOLFMAILREGKEY;
                 // The registry value is cast to int, so a value stored as another type throws
                 // here.
-                return (WolfMailSendFormat)(int)templ.GetRegistryItem("SendFormat", 0);
+                return (WolfMailSendFormat)(int)registry.GetRegistryItem("SendFormat", 0);
             }
             set
             {
-                WolfRegistry templ = new WolfRegistry("Email");
-                templ.OverrideKey = WOLFMAILREGKEY;
-                templ.WriteRegistryItem("SendFormat", (int)value);
+                WolfRegistry registry = new WolfRegistry("Email");
+                registry.OverrideKey = WOLFMAILREGKEY;
+                registry.WriteRegistryItem("SendFormat", (int)value);
             }
         }
 
@@ -273,15 +272,15 @@ namespace com.PrineRex.WolfEmail
         {
             get
             {
-                WolfRegistry templ = new WolfRegistry("Email");
-                templ.OverrideKey = WOLFMAILREGKEY;
-                return (WolfMailSendWhat)(int)templ.GetRegistryItem("SendWhat", 0);
+                WolfRegistry registry = new WolfRegistry("Email");
+                registry.OverrideKey = WOLFMAILREGKEY;
+                return (WolfMailSendWhat)(int)registry.GetRegistryItem("SendWhat", 0);
             }
             set
             {
-                WolfRegistry templ = new WolfRegistry("Email");
-                templ.OverrideKey = WOLFMAILREGKEY;
-                templ.WriteRegistryItem("SendWhat", (int)value);
+                WolfRegistry registry = new WolfRegistry("Email");
+                registry.OverrideKey = WOLFMAILREGKEY;
+                registry.WriteRegistryItem("SendWhat", (int)value);
             }
         }
 
@@ -441,9 +440,9 @@ namespace com.PrineRex.WolfEmail
             errormessage = "";
             try
             {
-                WolfPaths urls = new WolfPaths();
+                WolfPaths paths = new WolfPaths();
                 WolfErrorLog dlog = new WolfErrorLog(WolfErrorLog.LogMessageLevel.LOGMESSAGES,
-                    urls.MakeErrorLoggerFile("WolfEmailLog.txt"), "WOLFEMAIL");
+                    paths.MakeErrorLoggerFile("WolfEmailLog.txt"), "WOLFEMAIL");
 
                 string tempfld = DirectoryRelated.GetTempFolder(true, "WolfMailAttachments");
 
@@ -572,8 +571,8 @@ namespace com.PrineRex.WolfEmail
                 try
                 {
 
-                    WolfPaths urls = new WolfPaths();
-                    string[] files = Directory.GetFiles(urls.ErrorLogFolder, "*.*");
+                    WolfPaths paths = new WolfPaths();
+                    string[] files = Directory.GetFiles(paths.ErrorLogFolder, "*.*");
                     foreach (string f in files)
                     {
                         // Log files with "_bk" anywhere in their path are skipped. A failure
@@ -608,8 +607,8 @@ namespace com.PrineRex.WolfEmail
         public bool ProcessQueue(out int sent, out int pending, out string errormessage)
         {
             // ** Locate mail jobs **
-            WolfPaths url = new WolfPaths();
-            string logfile = url.MakeErrorLoggerFile("WolfMail.txt");
+            WolfPaths paths = new WolfPaths();
+            string logfile = paths.MakeErrorLoggerFile("WolfMail.txt");
             errormessage = "";
             sent = 0;
             pending = MailManager.PendingJobCount();
@@ -617,9 +616,9 @@ namespace com.PrineRex.WolfEmail
             string logtxt;
 
             string emailfrom = "";
-            WolfRegistry templ = new WolfRegistry("Email");
-            templ.OverrideKey = WOLFMAILREGKEY;
-            emailfrom = (string)templ.GetRegistryItem("From", "EmailService@mailer.example");
+            WolfRegistry registry = new WolfRegistry("Email");
+            registry.OverrideKey = WOLFMAILREGKEY;
+            emailfrom = (string)registry.GetRegistryItem("From", "EmailService@mailer.example");
 
             try
             {
@@ -629,7 +628,7 @@ namespace com.PrineRex.WolfEmail
                 }
 
                 // ** Create a log **
-                string smtplogpath = url.MakeErrorLoggerFile("SMTPLog.txt");
+                string smtplogpath = paths.MakeErrorLoggerFile("SMTPLog.txt");
                 try
                 {
                     FileInfo fi = new FileInfo(smtplogpath);
@@ -673,7 +672,7 @@ namespace com.PrineRex.WolfEmail
                     HashSet<string> failedQueue = new HashSet<string>();
 
                     // ** components of a message **
-                    string[] toes = null;
+                    string[] recipients = null;
                     string subj = null;
                     string body = null;
 
@@ -715,9 +714,9 @@ namespace com.PrineRex.WolfEmail
                         message.From.Add(MailboxAddress.Parse(emailfrom));
 
                         MailManager.GetMailHeader(mailfolder,
-                        ref toes, ref subj, ref body);
+                        ref recipients, ref subj, ref body);
 
-                        foreach (string t in toes)
+                        foreach (string t in recipients)
                         {
                             message.To.Add(MailboxAddress.Parse(t));
                         }

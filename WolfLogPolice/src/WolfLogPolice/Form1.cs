@@ -183,7 +183,7 @@ namespace WolfLogPolice
 					if(tRefreshTime != DateTime.MinValue)
 					{
 						// Example: a watch time of 12:00 is stale from 12:10:01 onward.
-						if((int)((TimeSpan)(DateTime.Now - tRefreshTime)).TotalSeconds > 600) // stale once the watch time is over 10 minutes old.
+						if((int)(DateTime.Now - tRefreshTime).TotalSeconds > 600) // stale once the watch time is over 10 minutes old.
 						{
 							bStale = true;
 						}
@@ -356,7 +356,7 @@ namespace WolfLogPolice
 			bool running = false;
 		
 			// are we using the ble stuff?
-			int ble = (int)RegistryRelated.GetRegistryItem("SOFTWARE\\PrineRex\\WolfSense20XX\\Probe", "BLE_ENABLED", (int)0);
+			int ble = (int)RegistryRelated.GetRegistryItem("SOFTWARE\\PrineRex\\WolfSense20XX\\Probe", "BLE_ENABLED", 0);
 
 			// When BLE is off, returning without re-arming the timer stops the BLE checks until
 			// the application restarts.
@@ -406,11 +406,11 @@ namespace WolfLogPolice
                         sinfo.FileName = (sAppPath + "BLEServer10\\WolfSenseBLEServer.exe").Replace('\\', System.IO.Path.DirectorySeparatorChar);
                         sinfo.WindowStyle = ProcessWindowStyle.Normal;
 						
-						Process wolfsense = Process.Start(sinfo);
+						Process bleserver = Process.Start(sinfo);
 
 						Thread.Sleep(5000);
 
-						if(wolfsense != null && wolfsense.Handle != IntPtr.Zero)
+						if(bleserver != null && bleserver.Handle != IntPtr.Zero)
 						{
 							_errorlog.Log(com.PrineRex.Utilities.WolfErrorLog.ErrorMessageLevel.Warn, "BLE Server started.");
 

@@ -22,7 +22,7 @@ namespace com.PrineRex.VELMELIX
 		[DllImport("user32.dll")]
 		static extern int ShowWindow(IntPtr hWnd, int nCmdShow);
 
-		private const int SW_MINIMIZED = 6;
+		private const int SW_MINIMIZE = 6;
 		private const int SW_RESTORE = 9;
 		#endregion
 
@@ -168,7 +168,7 @@ namespace com.PrineRex.VELMELIX
 				HideKeyboard(false);
 				this.panelRegister.Visible = false;
 				this.timerSync.Enabled = true;
-				ShowWindow(this.Handle, SW_MINIMIZED);			
+				ShowWindow(this.Handle, SW_MINIMIZE);			
 				}
 			else
 				{
@@ -230,7 +230,7 @@ namespace com.PrineRex.VELMELIX
 
 				if (_minimizewindow == true)
 					{
-					ShowWindow(this.Handle, SW_MINIMIZED);
+					ShowWindow(this.Handle, SW_MINIMIZE);
 					System.Windows.Forms.Application.DoEvents();
 					}
 
@@ -521,9 +521,7 @@ namespace com.PrineRex.VELMELIX
 						{
 						Application.DoEvents();
 						this._wolferrorlog.Log(WolfErrorLog.ErrorMessageLevel.Error_Info, "START WEB SERVICE...");
-						string endpointresult = "";
-						endpointresult = this._webServiceConfig;
-						WebServiceSync websync = new WebServiceSync(username, this._wolferrorlog, this._syncfolder, endpointresult);
+						WebServiceSync websync = new WebServiceSync(username, this._wolferrorlog, this._syncfolder, this._webServiceConfig);
 						errormessage = "";
 						webresult = websync.DoSync(username, out errormessage);
 						this._anySystemPublished = true;
@@ -683,8 +681,7 @@ namespace com.PrineRex.VELMELIX
 							}													
 						catch (Exception ex1)
 							{
-							string result = ex1.ToString();
-							this._wolferrorlog.Log(WolfErrorLog.ErrorMessageLevel.Error_Critical, result);
+							this._wolferrorlog.Log(WolfErrorLog.ErrorMessageLevel.Error_Critical, ex1.ToString());
 							this._friendlyerrormessage = "An error occurred during sync.";
 							}
 						}

@@ -175,63 +175,63 @@ namespace com.PrineRex.VELMELIX
 					{
 						if (!nsd.markfordeletion)
 						{
-							string ytsfile = nsd.locationname;
+							string locationfile = nsd.locationname;
 
 							int synccount = 0;
 
 							// An empty location sends nothing and leaves the .syc file unchanged.
-							if (ytsfile.Length > 0)
+							if (locationfile.Length > 0)
 							{
 
 
 								// get short version of file
-								string shorty = DirectoryRelated.RemoveExt(ytsfile);
-								string shortname = Path.GetFileNameWithoutExtension(ytsfile);
-								string shortersy = DirectoryRelated.GetPath(ytsfile);
+								string locationroot = DirectoryRelated.RemoveExt(locationfile);
+								string shortname = Path.GetFileNameWithoutExtension(locationfile);
+								string locationfolder = DirectoryRelated.GetPath(locationfile);
 
 
 
 								// now get all the files with this root that are newer than the sync time
-								string[] allFiles = Directory.GetFiles(shortersy, shortname + ".*");
-								string[] synfiles = Directory.GetFiles(shortersy, shortname + "_*.*");
-								string[] spacefiles = Directory.GetFiles(shortersy, shortname + " *.*");
+								string[] allFiles = Directory.GetFiles(locationfolder, shortname + ".*");
+								string[] synfiles = Directory.GetFiles(locationfolder, shortname + "_*.*");
+								string[] spacefiles = Directory.GetFiles(locationfolder, shortname + " *.*");
 
-								string[] blug = StringRelated.MergeArrays(allFiles, synfiles, false);
-								blug = StringRelated.MergeArrays(blug, spacefiles, true);
+								string[] notefiles = StringRelated.MergeArrays(allFiles, synfiles, false);
+								notefiles = StringRelated.MergeArrays(notefiles, spacefiles, true);
 
-								if (blug != null)
+								if (notefiles != null)
 								{
-									foreach (string filename in blug)
+									foreach (string filename in notefiles)
 									{
-										FileInfo xag = new FileInfo(filename);
-										if (xag.Length > 0)
+										FileInfo fileinfo = new FileInfo(filename);
+										if (fileinfo.Length > 0)
 										{
 											// Either timestamp newer than the last sync is enough,
 											// which catches files copied in with an old write
 											// time. Empty files are always skipped.
-											if (xag.LastWriteTime > nsd.lastsync || xag.CreationTime > nsd.lastsync)
+											if (fileinfo.LastWriteTime > nsd.lastsync || fileinfo.CreationTime > nsd.lastsync)
 											{
 												string ext = Path.GetExtension(filename);
 												if (ext.ToLower().CompareTo(".loc") != 0)
 												{
-													string jyjh = Path.GetFileNameWithoutExtension(filename);
+													string basename = Path.GetFileNameWithoutExtension(filename);
 													string suffix = "";
 													// The suffix after the base name is kept so that
 													// each copy gets its own outbox name, for example
 													// pid + "_2.jpg".
-													if (jyjh.Length > shortname.Length)
-														suffix = jyjh.Substring(shortname.Length);
-													string thefile = shortersy + jyjh + ext;
+													if (basename.Length > shortname.Length)
+														suffix = basename.Substring(shortname.Length);
+													string thefile = locationfolder + basename + ext;
 													string newname = _syncfolder + nsd.pid + suffix + ext;
 
 
-													FileInfo xff = new FileInfo(newname);
-													if (xff.Exists)
+													FileInfo outboxfile = new FileInfo(newname);
+													if (outboxfile.Exists)
 													{
 														// Read-only attributes are cleared first because
 														// Delete on a read-only file throws.
-														xff.Attributes = FileAttributes.Normal;
-														xff.Delete();
+														outboxfile.Attributes = FileAttributes.Normal;
+														outboxfile.Delete();
 													}
 
 													File.Copy(thefile, newname, true);
@@ -251,7 +251,7 @@ namespace com.PrineRex.VELMELIX
 							{
 								// The .syc file is rewritten in the same "location,time" form that
 								// NoteSyncData parses, and only when at least one file was copied.
-								string outdata = ytsfile + "," + DateTime.Now.ToString("dd-MMM-yy hh:mm:ss tt");
+								string outdata = locationfile + "," + DateTime.Now.ToString("dd-MMM-yy hh:mm:ss tt");
 								FileRelated.WriteTextFile(nsd.syncfilename, outdata, false);
 							}
 							// don't delete the .syc files because this is used to keep track of new caches that

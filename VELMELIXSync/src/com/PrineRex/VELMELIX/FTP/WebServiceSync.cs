@@ -191,16 +191,16 @@ namespace com.PrineRex.VELMELIX.FTP
                 string[] files = Directory.GetFiles(_syncfolder, "*.lxx");
 
 
-                ArrayList fz = new ArrayList();
+                ArrayList lxxfiles = new ArrayList();
                 foreach (string s in files)
                 {
-                    fz.Add(s);
+                    lxxfiles.Add(s);
                 }
                 // The notes are sorted by path before upload, which fixes the order in which they
                 // are sent.
-                fz.Sort();
+                lxxfiles.Sort();
 
-                files = StringRelated.ArrayListToStringArray(fz);
+                files = StringRelated.ArrayListToStringArray(lxxfiles);
 
                 //
                 // send the notes..
@@ -217,7 +217,7 @@ namespace com.PrineRex.VELMELIX.FTP
                 ArrayList otherfiles = new ArrayList();
                 foreach (string s in files)
                 {
-                    bool gotcha = false;
+                    bool skip = false;
                     string ext = Path.GetExtension(s);
                     // These are bookkeeping and note types that are handled elsewhere or not
                     // uploaded, so they are kept out of the binary note upload.
@@ -227,8 +227,8 @@ namespace com.PrineRex.VELMELIX.FTP
                     || (ext.ToLower().CompareTo(".syc") == 0)
                     || (ext.ToLower().CompareTo(".lck") == 0)
                     || (ext.ToLower().CompareTo(".loc") == 0))
-                        gotcha = true;
-                    if (gotcha == false)
+                        skip = true;
+                    if (skip == false)
                     {
                         otherfiles.Add(s);
                         _errorlog.Log(WolfErrorLog.ErrorMessageLevel.Info, "SEND..." + s);

@@ -60,27 +60,27 @@ namespace com.PrineRex.VELMELIX.FTP
                 f.Connect(_login.host);
                 f.Login(_login.user, _login.pwd);
 
-                foreach(string finfo in files)
+                foreach(string file in files)
                 {
                     // Files are uploaded under their bare name into the FTP login's current
                     // directory.
-                    string fname = finfo.Substring(finfo.LastIndexOf(@"\") + 1);
+                    string fname = file.Substring(file.LastIndexOf(@"\") + 1);
 
                     long l = 0;
                     try
                     {
-                        _errorlog.Log(WolfErrorLog.ErrorMessageLevel.Info, "Try sending file: " + finfo + ".");
-                        l = f.PutFile(finfo, fname);
+                        _errorlog.Log(WolfErrorLog.ErrorMessageLevel.Info, "Try sending file: " + file + ".");
+                        l = f.PutFile(file, fname);
                     }
                     catch { }
 
                     // A byte count of zero or less, or an exception, counts the file as not sent,
                     // and the file stays in the outbox.
                     if (l <= 0)
-                        _errorlog.Log(WolfErrorLog.ErrorMessageLevel.Error, "Error sending file: " + finfo + ".");
+                        _errorlog.Log(WolfErrorLog.ErrorMessageLevel.Error, "Error sending file: " + file + ".");
                     else
                     {
-                        sentfiles.Add(finfo);
+                        sentfiles.Add(file);
                     }
                 }
 
@@ -121,7 +121,7 @@ namespace com.PrineRex.VELMELIX.FTP
                 ArrayList otherfiles = new ArrayList();
                 foreach (string s in files)
                 {
-                    bool gotcha = false;
+                    bool skip = false;
                     string ext = Path.GetExtension(s);
                     // Unlike the web service path, .lxx notes are included here, so everything
                     // except bookkeeping files is sent.
@@ -130,8 +130,8 @@ namespace com.PrineRex.VELMELIX.FTP
                         || (ext.ToLower().CompareTo(".syc") == 0)
                         || (ext.ToLower().CompareTo(".lck") == 0)
                         || (ext.ToLower().CompareTo(".loc") == 0))
-                        gotcha = true;
-                    if (gotcha == false)
+                        skip = true;
+                    if (skip == false)
                     {
                         otherfiles.Add(s);
                     }
