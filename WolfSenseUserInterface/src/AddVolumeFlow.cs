@@ -367,36 +367,36 @@ namespace com.PrineRex.WolfSenseUserInterface
         /// </summary>
         private void buttonAdd_Click(object sender, EventArgs e)
         {
-            double num = 0.0;
-            double num2 = this.GetNum1();
-            double num3 = this.GetNum2();
+            double area = 0.0;
+            double size1 = this.GetNum1();
+            double size2 = this.GetNum2();
             int sensor = 7;
 
             // GetNum1 returns 0 when the value cannot be read, so this check also rejects
             // unreadable input.
-            if (num2 == 0.0)
+            if (size1 == 0.0)
             {
                 WolfMessageBox.DisplayMessage(this,"Values can not be zero.", "Zero", WolfMessageBox.MessageType.Error, WolfMessageBox.MessageButtons.OK);
                 return;
             }
             if (this.radioButtonArea.Checked)
             {
-                num = num2;
+                area = size1;
             }
             if (this.radioButtonDiam.Checked)
             {
                 // This is a circle area from the diameter. For example, 10 gives 5 * 5 * 3.141592
                 // = 78.5398.
-                num = ((num2 / 2.0) * (num2 / 2.0)) * 3.141592;
+                area = ((size1 / 2.0) * (size1 / 2.0)) * 3.141592;
             }
             if (this.radioButtonHW.Checked)
             {
-                if (num3 == 0.0)
+                if (size2 == 0.0)
                 {
                     WolfMessageBox.DisplayMessage(this,"Values can not be zero.", "Zero", WolfMessageBox.MessageType.Error, WolfMessageBox.MessageButtons.OK);
                     return;
                 }
-                num = num2 * num3;
+                area = size1 * size2;
             }
 
            
@@ -418,20 +418,20 @@ namespace com.PrineRex.WolfSenseUserInterface
             // Probes with unit code 5 divide the area by 10000 and ask for 1 decimal. For example,
             // 78.5398 becomes 0.00785398. All others divide by 144 and ask for 0 decimals. For
             // example, 144 becomes 1.0.
-            if (this._srcunitcode == 5)
+            if (this._srcunitcode == UnitsLib.UTCMPS)
             {
-                num = num / 10000.0;
+                area = area / 10000.0;
                 parms.Add("decimal", 1);
                 parms.Add("rounder", 10);
             }
             else
             {
-                num = num / 144.0;
+                area = area / 144.0;
                 parms.Add("decimal", 0);
                 parms.Add("rounder", 1);
             }
             // d1 is added last so that it carries the scaled area.
-            parms.Add("d1", num);
+            parms.Add("d1", area);
             if (this._actionprocessor.WolfCoreProcessor.SafeFunctionCall("Probe", "AddDerivedReading", parms).IsOK)
             {
                 this.ClearErrorCondition("Successfully added reading.");
@@ -504,17 +504,17 @@ namespace com.PrineRex.WolfSenseUserInterface
                 this._srcunitcode = (int)this._unitmap[selectedIndex];
                 // Source codes 6 and 0x2f both target unit 8, which SetUnits shows as inches. For
                 // any other code, the earlier _targetunit is kept unless code 5 sets it below.
-                if (this._srcunitcode == 6)
+                if (this._srcunitcode == UnitsLib.UTFPM)
                 {
-                    this._targetunit = 8;
+                    this._targetunit = UnitsLib.UCFM;
                 }
-                if (this._srcunitcode == 0x2f)
+                if (this._srcunitcode == UnitsLib.UTCFPM)
                 {
-                    this._targetunit = 8;
+                    this._targetunit = UnitsLib.UCFM;
                 }
                 this.radioButtonStandard.Text = "SCFM";
                 this.radioButtonActual.Text = "ACFM";
-                if (this._srcunitcode == 5)
+                if (this._srcunitcode == UnitsLib.UTCMPS)
                 {
                     this.comboBoxMetric.Visible = true;
                     // The first time, only the index is set. That raises
@@ -561,7 +561,7 @@ namespace com.PrineRex.WolfSenseUserInterface
             {
                 this.numericUpDown1.Enabled = true;
                 this.numericUpDown2.Enabled = false;
-                if (this._targetunit == 8)
+                if (this._targetunit == UnitsLib.UCFM)
                 {
                     this.labelUnits.Text = "sq in";
                 }
@@ -574,7 +574,7 @@ namespace com.PrineRex.WolfSenseUserInterface
             {
                 this.numericUpDown1.Enabled = true;
                 this.numericUpDown2.Enabled = false;
-                if (this._targetunit == 8)
+                if (this._targetunit == UnitsLib.UCFM)
                 {
                     this.labelUnits.Text = "in";
                 }
@@ -587,7 +587,7 @@ namespace com.PrineRex.WolfSenseUserInterface
             {
                 this.numericUpDown1.Enabled = true;
                 this.numericUpDown2.Enabled = true;
-                if (this._targetunit == 8)
+                if (this._targetunit == UnitsLib.UCFM)
                 {
                     this.labelUnits.Text = "in";
                 }

@@ -33,8 +33,8 @@ namespace com.PrineRex.WolfSenseUserInterface
 		private double _velocity = double.MinValue;
 		private double _maxvelocity = double.MinValue;
 		private double _minvelocity = double.MinValue;
-		int _velocityunitcode = 5;
-		int _positionunitcode = 52;
+		int _velocityunitcode = UnitsLib.UTCMPS;
+		int _positionunitcode = UnitsLib.ULCM;
 		
 		public AirVelocityMeasurementData()
 		{

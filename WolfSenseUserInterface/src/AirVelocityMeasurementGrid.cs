@@ -26,8 +26,8 @@ namespace com.PrineRex.WolfSenseUserInterface
         private int _y_pad;
         private double _pixels_w_d;
         private double _pixels_h_d;
-        private int _velocityunit = 5;
-        private int _lengthunit = 52;
+        private int _velocityunit = UnitsLib.UTCMPS;
+        private int _lengthunit = UnitsLib.ULCM;
         private ArrayList _measurepoints = new ArrayList();
         private int _gridcount;
         private int _avgsecs;

@@ -280,7 +280,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 						status = "OK";
 						transparentIconHolderSystem.Image = imageListPowerIcons.Images[PowerIcon_OK];
 						// If fully charged override and set display to charging and AC power icon
-						if(_actionprocessor.Battery.BatteryPercent > 90)
+						if(_actionprocessor.Battery.BatteryPercent > Battery.BatteryFullPercent)
 						{
 							// if wolfpack, use ac power and not full
 							if(WolfSensePlatform.IsWolfPack())
@@ -317,7 +317,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 							status = "CHARGING";
 							transparentIconHolderSystem.Image = imageListPowerIcons.Images[PowerIcon_AC];
 						}
-						else if(_actionprocessor.Battery.BatteryPercent > 90)
+						else if(_actionprocessor.Battery.BatteryPercent > Battery.BatteryFullPercent)
 						{
 							// sense-wand, other sense, or laptop, added check to see if charging and 90% is not charge cycle
 							status = "FULLY CHARGED";

@@ -216,7 +216,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 					
 					// Only model numbers 50 to 59 get their OEM constants checked. For every other
 					// model displayConstants is set, and no pass/fail line is added.
-					if ( _selectedprobeinfo.probemodelnum>=50 && _selectedprobeinfo.probemodelnum<=59 )
+					if ( _selectedprobeinfo.probemodelnum>=DSIIConstants.PROBE_DSII_START && _selectedprobeinfo.probemodelnum<=DSIIConstants.PROBE_DSII_END )
 					{
 						Parameters paras = new Parameters();
 						paras.Add("probeid", _selectedprobeinfo.id);

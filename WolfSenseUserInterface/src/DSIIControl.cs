@@ -572,7 +572,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                     Parameters p1 = new Parameters();
                     p1.Add("command", "DSIISETHEADERBYTE");
                     p1.Add("probeid", _selectedID);
-                    p1.Add("index", 176); // BLE Pin CODE most significant byte
+                    p1.Add("index", DSIIConstants.PROBEHEADER_BLEPINCODE_MSB); // BLE Pin CODE most significant byte
                     p1.Add("data", (int)b3);
                     if (_actionprocessor.WolfCoreProcessor.SafeFunctionCall("Probe", "DSIICommand", p1).IsError) { success = false; }
 
@@ -803,7 +803,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 					
 					// Turn off BLE for DSII FW Versions Less than v.1.88
 					// This will NOT write the byte the next time they save, it will just hide it until the firmware is updated
-					if(fwversion<1.88f)
+					if(fwversion<DSIIConstants.MILESTONE_BLE_IMPLEMENTED)
 					{
 						blestate = 0;
 					}
@@ -841,7 +841,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 
                     // The pin controls are only offered from firmware 1.97; below that they are
                     // cleared and disabled.
-                    if(fwversion>= 1.97f)
+                    if(fwversion>= DSIIConstants.MILESTONE_BLE_SECURITY)
                     {
                         if (blepin > 0)
                         {
@@ -951,7 +951,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 						
 						// The empty catch leaves whatever RADIUS fields were already assigned when
 						// a later field fails to parse.
-						if(schemaver ==2)
+						if(schemaver ==DSIIConstants.PROBEHEADER_WIFI_SCHEMA_RADIUSIDPWD)
 						{
 							_radiuspass = r.GetData("RADIUSPASSWORD");
 							_radiusid = r.GetData("RADIUSID");
@@ -1126,7 +1126,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 				p1 = new Parameters();
 				p1.Add("command","DSIISETHEADERBYTE");
 				p1.Add("probeid",_selectedID);
-				p1.Add("index",826);
+				p1.Add("index",DSIIConstants.PROBEHEADER_WIFI_PORT);
 				p1.Add("data",_port);
 				r = _actionprocessor.WolfCoreProcessor.SafeFunctionCall("Probe", "DSIICommand", p1);
 				if(r.IsError)
@@ -1140,7 +1140,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 				p1 = new Parameters();
 				p1.Add("command","DSIISETHEADERBYTE");
 				p1.Add("probeid",_selectedID);
-				p1.Add("index",171);
+				p1.Add("index",DSIIConstants.PROBEHEADER_WIFI_UPDATE_POLLING_SECS);
 				p1.Add("data",_updateratesecs);
 				r = _actionprocessor.WolfCoreProcessor.SafeFunctionCall("Probe", "DSIICommand", p1);
 				if(r.IsError)
@@ -1154,7 +1154,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 				p1 = new Parameters();
 				p1.Add("command","DSIISETHEADERBYTE");
 				p1.Add("probeid",_selectedID);
-				p1.Add("index",1086);
+				p1.Add("index",DSIIConstants.PROBEHEADER_WIFI_RADIUSUSECERT);
 				int val = 0;
 				if(_radiuscertauth)
 				{
@@ -1172,8 +1172,8 @@ namespace com.PrineRex.WolfSenseUserInterface
 				p1 = new Parameters();
 				p1.Add("command","DSIISETHEADERBYTE");
 				p1.Add("probeid",_selectedID);
-				p1.Add("index",828);
-				p1.Add("data",2);
+				p1.Add("index",DSIIConstants.PROBEHEADER_WIFI_SCHEMA);
+				p1.Add("data",DSIIConstants.PROBEHEADER_WIFI_SCHEMA_RADIUSIDPWD);
 				r = _actionprocessor.WolfCoreProcessor.SafeFunctionCall("Probe", "DSIICommand", p1);
 				if(r.IsError)
 				{
@@ -1185,7 +1185,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 				p1 = new Parameters();
 				p1.Add("command","DSIISETHEADERBYTE");
 				p1.Add("probeid",_selectedID);
-				p1.Add("index",829);
+				p1.Add("index",DSIIConstants.PROBEHEADER_WIFI_SCHEMA2);
 				p1.Add("data",2);
 				r = _actionprocessor.WolfCoreProcessor.SafeFunctionCall("Probe", "DSIICommand", p1);
 				if(r.IsError)
@@ -1220,7 +1220,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 					}
 					// RADIUS fields are only checked when the probe reports schema 2, matching the
 					// condition used when they were loaded.
-					if(schemaver==2)
+					if(schemaver==DSIIConstants.PROBEHEADER_WIFI_SCHEMA_RADIUSIDPWD)
 					{
 						string rid		= r.GetData("RADIUSID");
 						string rpassword	= r.GetData("RADIUSPASSWORD");

@@ -95,7 +95,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 		
 		void _toolwindow_PictureButtonClicked(object sender, PictureButtonArgs arg)
 		{
-			if(arg.buttonID == 1)
+			if(arg.buttonID == DrawingPadToolWindow.ButtonAnnotate)
 			{//save annotated photo
 				try
 				{
@@ -136,7 +136,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 				// failure is swallowed above.
 				this.Close();
 			}
-			if(arg.buttonID == 2)
+			if(arg.buttonID == DrawingPadToolWindow.ButtonCaption)
 			{//change photo caption
 				Notes notedir = new Notes(Notes.PhotoNoteRootLocation(_filename));
 				_toolwindow.Hide();
@@ -154,7 +154,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                 panelWolfDialog.Invalidate();
                 this.pictureBox1.Invalidate();
 			}
-			if(arg.buttonID == 99)
+			if(arg.buttonID == DrawingPadToolWindow.ButtonDelete)
 			{//Caption Delete/Cancel button
 				_toolwindow.Hide();
 				// TopMost is dropped so the confirmation box is not hidden behind this form, and

@@ -78,7 +78,7 @@ namespace com.PrineRex.WolfSenseUserInterface
         /// Unit id passed to Units.LookupUnitName to get the imperial air velocity label. It can be
         /// replaced through ImperialAirVelocityUnits.
         /// </summary>
-        private int _imperialAirVelocityUnits = 47;
+        private int _imperialAirVelocityUnits = UnitsLib.UTCFPM;
 
         /// <summary>
         /// The order here matters. The handlers must exist (AddTargets) before any row looks up its
@@ -201,7 +201,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                 // them. Square and Mobile also narrow the margins, so they have to recompute
                 // usablewidth from the panel width.
                 int leftmargin = 10;
-                int toppmargin = 10;
+                int topmargin = 10;
                 int usablewidth = panel.Width - leftmargin - leftmargin;
                 int maxheight = -1;
                 int ctrlheight = 20;
@@ -229,7 +229,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                 if(WolfSensePlatform.ScreenType == WolfSensePlatform.ScreenResolution.Square)
                 {
                     leftmargin = 4;
-                    toppmargin = 4;
+                    topmargin = 4;
                     usablewidth = panel.Width - leftmargin - leftmargin;
                     maxheight = -1;
                     ctrlheight = 17;
@@ -247,7 +247,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                 if(WolfSensePlatform.ScreenType == WolfSensePlatform.ScreenResolution.Mobile)
                 {
                     leftmargin = 4;
-                    toppmargin = 4;
+                    topmargin = 4;
                     usablewidth = panel.Width - leftmargin - leftmargin;
                     maxheight = -1;
                     ctrlheight = 20;
@@ -267,18 +267,18 @@ namespace com.PrineRex.WolfSenseUserInterface
                 
                 // The heading label takes its colour from the root "decoration" attribute.
                 Label l = new Label();
-                l.Location = new System.Drawing.Point(leftmargin, toppmargin);
+                l.Location = new System.Drawing.Point(leftmargin, topmargin);
                 l.Size = new Size(usablewidth, labeltitleheight);
                 l.Text = title;
                 l.Font = fontMainText;
                 l.ForeColor = titleColor;
                 AddToPanel(l);
-                toppmargin += labeltitleheight;
+                topmargin += labeltitleheight;
 
                 if (instructions.Trim().Length > 0)
                 {
                     MultiPlatformTextDisplay l2 = new MultiPlatformTextDisplay();
-                    l2.Location = new System.Drawing.Point(leftmargin, toppmargin);
+                    l2.Location = new System.Drawing.Point(leftmargin, topmargin);
                     l2.Size = new Size(usablewidth, instructionsheight);
                     l2.Text = instructions;
                     l2.FontSize = FontManager.FontSize.Regular;
@@ -287,10 +287,10 @@ namespace com.PrineRex.WolfSenseUserInterface
                         l2.FontSize = FontManager.FontSize.XSmall;
                     }
                     AddToPanel(l2);
-                    toppmargin += instructionsheight;
+                    topmargin += instructionsheight;
                 }
                 // The first row starts 10 pixels below the heading and instructions.
-                toppmargin += 10;
+                topmargin += 10;
 
                 Label labelunits = null;
                 ComboBox combobox = null;
@@ -356,7 +356,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                         panel = (Panel)_dialogpanels[_dialogpanels.Count - 1];
 
                         panel.Visible = false;
-                        toppmargin = 10;
+                        topmargin = 10;
 
                     }
                       
@@ -410,7 +410,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                   
 
                     l = new Label();
-                    l.Location = new System.Drawing.Point(leftmargin, toppmargin);
+                    l.Location = new System.Drawing.Point(leftmargin, topmargin);
                     l.Size = new Size(unitwidth, ctrlheight);
                     l.Font = fontSmall;
                     l.AutoSize = false;
@@ -445,19 +445,19 @@ namespace com.PrineRex.WolfSenseUserInterface
                     if (decor.ToLower().IndexOf("wrap") >= 0)
                     {
                         l.Size = new Size(panel.Width - leftmargin * 2, ctrlheight * 2);
-                        toppmargin += ctrlheight;
+                        topmargin += ctrlheight;
                     }
                     #region Modified 6 Jan 2016
                     // Has to come after the "wrap" block so that its larger size wins.
                     if (decor.ToLower().IndexOf("wraplarge") >= 0)
                     {
                         l.Size = new Size(panel.Width - leftmargin * 2, ctrlheight * 4);
-                        toppmargin += ctrlheight * 3;
+                        topmargin += ctrlheight * 3;
                     }
                     if (decor.ToLower().IndexOf("wraphuge") >= 0)
                     {
                         l.Size = new Size(panel.Width - leftmargin * 2, ctrlheight * 7);
-                        toppmargin += ctrlheight * 6;
+                        topmargin += ctrlheight * 6;
                     }
                     #endregion
                     // Uses the same six-hex-digit "color=RRGGBB" format as the heading.
@@ -490,7 +490,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                         ComboBox drop = new ComboBox();
                         drop.DropDownStyle = ComboBoxStyle.DropDownList;
                         string items = n.InnerText;
-                        drop.Location = new System.Drawing.Point(leftmargin + unitwidth + leftcontrolmargin, toppmargin);
+                        drop.Location = new System.Drawing.Point(leftmargin + unitwidth + leftcontrolmargin, topmargin);
                         drop.Size = new Size(descwidth, ctrlheight);
                         if (units.Length == 0)
                         {
@@ -534,7 +534,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 
                         datafield = drop;
                         AddToPanel(drop);
-                        toppmargin += (int)3;
+                        topmargin += 3;
                     }
 
                     if (type.ToLower().CompareTo("dropnumber") == 0)
@@ -542,7 +542,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                         ComboBox drop = new ComboBox();
                         drop.DropDownStyle = ComboBoxStyle.DropDownList;
                         string items = n.InnerText;
-                        drop.Location = new System.Drawing.Point(leftmargin + unitwidth + leftcontrolmargin, toppmargin);
+                        drop.Location = new System.Drawing.Point(leftmargin + unitwidth + leftcontrolmargin, topmargin);
                         drop.Size = new Size(descwidth, ctrlheight);
                         drop.Font = fontSmall;
                         char[] seperator = new char[] { ',' };
@@ -575,13 +575,13 @@ namespace com.PrineRex.WolfSenseUserInterface
 
                         datafield = drop;
                         AddToPanel(drop);
-                        toppmargin += (int)3;
+                        topmargin += 3;
                     }
 
                     if (type.ToLower().CompareTo("string") == 0)
                     {
                         TextBox t2 = new TextBox();
-                        t2.Location = new System.Drawing.Point(leftmargin + unitwidth + leftcontrolmargin, toppmargin);
+                        t2.Location = new System.Drawing.Point(leftmargin + unitwidth + leftcontrolmargin, topmargin);
                         t2.MaxLength = 256;
                         // A "notes" decoration makes the box three rows tall, so it moves down two
                         // extra rows and accepts up to 4096 characters instead of 256.
@@ -589,7 +589,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                         {
                             int notesheight = ctrlheight * 3;
                             t2.Size = new Size(descwidth, notesheight);
-                            toppmargin += ctrlheight * 2;
+                            topmargin += ctrlheight * 2;
                             t2.MaxLength = 4096;
                             t2.Multiline = true;
                         }
@@ -619,7 +619,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                     {
                         bool experimentstore = type.ToLower().CompareTo("experimentstore") == 0;
                         LinkLabel location = new LinkLabel();
-                        location.Location = new System.Drawing.Point(leftmargin + unitwidth + leftcontrolmargin, toppmargin);
+                        location.Location = new System.Drawing.Point(leftmargin + unitwidth + leftcontrolmargin, topmargin);
                         location.Size = new Size(panel.Width - leftmargin * 2, ctrlheight);
                         string filename = _actionprocessor.WolfSettings.LoggerSettings.LocationName;
                         if (filename != null && filename.Length > 0)
@@ -662,7 +662,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                         l.Text = "";
                         l.Size = new Size(0, 0);
                         LinkLabel help = new LinkLabel();
-                        help.Location = new System.Drawing.Point(leftmargin, toppmargin);
+                        help.Location = new System.Drawing.Point(leftmargin, topmargin);
                         help.Size = new Size(panel.Width - 5, ctrlheight);
                         help.Text = desc;
                         help.Tag = name;
@@ -682,7 +682,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                     if (type.ToLower().IndexOf("double") == 0)
                     {
                         TextBox t = new TextBox();
-                        t.Location = new System.Drawing.Point(leftmargin + unitwidth + leftcontrolmargin, toppmargin);
+                        t.Location = new System.Drawing.Point(leftmargin + unitwidth + leftcontrolmargin, topmargin);
                         t.Size = new Size(btnwidth, ctrlheight);
                         t.Text = n.InnerText;
                         t.Font = fontSmall;
@@ -708,7 +708,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                     {
 
                         TextBox t = new TextBox();
-                        t.Location = new System.Drawing.Point(leftmargin + unitwidth + leftcontrolmargin, toppmargin);
+                        t.Location = new System.Drawing.Point(leftmargin + unitwidth + leftcontrolmargin, topmargin);
                         t.Size = new Size(btnwidth, ctrlheight);
                         t.Text = n.InnerText;
                         t.Font = fontSmall;
@@ -726,7 +726,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                         specialwidth = t.Location.X + t.Size.Width;
 
                         LinkLabel measure = new LinkLabel();
-                        measure.Location = new System.Drawing.Point(t.Location.X + t.Width + leftcontrolmargin, toppmargin);
+                        measure.Location = new System.Drawing.Point(t.Location.X + t.Width + leftcontrolmargin, topmargin);
                         measure.Size = new Size(measurecontrolwidth, ctrlheight);
                         measure.Font = fontSmall;
 
@@ -755,7 +755,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                     if (type.ToLower().CompareTo("int") == 0)
                     {
                         TextBox t = new TextBox();
-                        t.Location = new System.Drawing.Point(leftmargin + unitwidth + leftcontrolmargin, toppmargin);
+                        t.Location = new System.Drawing.Point(leftmargin + unitwidth + leftcontrolmargin, topmargin);
                         t.Size = new Size(btnwidth, ctrlheight);
                         t.Text = n.InnerText;
                         t.Font = fontSmall;
@@ -779,7 +779,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                     if (units.Length > 0)
                     {
                         l = new Label();
-                        l.Location = new System.Drawing.Point(specialwidth + leftcontrolmargin, toppmargin);
+                        l.Location = new System.Drawing.Point(specialwidth + leftcontrolmargin, topmargin);
                         l.Size = new Size(unitlabelwidth, ctrlheight);
                         l.Text = "unit";
                         l.Font = fontSmall;
@@ -802,7 +802,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                     if (type.ToLower().IndexOf("checkbox") == 0)
                     {
                         CheckBox c = new CheckBox();
-                        c.Location = new System.Drawing.Point(leftmargin + unitwidth + leftcontrolmargin, toppmargin);
+                        c.Location = new System.Drawing.Point(leftmargin + unitwidth + leftcontrolmargin, topmargin);
                         c.Size = new Size(descwidth, ctrlheight);
                         c.Text = instr;
                         c.Font = fontSmall;
@@ -833,12 +833,12 @@ namespace com.PrineRex.WolfSenseUserInterface
 
                         specialwidth = c.Location.X + c.Size.Width;
                     }
-                    toppmargin += ctrlheight;
-                    toppmargin += topcontrolmargin;
+                    topmargin += ctrlheight;
+                    topmargin += topcontrolmargin;
 
-                    if (toppmargin > maxheight)
+                    if (topmargin > maxheight)
                     {
-                        maxheight = toppmargin;
+                        maxheight = topmargin;
                     }
 
                     _unittypes.Add(unittype);
@@ -854,8 +854,8 @@ namespace com.PrineRex.WolfSenseUserInterface
                         ((Control)datafield).Enabled = false;
                     }
                 }
-                toppmargin = maxheight + topcontrolmargin;
-                toppmargin += topcontrolmargin;
+                topmargin = maxheight + topcontrolmargin;
+                topmargin += topcontrolmargin;
                 // Runs the units handler once so that every unit label shows a real unit and the
                 // experiment's unit setting matches the drop list's initial selection.
                 if(combobox != null && combowatch != null)
@@ -1561,20 +1561,20 @@ namespace com.PrineRex.WolfSenseUserInterface
                 if (unit.ToLower().IndexOf("temp") == 0)
                 {
                     sensor = 0;
-                    unitid = 1;
+                    unitid = UnitsLib.UTFAH;
                     resolution = 1;
                     if (_selectedunit == UnitMode.Metric) { unitid = 0; }
                 }
                 if (unit.ToLower().IndexOf("rh") == 0)
                 {
                     sensor = 1;
-                    unitid = 3;
+                    unitid = UnitsLib.UHPCT;
                     resolution = 1;
                 }
                 if (unit.ToLower().IndexOf("barometric") == 0)
                 {
                     sensor = 136;
-                    unitid = 58;
+                    unitid = UnitsLib.USINHG;
                     resolution = 2;
                     if (_selectedunit == UnitMode.Metric) { unitid = 55; }
                 }
@@ -1583,7 +1583,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                 // example, 10 becomes 36. Any other unit that differs from unitid is refused.
                 if (unit.ToLower().IndexOf("volumeflow") == 0)
                 {
-                    unitid = 8;
+                    unitid = UnitsLib.UCFM;
                     if (_selectedunit == UnitMode.Metric) { unitid = 9; }
                     SimpleVolumeFlowCalc v = new SimpleVolumeFlowCalc(_actionprocessor);
                     v.AutoClose = true;

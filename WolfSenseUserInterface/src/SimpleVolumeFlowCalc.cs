@@ -381,7 +381,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 			
 			// The area is scaled by 10000 for source code 5, otherwise by 144 (sq in to sq ft).
 			// For example, 288 becomes 2.0.
-			if (_srcunitcode == 5)
+			if (_srcunitcode == UnitsLib.UTCMPS)
 				_area = _area / 10000.0;
 			else
 				_area = _area / 144;	// sqfoot
@@ -389,15 +389,15 @@ namespace com.PrineRex.WolfSenseUserInterface
 
 			// Only codes 6, 47 and 5 set a result. For code 47 the area×velocity product is
 			// multiplied by 60 (cfm); for code 5 (m³/s) by 1000 for L/s or by 3600 for m³/h.
-			if (_srcunitcode == 6)
+			if (_srcunitcode == UnitsLib.UTFPM)
 			{
 				_calcvolflow = (_area * avgvelocity );
 			}
-			if (_srcunitcode == 47)
+			if (_srcunitcode == UnitsLib.UTCFPM)
 			{
 				_calcvolflow = (_area * avgvelocity * 60);
 			}
-			if (_srcunitcode == 5)
+			if (_srcunitcode == UnitsLib.UTCMPS)
 			{
 				_calcvolflow = (_area * avgvelocity * (_targetunit == 12 ? 1000 : 3600));
 			}
@@ -423,7 +423,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 					Parameters _p = new Parameters ();
 					// The level -1 reading supplies temp/baro/rh for one side of the conversion,
 					// and the level 2 reading supplies the other. Both calls must succeed.
-					_p.Add ("level", (int)-1);
+					_p.Add ("level", -1);
 					
 					Response r = _actionprocessor.WolfCoreProcessor.SafeFunctionCall ("Probe", "GetEnviroVars", _p);
 					if (r.IsOK)
@@ -533,15 +533,15 @@ namespace com.PrineRex.WolfSenseUserInterface
 				
 				// The mapped source code fixes the target unit. Only code 5 offers a choice
 				// between 12 and 9 from comboBoxMetric.
-				if (_srcunitcode == 6)
+				if (_srcunitcode == UnitsLib.UTFPM)
 				{
-					_targetunit = 8;
+					_targetunit = UnitsLib.UCFM;
 				}
-				if (_srcunitcode == 47)
+				if (_srcunitcode == UnitsLib.UTCFPM)
 				{
-					_targetunit = 8;
+					_targetunit = UnitsLib.UCFM;
 				}
-				if (_srcunitcode == 5) 
+				if (_srcunitcode == UnitsLib.UTCMPS) 
 				{
 					// two options
 					if (comboBoxMetric.SelectedIndex < 0)
@@ -564,9 +564,9 @@ namespace com.PrineRex.WolfSenseUserInterface
 					// two-entry list is only built in the constructor.
 					comboBoxMetric.Items.Clear ();
 					Units _u = new Units ();
-					comboBoxMetric.Items.Add (_u.LookupUnitName (8));	
+					comboBoxMetric.Items.Add (_u.LookupUnitName (UnitsLib.UCFM));	
 					
-					_targetunit = 8;	
+					_targetunit = UnitsLib.UCFM;	
 					comboBoxMetric.SelectedIndex = 0;
 					comboBoxMetric.Enabled = false;	
 				}
@@ -589,7 +589,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 				numericUpDown1.Enabled = true;
 				numericUpDown2.Enabled = false;
 				// Unit 8 labels inputs in inches; any other target uses centimetres.
-				if (_targetunit == 8)
+				if (_targetunit == UnitsLib.UCFM)
 					labelUnits.Text = "sq in";
 				else
 					labelUnits.Text = "sq cm";
@@ -599,7 +599,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 			{
 				numericUpDown1.Enabled = true;
 				numericUpDown2.Enabled = false;
-				if (_targetunit == 8)
+				if (_targetunit == UnitsLib.UCFM)
 					labelUnits.Text = "in";
 				else
 					labelUnits.Text = "cm";
@@ -608,7 +608,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 			{	
 				numericUpDown1.Enabled = true;
 				numericUpDown2.Enabled = true;
-				if (_targetunit == 8)
+				if (_targetunit == UnitsLib.UCFM)
 					labelUnits.Text = "in";
 				else
 					labelUnits.Text = "cm";

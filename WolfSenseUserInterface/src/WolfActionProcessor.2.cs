@@ -531,7 +531,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                         if (data == null || data.Length == 0)
                             data = "No errors have been logged.";
                         TextDisplay dialog = new TextDisplay("System Error Log", data);
-                        dialog.SetAutoKillinMS = 60000;
+                        dialog.SetAutoKillinMS = TextDisplay.STANDARDAUTOKILL_MS;
                         System.Windows.Forms.DialogResult result = ShowModalWolfDialog(dialog);
                         if (result == DialogResult.Retry)
                             return FunctionStatus.ModalDialogLock;

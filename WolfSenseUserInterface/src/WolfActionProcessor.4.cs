@@ -55,7 +55,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 
             WolfRegistry os = new WolfRegistry("OS");
             // PID is cleared to zero on a normal exit.
-            os.WriteRegistryItem("PID", (int)0);
+            os.WriteRegistryItem("PID", 0);
 
             VELMELIXSyncPolice velmelix = new VELMELIXSyncPolice(_errorlog);
             velmelix.FlushVELMELIX();                          // see if there is a pending upload
@@ -251,7 +251,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                 WolfRegistry loggerOptionFlags = new WolfRegistry("Logger");
                 // LogRecovery is written and flushed only when a log was running, so the next
                 // start can tell that a log was cut short by the memory shutdown.
-                loggerOptionFlags.WriteRegistryItem("LogRecovery", (int)1);
+                loggerOptionFlags.WriteRegistryItem("LogRecovery", 1);
                 FlushRegistry.FlushUserRegistryKeys();
             }
             
@@ -301,7 +301,7 @@ namespace com.PrineRex.WolfSenseUserInterface
             {
                 Logger_StopLog();
                 WolfRegistry loggerOptionFlags = new WolfRegistry("Logger");
-                loggerOptionFlags.WriteRegistryItem("LogRecovery", (int)1);
+                loggerOptionFlags.WriteRegistryItem("LogRecovery", 1);
                 FlushRegistry.FlushUserRegistryKeys();
             }
 
@@ -326,7 +326,7 @@ namespace com.PrineRex.WolfSenseUserInterface
             string info = CollectSystemInfo();
             TextDisplay td = new TextDisplay(sr.Lookup("SYSTEMINFO", "System Info"), info);
             // The dialog closes itself after 60000 ms, which is one minute.
-            td.SetAutoKillinMS = 60000;
+            td.SetAutoKillinMS = TextDisplay.STANDARDAUTOKILL_MS;
             DialogResult dr = ShowModalWolfDialog(td);
 
             //User clicked while dialog was displayed
@@ -786,7 +786,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 					info = "Unable to read status from probe.";
 
 				TextDisplay td = new TextDisplay(sr.Lookup("PROBEINFO", "Probe Info"), info);
-                td.SetAutoKillinMS = 60000;
+                td.SetAutoKillinMS = TextDisplay.STANDARDAUTOKILL_MS;
 				DialogResult dr = ShowModalWolfDialog(td);
 
 				//User clicked while dialog was displayed
@@ -816,7 +816,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 				}
 
 				TextDisplay td = new TextDisplay("Sensor Info", info);
-				td.SetAutoKillinMS = 60000;
+				td.SetAutoKillinMS = TextDisplay.STANDARDAUTOKILL_MS;
 				DialogResult dr = ShowModalWolfDialog(td);
 
 				//User clicked while dialog was displayed

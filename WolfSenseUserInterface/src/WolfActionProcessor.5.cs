@@ -483,7 +483,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 
             using (TextDisplay T = new TextDisplay("Logger Info", sb.ToString()))
             {
-                T.SetAutoKillinMS = 60 * 1000; // 1 min
+                T.SetAutoKillinMS = TextDisplay.STANDARDAUTOKILL_MS; // 1 min
                 T.ShowDialog();
             }
             #endregion
@@ -502,7 +502,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                 DialogResult result;
                 using (TextDisplay T = new TextDisplay("Logger Info", sb))
                 {
-                    T.SetAutoKillinMS = 60 * 1000; // 1 min
+                    T.SetAutoKillinMS = TextDisplay.STANDARDAUTOKILL_MS; // 1 min
                     result = this.ShowModalWolfDialog(T);
                 }
                 if (result == DialogResult.Retry)

@@ -736,7 +736,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                 }
                 TextDisplay t = new TextDisplay("Environment Values", content);
                 // The environment report closes itself after 60 s.
-                t.SetAutoKillinMS = 60000;
+                t.SetAutoKillinMS = TextDisplay.STANDARDAUTOKILL_MS;
                 if (ShowModalWolfDialog(t) == DialogResult.Retry)
                 {
                     return FunctionStatus.ModalDialogLock;

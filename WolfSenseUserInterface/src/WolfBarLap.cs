@@ -159,9 +159,9 @@ namespace com.PrineRex.WolfSenseUserInterface {
             int h2=_containerpanel.Height-h1-line;
             Size=_containerpanel.Size;
             panelLine.Width=_containerpanel.Width;
-            panelLine.Height=(int)line;
+            panelLine.Height=line;
             panelIcons.Width=_containerpanel.Width;
-            panelIcons.Height=(int)h2;
+            panelIcons.Height=h2;
             panelMessages.Width=_containerpanel.Width;
             panelMessages.Height=h1;
             // Status takes five eighths of the width minus 2, never below 250; notes get the rest,
@@ -265,7 +265,7 @@ namespace com.PrineRex.WolfSenseUserInterface {
                     if (mi < _allmenus.Count) {
                         WolfBarMenuInfo bi=(WolfBarMenuInfo)_allmenus[mi];
                         string action=bi.action;
-                        if (bi.secondarycode==1 && _secondstate==true) {
+                        if (bi.secondarycode==WolfBarMenuInfo.STARTSTOPLOGSTATE && _secondstate==true) {
                             action=bi.secondaryaction;
                         }
 
@@ -303,7 +303,7 @@ namespace com.PrineRex.WolfSenseUserInterface {
             l.Width=wid+padding*2;
             l.Font=FontManager.GetFont(FontManager.FontSize.XSmall);
             l.Height=20;
-            Point p=new Point((int)imageloc.X-padding,(int)imageloc.Y+im.Height+1);
+            Point p=new Point(imageloc.X-padding,imageloc.Y+im.Height+1);
             l.Location=p;
             l.TextAlign=ContentAlignment.TopCenter;
         }
@@ -375,7 +375,7 @@ namespace com.PrineRex.WolfSenseUserInterface {
                     b.Size=new Size(wid,32);
                     b.Picture=im;
                     b.Visible=true;
-                    if (bi.secondarycode==1 && _secondstate==true) {
+                    if (bi.secondarycode==WolfBarMenuInfo.STARTSTOPLOGSTATE && _secondstate==true) {
                         im=res.GetBitmap(bi.secondaryiconname);
                         b.Picture=im;
                     }
@@ -393,7 +393,7 @@ namespace com.PrineRex.WolfSenseUserInterface {
                     String labeltext=GlobalResources.Resource.MenuLookup(bi.text,"");
 
                     
-                    if (bi.secondarycode==1 && _secondstate==true) {
+                    if (bi.secondarycode==WolfBarMenuInfo.STARTSTOPLOGSTATE && _secondstate==true) {
                         labeltext=bi.secondarytext;
                     }
 

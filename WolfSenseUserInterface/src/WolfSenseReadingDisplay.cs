@@ -742,7 +742,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 							transparentIconHolderBatteryStatus.Image = imageListBatteryStatus.Images[1];
 							break;
 						default:
-							if (_wolfactionprocessor.Battery.BatteryPercent > 90)
+							if (_wolfactionprocessor.Battery.BatteryPercent > Battery.BatteryFullPercent)
 								transparentIconHolderBatteryStatus.Image = imageListBatteryStatus.Images[3];
 							else
 								transparentIconHolderBatteryStatus.Image = imageListBatteryStatus.Images[0];
