@@ -181,8 +181,8 @@ namespace com.PrineRex.WolfSenseUserInterface
 					parameter.Add("sensor", details.Sensor);
 					parameter.Add("unit", details.Unit);
 					parameter.Add("value", details.Value);
-					parameter.Add("type", (int)details.AlarmType);
-					parameter.Add("channel", (int)details.Channel);
+					parameter.Add("type", details.AlarmType);
+					parameter.Add("channel", details.Channel);
 					// One SetAlarmPoint call per row, with AlarmType and Channel sent as their
 					// integer values.
 					this._actionprocessor.WolfCoreProcessor.SafeFunctionCall("Probe", "SetAlarmPoint", parameter);

@@ -123,7 +123,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 					catch
 					{
 						// The setter turns this marker back into an empty text box.
-						_details.Value = (double)Double.MinValue;		// Out of range signals bad entry.
+						_details.Value = Double.MinValue;		// Out of range signals bad entry.
 					}
 				}
 
@@ -154,7 +154,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 						break;
 				}
 
-				if(_details.Value == (double)Double.MinValue)
+				if(_details.Value == Double.MinValue)
 					textBoxVal.Text = "";
 				else
 					textBoxVal.Text = _details.Value.ToString();

@@ -64,7 +64,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 		/// </summary>
 		private ArrayList _multiplezerosensors = new ArrayList();
 		private ArrayList _multiplezerochannels = new ArrayList();
-		private ArrayList _multiplezezeroerrorpoints = new ArrayList();
+		private ArrayList _multiplezeroerrorpoints = new ArrayList();
 		private ArrayList _multizeronames = new ArrayList();
 		private ArrayList _multizerounits = new ArrayList();
 		private ArrayList _multizeroenabled = new ArrayList();
@@ -264,7 +264,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 			// Every error point starts at 0 until SetMultiZeroErrorPoint overwrites it.
 			double errpoint = 0;
 				
-			_multiplezezeroerrorpoints.Add(errpoint);
+			_multiplezeroerrorpoints.Add(errpoint);
 					
 		}
 
@@ -323,11 +323,11 @@ namespace com.PrineRex.WolfSenseUserInterface
 
 		public double[] MultiZeroErrorPoints {
 			get {
-				if(_multiplezezeroerrorpoints.Count == 0)
+				if(_multiplezeroerrorpoints.Count == 0)
 					return null;
-				double[] retval = new double[_multiplezezeroerrorpoints.Count];
-				for(int i = 0; i < _multiplezezeroerrorpoints.Count; i++) {
-					retval[i] = (double)_multiplezezeroerrorpoints[i];
+				double[] retval = new double[_multiplezeroerrorpoints.Count];
+				for(int i = 0; i < _multiplezeroerrorpoints.Count; i++) {
+					retval[i] = (double)_multiplezeroerrorpoints[i];
 				}
 				return retval;
 			}
@@ -337,9 +337,9 @@ namespace com.PrineRex.WolfSenseUserInterface
 		/// An index outside the list is silently ignored, so a bad position never throws.
 		/// </summary>
 		public void SetMultiZeroErrorPoint(int pos, double ep) {
-			if(pos < 0 || _multiplezezeroerrorpoints.Count <= pos)
+			if(pos < 0 || _multiplezeroerrorpoints.Count <= pos)
 				return;
-			_multiplezezeroerrorpoints[pos] = ep;
+			_multiplezeroerrorpoints[pos] = ep;
 		}
 
 		/// <summary>

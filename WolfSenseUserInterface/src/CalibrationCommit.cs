@@ -165,13 +165,13 @@ namespace com.PrineRex.WolfSenseUserInterface
                         {
                             parm = new Parameters();
                             parm.Add("sensor", _calibration.MultiZeroSensors[i]);
-                            parm.Add("index", (int)0);
-                            parm.Add("filter", (int)3); // for DSII and SNTP
-                            parm.Add("setpoint", (double)0.0);
-                            parm.Add("errorpoint", (double)_calibration.MultiZeroErrorPoints[i]);
-                            parm.Add("temperature", (double)_calibration.CalTemp);
-                            parm.Add("unit", (int)_calibration.Unit);
-                            parm.Add("stabtime", (int)_calibration.StabilityTime);
+                            parm.Add("index", 0);
+                            parm.Add("filter", 3); // for DSII and SNTP
+                            parm.Add("setpoint", 0.0);
+                            parm.Add("errorpoint", _calibration.MultiZeroErrorPoints[i]);
+                            parm.Add("temperature", _calibration.CalTemp);
+                            parm.Add("unit", _calibration.Unit);
+                            parm.Add("stabtime", _calibration.StabilityTime);
                             parm.Add("gwserialnum", (double)_calibration.GWSerial);
 
                             if (_subthreadstatus)
@@ -186,7 +186,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                 // StoreCalibration runs even if a multi-zero SetCalibration failed. Its error
                 // message is the one shown to the user later.
                 parm = new Parameters();
-                parm.Add("filter", (int)3);
+                parm.Add("filter", 3);
 
                 resp = _actionprocessor.WolfCoreProcessor.SafeFunctionCall("Calibration", "StoreCalibration", parm);
 
@@ -203,7 +203,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                 if (_subthreadstatus && (resp.IsOK))
                 {
                     parm = new Parameters();
-                    parm.Add("filter", (int)3);
+                    parm.Add("filter", 3);
 
                     resp = _actionprocessor.WolfCoreProcessor.SafeFunctionCall("Calibration", "WriteCalibrationToProbe", parm);
                    
@@ -224,7 +224,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                 {
                     parm = new Parameters();
                     parm.Add("probeid", _calibration.ProbeID);
-                    parm.Add("enable", (bool)false);
+                    parm.Add("enable", false);
                     parm.Add("mode", "USER");
 
                     // The gateway serial is sent only for a normal single calibration, never after

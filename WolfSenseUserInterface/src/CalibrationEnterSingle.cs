@@ -194,12 +194,12 @@ namespace com.PrineRex.WolfSenseUserInterface
                 parm = new Parameters();
                 parm.Add("sensor", _calibration.Sensor);
                 parm.Add("index", (int)(_calibration.CurrentCalIndex));
-                parm.Add("filter", (int)3); // for DSII and SNTP
+                parm.Add("filter", 3); // for DSII and SNTP
                 parm.Add("setpoint", _calibration.SetpointLow);
                 parm.Add("errorpoint", _calibration.ErrorpointLow);
                 parm.Add("temperature", _calibration.CalTemp);
-                parm.Add("unit", (int)_calibration.Unit);
-                parm.Add("stabtime", (int)_calibration.StabilityTime);
+                parm.Add("unit", _calibration.Unit);
+                parm.Add("stabtime", _calibration.StabilityTime);
                 parm.Add("gwserialnum", (double)_calibration.GWSerial);
                 resp = _actionprocessor.WolfCoreProcessor.SafeFunctionCall("Calibration", "SetCalibration", parm);
             }

@@ -5,7 +5,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 {
 	/// <summary>
 	/// a control that makes a transparent background, usable only on WolfDialogs (which are the only controls with a drawget)
-	/// If _transparentBackgound is true we will pass the OnPaintBackground to the parent immediately, parent is the only one that knows about drawget, it will give the pe & location
+	/// If _transparentBackground is true we will pass the OnPaintBackground to the parent immediately, parent is the only one that knows about drawget, it will give the pe & location
 	/// </summary>
 	public class CcTransparentPanel : System.Windows.Forms.Panel, IPaintControl
 	{
@@ -15,11 +15,11 @@ namespace com.PrineRex.WolfSenseUserInterface
 
 		public bool TransparentBackground
 		{
-			get { return _transparentBackgound; }
-			set { _transparentBackgound = value; }
+			get { return _transparentBackground; }
+			set { _transparentBackground = value; }
 		}
 
-		bool _transparentBackgound = true;
+		bool _transparentBackground = true;
 		public CcTransparentPanel() : base()
 		{
 		}
@@ -38,7 +38,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 		/// </summary>
 		public virtual void InvokePaintBackground(PaintEventArgs e, Point location)
 		{
-			if (_transparentBackgound == true) // let the parent do it for us
+			if (_transparentBackground == true) // let the parent do it for us
 			{
 				// The parent must implement IPaintControl, or the cast throws. With no parent, a
 				// transparent panel paints no background.

@@ -452,9 +452,9 @@ namespace com.PrineRex.WolfSenseUserInterface
 					{
 						// On PriredorHH the DS1 step searches with probe id 99 instead of 1.
 						if (this._actionprocessor.DevicePlatform == Platform.PriredorHH)
-							p.Add("probeid", (int)99);
+							p.Add("probeid", 99);
 						else
-							p.Add("probeid", (int)1);    // VM = 1 direct mk2 =2
+							p.Add("probeid", 1);    // VM = 1 direct mk2 =2
 						p.Add("type",  0); 
 						_actionprocessor.WolfCoreProcessor.SafeFunctionCall("Probe", "FindProbes", p);
 					}

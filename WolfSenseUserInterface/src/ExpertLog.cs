@@ -49,7 +49,7 @@ namespace com.PrineRex.WolfSenseUserInterface {
             WolfRegistry reg = new WolfRegistry("Logger");
             // A stored value outside 0 to 4 casts without error, leaves every radio unchecked, and
             // DoLog then does nothing.
-            _selecttype = (SelectType)((int)reg.GetRegistryItem("ExMode", (int)0));
+            _selecttype = (SelectType)((int)reg.GetRegistryItem("ExMode", 0));
 
             SetSelMode();
 

@@ -257,8 +257,7 @@ public class NotesEditor
 	//========================
 	protected Image LoadPhoto(string f)
 	{
-		Image img = new Bitmap(f);
-		return img;
+		return new Bitmap(f);
 	}
 	//===============================
 	private bool CreateReport()

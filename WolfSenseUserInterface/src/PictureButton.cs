@@ -176,7 +176,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                 Image img = _picture;
                 Size imgsize = img.Size;
                 ImageAttributes imgAttr = new ImageAttributes();
-                Color transcolor = (Color)_transparancyColor;
+                Color transcolor = _transparancyColor;
 
                 // Same colour as the low and high key, so only that one exact colour becomes
                 // transparent.

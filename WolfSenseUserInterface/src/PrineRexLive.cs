@@ -272,7 +272,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                 this.DialogResult = DialogResult.Cancel;
             }
 
-            DateTime dt = (DateTime)_registry.ReadRegistryDate("LastSync", DateTime.MinValue);
+            DateTime dt = _registry.ReadRegistryDate("LastSync", DateTime.MinValue);
 
             if (dt == DateTime.MinValue)
             {

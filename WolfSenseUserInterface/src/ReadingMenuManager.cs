@@ -69,7 +69,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                 ToolStripItem titem = new ToolStripMenuItem(tmp.Text);
                 ((ToolStripMenuItem)titem).Enabled = tmp.Enabled;
                 ((ToolStripMenuItem)titem).Click += actionhandler;
-                ((ContextMenuStrip)menu).Items.Add(titem);
+                menu.Items.Add(titem);
 
                 // 2) Add the parameter name as the second item
                 tmp = new MenuItem();
@@ -78,7 +78,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                 titem = new ToolStripMenuItem(tmp.Text);
                 ((ToolStripMenuItem)titem).Enabled = tmp.Enabled;
                 ((ToolStripMenuItem)titem).Click += actionhandler;
-                ((ContextMenuStrip)menu).Items.Add(titem);
+                menu.Items.Add(titem);
 
             // 4) If IAQ channel indicates stabilizing take care of that
                 if (chandata.state.ToLower().CompareTo("stabilizing") == 0)
@@ -94,7 +94,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                     titem = new ToolStripMenuItem(tmp.Text);
                     ((ToolStripMenuItem)titem).Enabled = tmp.Enabled;
                     ((ToolStripMenuItem)titem).Click += actionhandler;
-                    ((ContextMenuStrip)menu).Items.Add(titem);
+                    menu.Items.Add(titem);
                }
 
                 // 4.1) View Alarms
@@ -111,7 +111,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                     titem = new ToolStripMenuItem(tmp.Text);
                     ((ToolStripMenuItem)titem).Enabled = tmp.Enabled;
                     ((ToolStripMenuItem)titem).Click += actionhandler;
-                    ((ContextMenuStrip)menu).Items.Add(titem);
+                    menu.Items.Add(titem);
                 }
 
             // 5) Item to appear if callibration warning
@@ -128,7 +128,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                     titem = new ToolStripMenuItem(tmp.Text);
                     ((ToolStripMenuItem)titem).Enabled = tmp.Enabled;
                     ((ToolStripMenuItem)titem).Click += actionhandler;
-                    ((ContextMenuStrip)menu).Items.Add(titem);
+                    menu.Items.Add(titem);
                 }
 
                 // 6) Item to appear if high humidity warning
@@ -145,7 +145,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                     titem = new ToolStripMenuItem(tmp.Text);
                     ((ToolStripMenuItem)titem).Enabled = tmp.Enabled;
                     ((ToolStripMenuItem)titem).Click += actionhandler;
-                    ((ContextMenuStrip)menu).Items.Add(titem);
+                    menu.Items.Add(titem);
                 }
 
                 // 7) Item to appear if HCHO_HICO (high CO) state
@@ -162,7 +162,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                     titem = new ToolStripMenuItem(tmp.Text);
                     ((ToolStripMenuItem)titem).Enabled = tmp.Enabled;
                     ((ToolStripMenuItem)titem).Click += actionhandler;
-                    ((ContextMenuStrip)menu).Items.Add(titem);
+                    menu.Items.Add(titem);
                 }
 
                 // 8) Item to appear if HCHO_LORH state
@@ -179,7 +179,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                     titem = new ToolStripMenuItem(tmp.Text);
                     ((ToolStripMenuItem)titem).Enabled = tmp.Enabled;
                     ((ToolStripMenuItem)titem).Click += actionhandler;
-                    ((ContextMenuStrip)menu).Items.Add(titem);
+                    menu.Items.Add(titem);
                 }
 
                 // 9) Item to appear if HCHO_NOCO state (no CO channel)
@@ -196,7 +196,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                     titem = new ToolStripMenuItem(tmp.Text);
                     ((ToolStripMenuItem)titem).Enabled = tmp.Enabled;
                     ((ToolStripMenuItem)titem).Click += actionhandler;
-                    ((ContextMenuStrip)menu).Items.Add(titem);
+                    menu.Items.Add(titem);
                 }
 
                 // 10) Item to appear if condenation warning
@@ -213,7 +213,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                     titem = new ToolStripMenuItem(tmp.Text);
                     ((ToolStripMenuItem)titem).Enabled = tmp.Enabled;
                     ((ToolStripMenuItem)titem).Click += actionhandler;
-                    ((ContextMenuStrip)menu).Items.Add(titem);
+                    menu.Items.Add(titem);
                 }
                
             // 11) Item to appear if LowBattery
@@ -231,7 +231,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                     titem = new ToolStripMenuItem(tmp.Text);
                     ((ToolStripMenuItem)titem).Enabled = tmp.Enabled;
                     ((ToolStripMenuItem)titem).Click += actionhandler;
-                    ((ContextMenuStrip)menu).Items.Add(titem);
+                    menu.Items.Add(titem);
                 }
 
             // 12) Item to appear if Critical Battery
@@ -249,7 +249,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                     titem = new ToolStripMenuItem(tmp.Text);
                     ((ToolStripMenuItem)titem).Enabled = tmp.Enabled;
                     ((ToolStripMenuItem)titem).Click += actionhandler;
-                    ((ContextMenuStrip)menu).Items.Add(titem);
+                    menu.Items.Add(titem);
                 }
 
             // 13) Add space Choice
@@ -259,7 +259,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                 // alignment. Only the ToolStrip item is added to the menu.
                 titem = new ToolStripSeparator();
 
-                ((ContextMenuStrip)menu).Items.Add(titem);
+                menu.Items.Add(titem);
 
                 // 14) Choice to change units (Either selection list or a single unit item if lock is true
                 if (OEMPopUpMenuControl.ChangeUnitAllowed == true)
@@ -293,7 +293,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                             titem = new ToolStripMenuItem(tmp.Text);
                             ((ToolStripMenuItem)titem).Enabled = tmp.Enabled;
                             ((ToolStripMenuItem)titem).Click += actionhandler;
-                            ((ContextMenuStrip)menu).Items.Add(titem);
+                            menu.Items.Add(titem);
                         }
                     }
 
@@ -301,7 +301,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                     tmp = new MenuItem();
                     tmp.Text = "-";
                     titem = new ToolStripSeparator();
-                    ((ContextMenuStrip)menu).Items.Add(titem);
+                    menu.Items.Add(titem);
                 }
 
                 // 16) Show Sensor Info if user level is high enough
@@ -319,7 +319,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                     titem = new ToolStripMenuItem(tmp.Text);
                     ((ToolStripMenuItem)titem).Enabled = tmp.Enabled;
                     ((ToolStripMenuItem)titem).Click += actionhandler;
-                    ((ContextMenuStrip)menu).Items.Add(titem);
+                    menu.Items.Add(titem);
                     gotsomething = true;
                 }
             
@@ -335,7 +335,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                     titem = new ToolStripMenuItem(tmp.Text);
                     ((ToolStripMenuItem)titem).Enabled = tmp.Enabled;
                     ((ToolStripMenuItem)titem).Click += actionhandler;
-                    ((ContextMenuStrip)menu).Items.Add(titem);
+                    menu.Items.Add(titem);
                     gotsomething = true;
                 }
 
@@ -351,7 +351,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                     titem = new ToolStripMenuItem(tmp.Text);
                     ((ToolStripMenuItem)titem).Enabled = tmp.Enabled;
                     ((ToolStripMenuItem)titem).Click += actionhandler;
-                    ((ContextMenuStrip)menu).Items.Add(titem);
+                    menu.Items.Add(titem);
                     gotsomething = true;
                 }
 
@@ -360,7 +360,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                     tmp = new MenuItem();
                     tmp.Text = "-";
                     titem = new ToolStripSeparator();
-                    ((ContextMenuStrip)menu).Items.Add(titem);
+                    menu.Items.Add(titem);
                 }
 
                 // 19) Disable if channel disable is permitted
@@ -380,7 +380,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                     titem = new ToolStripMenuItem(tmp.Text);
                     ((ToolStripMenuItem)titem).Enabled = tmp.Enabled;
                     ((ToolStripMenuItem)titem).Click += actionhandler;
-                    ((ContextMenuStrip)menu).Items.Add(titem);
+                    menu.Items.Add(titem);
                 }
              }
             catch (Exception)

@@ -123,8 +123,7 @@ namespace com.PrineRex.WolfSenseUserInterface
             timerScroll.Enabled = false;
             _scrollindex = 0;
             // Text that cannot scroll, such as a single long word, is cut to the character limit.
-            string tmp = SubText();
-            label1.Text = tmp;
+            label1.Text = SubText();
         }
 
         private string SubText()
@@ -215,11 +214,11 @@ namespace com.PrineRex.WolfSenseUserInterface
         private void CalcMaxCharSize()
         {
             Graphics gr = this.CreateGraphics();
-            _maxcharstodisplay = miaximumtestline.Length;
+            _maxcharstodisplay = maximumtestline.Length;
             int count = 0;
             do
             {
-                string m = miaximumtestline.Substring(0, ++count);
+                string m = maximumtestline.Substring(0, ++count);
                 if ((int)gr.MeasureString(m, label1.Font).Width > this.Width)
                 {
                     _maxcharstodisplay = m.Length - 2;
@@ -229,7 +228,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                     return;
                 }
             }
-            while(count < miaximumtestline.Length);
+            while(count < maximumtestline.Length);
             gr.Dispose();
         }
 
@@ -250,7 +249,7 @@ namespace com.PrineRex.WolfSenseUserInterface
             }
         }
 
-        const string miaximumtestline="This is a test of the emergancy broadcasting service, this is only a test, please stand by for futher instructions";
+        const string maximumtestline="This is a test of the emergancy broadcasting service, this is only a test, please stand by for futher instructions";
 
         private void ScrollingTextLabel_Resize(object sender, EventArgs e)
         {

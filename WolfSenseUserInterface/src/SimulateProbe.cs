@@ -15,7 +15,7 @@ namespace com.PrineRex.WolfSenseUserInterface
     /// </summary>
     public class SimulateProbe : System.Windows.Forms.Form, IActionDialog, IWolfDialog
     {
-        WolfActionProcessor _wolfactionprocesser;
+        WolfActionProcessor _wolfactionprocessor;
         /// <summary>
         /// Counts the adds that succeeded since the dialog opened or since the last successful
         /// Clear All. OK reads this to decide whether to add the current selection itself.
@@ -43,7 +43,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 
         public SimulateProbe(WolfActionProcessor ap)
         {
-            _wolfactionprocesser = ap;
+            _wolfactionprocessor = ap;
 
             InitializeComponent();
 
@@ -150,7 +150,7 @@ namespace com.PrineRex.WolfSenseUserInterface
         {
             set
             {
-                _wolfactionprocesser = value;
+                _wolfactionprocessor = value;
             }
         }
         private void buttonClear_Click(object sender, System.EventArgs e)
@@ -159,7 +159,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 
             // Clearing takes no parameters. On success the counter resets, so pressing OK
             // afterwards adds one probe again.
-            w = _wolfactionprocesser.WolfCoreProcessor.SafeFunctionCall("Probe", "ClearAllProbes", (Parameters)null);
+            w = _wolfactionprocessor.WolfCoreProcessor.SafeFunctionCall("Probe", "ClearAllProbes", (Parameters)null);
             if (w.IsOK)
             {
                 _probesadded = 0;
@@ -378,7 +378,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 
             // The counter and the status text change only on success. After a failed add, the
             // previous status text stays as it was.
-            if (_wolfactionprocesser.WolfCoreProcessor.SafeFunctionCall(encodedcommand).IsOK)
+            if (_wolfactionprocessor.WolfCoreProcessor.SafeFunctionCall(encodedcommand).IsOK)
             {
                 _probesadded++;
                 labelStatus.Text = _probesadded.ToString() + " " + Resource.Lookup("ADDEDPROBES", "probe(s) added.");

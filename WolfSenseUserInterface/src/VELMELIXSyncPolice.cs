@@ -23,7 +23,7 @@ namespace com.PrineRex.WolfSenseUserInterface {
         }
 
         #region Access Points
-        public const string VELMELIXWinodwName = "PrineRexLive";
+        public const string VELMELIXWindowName = "PrineRexLive";
         public const string VELMELIXExeName = "VELMELIXSyncPC.exe";
         public bool _SyncNeeded;
         private WolfErrorLog _log;
@@ -36,7 +36,7 @@ namespace com.PrineRex.WolfSenseUserInterface {
         public static bool VELMELIX_Sync_Enabled {
             get {
                 WolfRegistry hwreg = new WolfRegistry("Hardware");
-                WolfRegistry gwlreg = new WolfRegistry(VELMELIXWinodwName);
+                WolfRegistry gwlreg = new WolfRegistry(VELMELIXWindowName);
                 return (hwreg.GetRegistryBool("wificardinstalled", false) && 
                         gwlreg.GetRegistryBool("systemenabled", false));
             }
@@ -48,7 +48,7 @@ namespace com.PrineRex.WolfSenseUserInterface {
         public static bool Any_Sync_Enabled {
             get {
                 WolfRegistry hwreg = new WolfRegistry("Hardware");
-                WolfRegistry gwlreg = new WolfRegistry(VELMELIXWinodwName);
+                WolfRegistry gwlreg = new WolfRegistry(VELMELIXWindowName);
                 WolfRegistry jsonreg = new WolfRegistry("JSON");
                 WolfRegistry tsreg = new WolfRegistry("ThingSpeak");
                 return (hwreg.GetRegistryBool("wificardinstalled", false) &&
@@ -66,7 +66,7 @@ namespace com.PrineRex.WolfSenseUserInterface {
             // checks.
             _SyncNeeded = Any_Sync_Enabled;
 
-            WolfRegistry gwlreg = new WolfRegistry(VELMELIXWinodwName);
+            WolfRegistry gwlreg = new WolfRegistry(VELMELIXWindowName);
             // Moves a legacy "gwlsystemenabled" flag to "systemenabled" and deletes the old entry,
             // so the migration runs at most once per registry.
             if (gwlreg.GetRegistryBool("gwlsystemenabled", false)) {
@@ -79,7 +79,7 @@ namespace com.PrineRex.WolfSenseUserInterface {
         /// Has VELMELIX Sync started (not polite).
         /// </summary>
         public bool IsVELMELIXRunning() {
-            return ProgramControl.CanFindWindow(VELMELIXWinodwName);
+            return ProgramControl.CanFindWindow(VELMELIXWindowName);
         }
 
         public void SetWolfCoreVELMELIX(WolfActionProcessor ap) {
@@ -90,7 +90,7 @@ namespace com.PrineRex.WolfSenseUserInterface {
 
         public static DateTime LastAnySync {
             get {
-                return new WolfRegistry(VELMELIXWinodwName).ReadRegistryDate("LastSync", DateTime.Now);
+                return new WolfRegistry(VELMELIXWindowName).ReadRegistryDate("LastSync", DateTime.Now);
             }
         }
 
@@ -125,7 +125,7 @@ namespace com.PrineRex.WolfSenseUserInterface {
                 _log.Log(WolfErrorLog.ErrorMessageLevel.Info, "Check to see when last Sync happened.");
             }
 
-            WolfRegistry gwlreg = new WolfRegistry(VELMELIXWinodwName);
+            WolfRegistry gwlreg = new WolfRegistry(VELMELIXWindowName);
             // ForceKill is cleared before the kill, so one request causes one kill. Example:
             // LastSync 6 minutes ago gives TotalMinutes 6 > 5 and a kill; 5 minutes exactly does
             // not.
@@ -155,7 +155,7 @@ namespace com.PrineRex.WolfSenseUserInterface {
                 bool running = IsVELMELIXRunning();
                 // PID is the value StartVELMELIX wrote; with none recorded there is nothing safe to
                 // kill.
-                int pid = (int)new WolfRegistry(VELMELIXWinodwName).GetRegistryItem("PID", 0);
+                int pid = (int)new WolfRegistry(VELMELIXWindowName).GetRegistryItem("PID", 0);
                 if (pid == 0) {
                     return;
                 }
@@ -189,7 +189,7 @@ namespace com.PrineRex.WolfSenseUserInterface {
         /// general settings of the logger.
         /// </summary>
         public void SmartStartVELMELIX() {
-            WolfRegistry gwlreg = new WolfRegistry(VELMELIXWinodwName);
+            WolfRegistry gwlreg = new WolfRegistry(VELMELIXWindowName);
             if (Any_Sync_Enabled) {
                 // With the VELMELIX system itself enabled, the start also needs both "VELMELIX_REG" and
                 // "gwlliveandremote"; if only the other sync systems are enabled, it starts
@@ -239,7 +239,7 @@ namespace com.PrineRex.WolfSenseUserInterface {
                     return false;
                 }
 
-                WolfRegistry gwlreg = new WolfRegistry(VELMELIXWinodwName);
+                WolfRegistry gwlreg = new WolfRegistry(VELMELIXWindowName);
                 // Enabled is set true before launch because KillVELMELIX stops the program by writing
                 // false to this same value.
                 gwlreg.WriteRegistryItem("Enabled", true);
@@ -280,7 +280,7 @@ namespace com.PrineRex.WolfSenseUserInterface {
                 _log.Log(WolfErrorLog.ErrorMessageLevel.Info, "VELMELIX: Stop VELMELIX");
             }
 
-            WolfRegistry gwlreg = new WolfRegistry(VELMELIXWinodwName);
+            WolfRegistry gwlreg = new WolfRegistry(VELMELIXWindowName);
             gwlreg.WriteRegistryItem("Enabled", false);
             return true;
         }
@@ -290,7 +290,7 @@ namespace com.PrineRex.WolfSenseUserInterface {
                 _log.Log(WolfErrorLog.ErrorMessageLevel.Info, "VELMELIX: Flush VELMELIX");
             }
 
-            WolfRegistry gwlreg = new WolfRegistry(VELMELIXWinodwName);
+            WolfRegistry gwlreg = new WolfRegistry(VELMELIXWindowName);
             gwlreg.WriteRegistryItem("flush", true);
             return true;
         }
@@ -301,7 +301,7 @@ namespace com.PrineRex.WolfSenseUserInterface {
         /// </summary>
         public static void DoUpdateStatus(VELMELIXStatus status, Battery.BatteryStates battery) {
             int istatus = (int)status;
-            WolfRegistry preg = new WolfRegistry(VELMELIXWinodwName);
+            WolfRegistry preg = new WolfRegistry(VELMELIXWindowName);
             preg.WriteRegistryItem("gwlloggerstatus", istatus);
             preg.WriteRegistryItem("gwlloggerbattery", (int)battery);
         }
@@ -313,7 +313,7 @@ namespace com.PrineRex.WolfSenseUserInterface {
         public void UpdateStatus(VELMELIXStatus status, Battery.BatteryStates battery) {
 
             int istatus = (int)status;
-            WolfRegistry preg = new WolfRegistry(VELMELIXWinodwName);
+            WolfRegistry preg = new WolfRegistry(VELMELIXWindowName);
             preg.WriteRegistryItem("gwlloggerstatus", istatus);
             preg.WriteRegistryItem("gwlloggerbattery", (int)battery);
 

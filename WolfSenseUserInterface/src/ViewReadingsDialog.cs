@@ -11,7 +11,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 	/// </summary>
 	public class ViewReadingsDialog : System.Windows.Forms.Form, IActionDialog, IWolfDialog, IResizableDialog
 	{
-		private WolfActionProcessor _wolfactionprocesser;
+		private WolfActionProcessor _wolfactionprocessor;
 		private WolfCaptionBar _wolfcaptionbar;
 		private com.PrineRex.WolfSenseUserInterface.ViewReadingsBar viewReadingsBar1;
 		private System.Windows.Forms.Panel panelList;
@@ -25,7 +25,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 		{
 			set
 			{
-				_wolfactionprocesser = value;
+				_wolfactionprocessor = value;
 			}
 		}
 		/// <summary>
@@ -33,12 +33,12 @@ namespace com.PrineRex.WolfSenseUserInterface
 		/// </summary>
 		public ViewReadingsDialog(WolfActionProcessor ap)
 		{
-			_wolfactionprocesser = ap;
+			_wolfactionprocessor = ap;
 			InitializeComponent();
 			SetupWolfDialog();
 			LayoutSize(ClientSize); 
 			string locfunc = Function.Encode("Probe","GetAllPossibleReadings",null);
-			Response r = _wolfactionprocesser.WolfCoreProcessor.SafeFunctionCall(locfunc);
+			Response r = _wolfactionprocessor.WolfCoreProcessor.SafeFunctionCall(locfunc);
 			if(r.IsOK)
 			{
 				viewReadingsBar1.Init(r.StructuredData);
@@ -74,8 +74,8 @@ namespace com.PrineRex.WolfSenseUserInterface
 			Parameters p = new Parameters();
 			p.Add("channel",e.chan);
 			p.Add("probeid",e.id);
-			if(_wolfactionprocesser != null)
-				_wolfactionprocesser.WolfCoreProcessor.SafeFunctionCallAndUpdateStatus("Probe",cmd,p);
+			if(_wolfactionprocessor != null)
+				_wolfactionprocessor.WolfCoreProcessor.SafeFunctionCallAndUpdateStatus("Probe",cmd,p);
 
 		}
 

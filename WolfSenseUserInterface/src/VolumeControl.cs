@@ -124,8 +124,7 @@ public class VolumeControl : Form, IWolfDialog , IActionDialog
 
 			if (this._actionprocessor != null)
 			{
-				bool b = VolumeControl.SetVolume(pos, ref this._actionprocessor);
-				return b;
+				return VolumeControl.SetVolume(pos, ref this._actionprocessor);
 			}
 		}
 		return false;

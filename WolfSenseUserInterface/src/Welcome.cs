@@ -25,7 +25,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 			DateTime dummy=System.DateTime.Now;
 			// A snooze date later than now hides the tips; with no stored date the default is now,
 			// which is not later, so tips show.
-			DateTime snoozed=(DateTime)_registry.ReadRegistryDate("fshoweatureinfoondate",dummy);
+			DateTime snoozed=_registry.ReadRegistryDate("fshoweatureinfoondate",dummy);
 			if (snoozed>DateTime.Now) return false;
 			return true;
 		}
@@ -183,9 +183,9 @@ namespace com.PrineRex.WolfSenseUserInterface
 			WolfRegistry _registry=new WolfRegistry("UI");
 			if (checkBoxDontShow.Checked)
 			{
-				// The snooze lasts 45 days, despite the variable name.
-				System.TimeSpan oneday=new System.TimeSpan(45,0,0,0);			
-				DateTime snooze=System.DateTime.Now+oneday;
+				// The snooze lasts 45 days.
+				System.TimeSpan snoozeperiod=new System.TimeSpan(45,0,0,0);			
+				DateTime snooze=System.DateTime.Now+snoozeperiod;
 				_registry.WriteRegistryDate("fshoweatureinfoondate",snooze);		
 			}
 			// Stored as the next number so the following start shows a new tip; LoadTip wraps it

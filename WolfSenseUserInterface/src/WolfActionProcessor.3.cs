@@ -678,10 +678,10 @@ namespace com.PrineRex.WolfSenseUserInterface {
             if (verb.CompareTo("showwelcome") == 0) {
                 // When welcome tips are not allowed, OK is returned without touching the registry.
                 if (!PlatformCapabilities.WelcomeTipsAllowed) { return FunctionStatus.OK; }
-                WolfRegistry wger = new WolfRegistry("UI");
+                WolfRegistry wreg = new WolfRegistry("UI");
                 // The display date is written before the dialog opens, so it is recorded even if
                 // the dialog is dismissed at once.
-                wger.WriteRegistryDate("fshoweatureinfoondate", DateTime.Now);
+                wreg.WriteRegistryDate("fshoweatureinfoondate", DateTime.Now);
                 Welcome welcome = new Welcome();
                 DialogResult res;
                 using (welcome) {

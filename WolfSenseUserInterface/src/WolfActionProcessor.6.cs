@@ -384,8 +384,7 @@ namespace com.PrineRex.WolfSenseUserInterface
             // result is stored in a property named for megabytes. It uses AvailableFreeSpace, so a
             // per-user quota can make it smaller than the drive's total free space.
             DriveInfo di = new DriveInfo(System.IO.Path.GetPathRoot(testloc));
-            long freebytes = di.AvailableFreeSpace;
-            return freebytes;                     
+            return di.AvailableFreeSpace;                     
         }
 
         #region HoodCal

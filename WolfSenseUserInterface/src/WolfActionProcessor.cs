@@ -538,9 +538,9 @@ namespace com.PrineRex.WolfSenseUserInterface
                 {
                     AcceleratorKey key = null;
                     if (_wolfsettings.LoggerSettings.SnapShotKey == WolfLoggerSettings.SnapShotLogKey.ControlLeftArrow || _wolfsettings.LoggerSettings.SnapShotKey == WolfLoggerSettings.SnapShotLogKey.EnterButton)
-                    { key = new AcceleratorKey((Keys)System.Windows.Forms.Keys.Return); }
+                    { key = new AcceleratorKey(Keys.Return); }
                     if (_wolfsettings.LoggerSettings.SnapShotKey == WolfLoggerSettings.SnapShotLogKey.ControlSpace || _wolfsettings.LoggerSettings.SnapShotKey == WolfLoggerSettings.SnapShotLogKey.SpaceBar)
-                    { key = new AcceleratorKey((Keys)System.Windows.Forms.Keys.Space); }
+                    { key = new AcceleratorKey(Keys.Space); }
                     _wolfsensemainwindow.RegisterSnapShotAccelerator(key);
                 }
                 if (_wolfbar != null)

@@ -190,9 +190,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 				arrl.Add(addmode);
 			}
 
-			string[] names2 = StringRelated.ArrayListToStringArray(arrl);
-
-			return names2;
+			return StringRelated.ArrayListToStringArray(arrl);
 		}
 
 		public string ConfigPath

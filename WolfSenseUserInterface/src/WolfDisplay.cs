@@ -213,7 +213,7 @@ namespace com.PrineRex.WolfSenseUserInterface
             // defaults stay in place.
             int parameterbestsize = 10;
             int bestreadsonglinesize = parameterbestsize;
-            int bestunitsonglinesize = parameterbestsize;
+            int bestlineheight = parameterbestsize;
             bool fontsizeAccepted = true;
             do
             {
@@ -229,9 +229,9 @@ namespace com.PrineRex.WolfSenseUserInterface
                     {
                         fontsizeAccepted = true;
                         bestreadsonglinesize = parameterbestsize;
-                        // Despite its name, this holds the row height in pixels for the accepted
+                        // This holds the row height in pixels for the accepted
                         // size, not a font size: measured text height plus the spacer.
-                        bestunitsonglinesize = stdmaxpixelheight + _lineyspacer;
+                        bestlineheight = stdmaxpixelheight + _lineyspacer;
                     }
                     else
                     {
@@ -262,7 +262,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                 _readingfontsizeoffset = 3;
             }
 
-            _lineyheight = bestunitsonglinesize;
+            _lineyheight = bestlineheight;
 
             // Final rows per page. Example: a 240 pixel panel with 26 pixel rows and a 2 pixel
             // spacer gives 240 / 28 = 8 rows. Paging in Format and MakePageVisible depends on this
@@ -952,7 +952,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                     if (!_bleset)
                     {
                         WolfRegistry blereg = new WolfRegistry("Probe");
-                        _bleenabled = (bool)blereg.GetRegistryBool("SCAN_BLE", false);
+                        _bleenabled = blereg.GetRegistryBool("SCAN_BLE", false);
                         _bleset = true;
                     }
                     if (_bleenabled)

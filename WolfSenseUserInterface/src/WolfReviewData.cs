@@ -526,47 +526,47 @@ namespace com.PrineRex.WolfSenseUserInterface
                 ts2.MappingName = "File Statistics";
 
                 // Setting up the columns
-                DataGridColumnStyle sytle1 = new DataGridTextBoxColumn();
-                sytle1.MappingName = "Data";
-                sytle1.HeaderText = "Parameter";
-                sytle1.Width = 120;
-                ts2.GridColumnStyles.Add(sytle1);
+                DataGridColumnStyle style1 = new DataGridTextBoxColumn();
+                style1.MappingName = "Data";
+                style1.HeaderText = "Parameter";
+                style1.Width = 120;
+                ts2.GridColumnStyles.Add(style1);
                 // set the second column
-                sytle1 = new DataGridTextBoxColumn();
-                sytle1.MappingName = "Avg";
-                sytle1.HeaderText = "Average";
-                sytle1.Width = 60;
-                ts2.GridColumnStyles.Add(sytle1);
+                style1 = new DataGridTextBoxColumn();
+                style1.MappingName = "Avg";
+                style1.HeaderText = "Average";
+                style1.Width = 60;
+                ts2.GridColumnStyles.Add(style1);
                 // set the third column
-                sytle1 = new DataGridTextBoxColumn();
-                sytle1.MappingName = "Min";
-                sytle1.HeaderText = "Min";
-                sytle1.Width = 60;
-                ts2.GridColumnStyles.Add(sytle1);
+                style1 = new DataGridTextBoxColumn();
+                style1.MappingName = "Min";
+                style1.HeaderText = "Min";
+                style1.Width = 60;
+                ts2.GridColumnStyles.Add(style1);
                 // set the fourth column
-                sytle1 = new DataGridTextBoxColumn();
-                sytle1.MappingName = "Max";
-                sytle1.HeaderText = "Max";
-                sytle1.Width = 60;
-                ts2.GridColumnStyles.Add(sytle1);
+                style1 = new DataGridTextBoxColumn();
+                style1.MappingName = "Max";
+                style1.HeaderText = "Max";
+                style1.Width = 60;
+                ts2.GridColumnStyles.Add(style1);
                 // set the ID
-                sytle1 = new DataGridTextBoxColumn();
-                sytle1.MappingName = "ID";
-                sytle1.HeaderText = "ID";
-                sytle1.Width = 30;
-                ts2.GridColumnStyles.Add(sytle1);
+                style1 = new DataGridTextBoxColumn();
+                style1.MappingName = "ID";
+                style1.HeaderText = "ID";
+                style1.Width = 30;
+                ts2.GridColumnStyles.Add(style1);
                 // set the Min Time
-                sytle1 = new DataGridTextBoxColumn();
-                sytle1.MappingName = "Min Time";
-                sytle1.HeaderText = "Min Time";
-                sytle1.Width = 120;
-                ts2.GridColumnStyles.Add(sytle1);
+                style1 = new DataGridTextBoxColumn();
+                style1.MappingName = "Min Time";
+                style1.HeaderText = "Min Time";
+                style1.Width = 120;
+                ts2.GridColumnStyles.Add(style1);
                 // set the Max Time
-                sytle1 = new DataGridTextBoxColumn();
-                sytle1.MappingName = "Max Time";
-                sytle1.HeaderText = "Max Time";
-                sytle1.Width = 120;
-                ts2.GridColumnStyles.Add(sytle1);
+                style1 = new DataGridTextBoxColumn();
+                style1.MappingName = "Max Time";
+                style1.HeaderText = "Max Time";
+                style1.Width = 120;
+                ts2.GridColumnStyles.Add(style1);
 
                 ClearErrorCondition();
 

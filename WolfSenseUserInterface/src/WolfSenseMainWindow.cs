@@ -819,8 +819,8 @@ namespace com.PrineRex.WolfSenseUserInterface
                 _wolfactions.WolfCoreProcessor.SafeFunctionCall ("Probe", "SetBypassClamping", param2);
             }
 
-            bool synctorpc = probereg.GetRegistryBool ("syncrtc", false);
-            DSIIControl.SetRTCSettings (_wolfactions, synctorpc);
+            bool syncrtc = probereg.GetRegistryBool ("syncrtc", false);
+            DSIIControl.SetRTCSettings (_wolfactions, syncrtc);
 
 
             // call rescan here to force probe night/day operation to be in line with software  
