@@ -502,7 +502,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                 }
                 else if (verb.CompareTo("eegg") == 0)
                 {
-                    ee dialog = new ee();
+                    EasterEgg dialog = new EasterEgg();
                     System.Windows.Forms.DialogResult result = ShowModalWolfDialog(dialog);
                     if (result == DialogResult.Retry)
                         return FunctionStatus.ModalDialogLock;

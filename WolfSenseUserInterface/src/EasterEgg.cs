@@ -9,14 +9,14 @@ namespace com.PrineRex.WolfSenseUserInterface
 	/// <summary>
 	/// Fixed picture window titled "WolfSense Team", closed with its caption Ok button.
 	/// </summary>
-	public class ee : System.Windows.Forms.Form, IWolfDialog
+	public class EasterEgg : System.Windows.Forms.Form, IWolfDialog
 	{
 		private WolfCaptionBar _wolfcaptionbar;
 		private System.ComponentModel.IContainer components;
 		private System.Windows.Forms.Panel panelWolfDialog;
 		private System.Windows.Forms.PictureBox pictureBox1;
 
-		public ee()
+		public EasterEgg()
 		{
 			InitializeComponent();
 
@@ -62,7 +62,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 		#region Windows Form Designer generated code
 		private void InitializeComponent()
 		{
-			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ee));
+			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(EasterEgg));
 			this.panelWolfDialog = new System.Windows.Forms.Panel();
 			this.pictureBox1 = new System.Windows.Forms.PictureBox();
 			this.panelWolfDialog.SuspendLayout();
@@ -83,7 +83,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 			this.pictureBox1.Name = "pictureBox1";
 			this.pictureBox1.Size = new System.Drawing.Size(26, 22);
 			// 
-			// ee
+			// EasterEgg
 			// 
 			this.AutoScaleDimensions = new System.Drawing.SizeF(96F, 96F);
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
@@ -94,7 +94,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 			this.Controls.Add(this.panelWolfDialog);
 			this.MaximizeBox = false;
 			this.MinimizeBox = false;
-			this.Name = "ee";
+			this.Name = "EasterEgg";
 			this.Text = "ee";
 			this.panelWolfDialog.ResumeLayout(false);
 			this.ResumeLayout(false);
