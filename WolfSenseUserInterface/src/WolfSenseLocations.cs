@@ -333,16 +333,23 @@ namespace com.PrineRex.WolfSenseUserInterface {
 						}
 					}
 				} else {
-					// With nothing selected the file goes straight under _root and the node is
-					// added by hand without SetLocation or RefreshTree, so the stored selection
-					// does not change.
+					// With nothing selected the file goes under _root (in its typed sub-folder)
+					// without SetLocation, so the stored selection does not change; the node is
+					// added by hand, or the tree rebuilt for a sub-folder.
+					filename = _root + subfilename.TrimStart('\\') + nfilename + ".loc";
+					if (System.IO.File.Exists(filename)) {
+						WolfMessageBox.DisplayMessageByResource(this.MainWindowForm, "LOCTAB_LOCEXISTS", "A location with that name already exists.", WolfMessageBox.GenericCaptions.Error, WolfMessageBox.MessageType.Error, WolfMessageBox.MessageButtons.OK);
+						return;
+					}
+					LocationManager.CreateEmptyLocation(filename);
+					if (subfilename.Length > 0) {
+						RefreshTree();
+						return;
+					}
 					TreeNode add = treeViewLocations.Nodes.Add(nfilename);
 					add.ImageIndex = EMPTYLOC;
 					add.SelectedImageIndex = EMPTYLOC;
 					add.EnsureVisible();
-
-					filename = _root + nfilename + ".loc";
-					FileRelated.CreateEmptyFile(filename);
 					return;
 				}
 
@@ -891,7 +898,7 @@ namespace com.PrineRex.WolfSenseUserInterface {
 
 		/// <summary>
 		/// If the path no longer exists, the first .loc file in the same folder is used; when there
-		/// is none, the path itself is returned.
+		/// is none, "" is returned, so the caller searches the tree.
 		/// </summary>
 		private string FindRealLocation(string path) {
 
@@ -900,7 +907,7 @@ namespace com.PrineRex.WolfSenseUserInterface {
 			}
 			string[] ff = System.IO.Directory.GetFiles(DirectoryRelated.GetPath(path), "*.loc");
 			if (ff == null || ff.Length == 0) {
-				return path;
+				return "";
 			}
 			// In the folder's own form: under Mono the found name comes back after a '/'.
 			return DirectoryRelated.GetPath(path) + System.IO.Path.GetFileName(ff[0]);

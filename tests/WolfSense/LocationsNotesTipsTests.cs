@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -62,6 +63,95 @@ namespace WolfSense.Tests.WolfSense
             });
             Assert.Equal(new[] { "Wing C" }, Directory.GetDirectories(root + "Site1").Select(Path.GetFileName));
             Assert.Equal(new[] { "Site1" }, Directory.GetDirectories(root).Select(Path.GetFileName));
+        }
+
+        /// <summary>A tab on the locations of root, its settings in settings, on the test's thread.</summary>
+        private static void InTab(string root, WolfSettings settings, Action<WolfSenseLocations, TreeView> job)
+        {
+            new MemoryManager(null).RootSiteFolder = root;
+            LocationManager.ForceMasterLocationTreeRebuild();
+            settings.LoggerSettings.RootSitePath = root;
+            OnOwnThread(() =>
+            {
+                WolfSenseLocations tab = new WolfSenseLocations(settings);
+                using (Form window = new Form())
+                {
+                    window.Controls.Add(tab);
+                    window.Show();
+                    tab.RescanFiles();
+                    job(tab, Field<TreeView>(tab, "treeViewLocations"));
+                }
+            });
+        }
+
+        [Fact]
+        public void DeletingTheOnlyLocationOfASiteChoosesOneThatIsThere()
+        {
+            string root = NewFolder();
+            Directory.CreateDirectory(root + "Site1");
+            Directory.CreateDirectory(root + "Site2");
+            File.WriteAllText(root + "Site1/Only.loc", "");
+            File.WriteAllText(root + "Site2/Other.loc", "");
+            WolfSettings settings = new WolfSettings();
+            settings.LoggerSettings.LocationName = root + "Site1\\Only.loc";
+            InTab(root, settings, (tab, tree) =>
+            {
+                tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Site1").Nodes[0];
+                HashSet<Form> answered = new HashSet<Form>();
+                using (Timer user = new Timer { Interval = 200 })
+                {
+                    user.Tick += (s, e) =>
+                    {
+                        Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible);
+                        if (top == null || !answered.Add(top)) return;
+                        // Posted: the question it asks would otherwise wait on this tick.
+                        if (top is DeleteLocation) top.BeginInvoke((Action)(() => Field<Button>(top, "buttonDelete").PerformClick()));
+                        if (top is WolfMessageBox) top.DialogResult = DialogResult.Yes;
+                    };
+                    user.Start();
+                    Raise(tab, "btnDel_Click");
+                }
+            });
+            Assert.False(File.Exists(root + "Site1/Only.loc"));
+            Assert.Equal(root + "Site2\\Other.loc", settings.LoggerSettings.LocationName);
+        }
+
+        [Fact]
+        public void ANewLocationWithNothingSelectedKeepsAnExistingOneAndItsSubFolder()
+        {
+            string root = NewFolder();
+            File.WriteAllText(root + "Kitchen.loc", "readings");
+            string message = null;
+            InTab(root, new WolfSettings(), (tab, tree) =>
+            {
+                foreach (string name in new[] { "Kitchen", "Wing\\Hall" })
+                {
+                    tree.SelectedNode = null;
+                    using (Timer user = new Timer { Interval = 200 })
+                    {
+                        user.Tick += (s, e) =>
+                        {
+                            Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible);
+                            if (top is NewSiteOrLocation)
+                            {
+                                Field<TextBox>(top, "textBoxName").Text = name;
+                                Field<Button>(top, "buttonOK").PerformClick();
+                            }
+                            if (top is WolfMessageBox)
+                            {
+                                message = Field<Control>(top, "TextDisplay1").Text;
+                                top.DialogResult = DialogResult.OK;
+                            }
+                        };
+                        user.Start();
+                        Raise(tab, "btnNewLoc_Click");
+                    }
+                }
+            });
+            Assert.Contains("already exists", message);
+            Assert.Equal("readings", File.ReadAllText(root + "Kitchen.loc"));
+            Assert.True(File.Exists(root + "Wing/Hall.loc"));
+            Assert.False(File.Exists(root + "Hall.loc"));
         }
 
         [Fact]
