@@ -645,8 +645,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                         defaultselection);
                 if (selection < 0)
                     return FunctionStatus.UserAbort;
-                if (selection == 1)
-                    lockdisplay = true;
+                lockdisplay = selection == 1;
 
                 wr.WriteRegistryItem("lockdisplay", lockdisplay);
             }

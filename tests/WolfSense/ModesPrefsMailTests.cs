@@ -126,6 +126,43 @@ namespace WolfSense.Tests.WolfSense
         }
 
         [Fact]
+        public void LockingTheInterfaceOnlyLeavesTheDisplayFree()
+        {
+            InMainWindow(f =>
+            {
+                if (f is TextPrompt)
+                {
+                    Field<TextBox>(f, "textBox").Text = "4321";
+                    Field<Button>(f, "buttonOK").PerformClick();
+                    return true;
+                }
+                // The lock question, then the lock option (a combo): Interface Only.
+                if (f is WolfMessageBox && Field<ComboBox>(f, "comboBox1").Visible)
+                {
+                    Field<ComboBox>(f, "comboBox1").SelectedIndex = 0;
+                    return Press(f, "OK");
+                }
+                return f is WolfMessageBox && Press(f, "Yes");
+            }, (form, main) =>
+            {
+                WolfPassword.Password = "4321";
+                // The display was locked with the interface last time.
+                new WolfRegistry("UI").WriteRegistryItem("lockdisplay", true);
+                try
+                {
+                    Assert.True(main.Execute("system.lockinterface"));
+                    Assert.False(Field<WolfActionProcessor>(main, "_wolfactions").DisplayLocked);
+                    Assert.False(new WolfRegistry("UI").GetRegistryBool("lockdisplay", true));
+                    Assert.True(main.Execute("system.unlockinterface"));
+                }
+                finally
+                {
+                    WolfPassword.Password = "1234";
+                }
+            });
+        }
+
+        [Fact]
         public void ToolbarLabelsLieUnderTheirIcons()
         {
             InMainWindow(f => false, (form, main) =>
