@@ -152,6 +152,15 @@ namespace com.PrineRex.WolfSenseUserInterface
         private void buttonCancel_Click(object sender, EventArgs e)
         {
             timerStartTest.Enabled = false;
+            // A channel switched to the calibration unit for the test gets its own unit back.
+            if (_originalchannel >= 0)
+            {
+                Parameters parms = new Parameters();
+                parms.Add("probeid", this._id);
+                parms.Add("channel", this._channel);
+                parms.Add("unit", this._originalchannel);
+                _actionprocessor.WolfCoreProcessor.SafeFunctionCall("Probe", "ChangeUnit", parms);
+            }
             DialogResult = DialogResult.Cancel;
         }
 
@@ -486,7 +495,8 @@ namespace com.PrineRex.WolfSenseUserInterface
                             _channel = channels[i];
                             if (_unitnum != unitcodes[i])
                             {
-                                // The channel's current unit code is kept in _originalchannel.
+                                // The channel's current unit code is kept in _originalchannel,
+                                // and Cancel (the only way out once the test runs) restores it.
                                 _originalchannel = unitcodes[i];
                                 // force channel to our preferred unit.....
                                 Parameters parms = new Parameters();

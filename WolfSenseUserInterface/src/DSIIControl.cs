@@ -44,6 +44,7 @@ namespace com.PrineRex.WolfSenseUserInterface
 		int _originalBLEsetting = -1;
 		int _originalBTsetting = -1;
 		int _originalWIFIsetting = -1;
+		ulong _originalblepin = 0;
         bool _okBLEwarn=false;
 		private WolfActionProcessor	_actionprocessor = null;
 
@@ -113,6 +114,8 @@ namespace com.PrineRex.WolfSenseUserInterface
 		private bool _wifisuccess;
 
 		private int _writeWifiStep = 0;
+		private int _writeWifiTries = 0;
+		private const int WIFITRIES = 5;
 		private string _wifimessage = WRITINGWIFI;
 		private const string WRITINGWIFI = "Writing Wi-Fi Settings...";
 		private bool _rebootrequired = false;
@@ -558,8 +561,9 @@ namespace com.PrineRex.WolfSenseUserInterface
                     }
                 }
 
-                // BLE Pin Code
-                if (pinok == true)
+                // BLE Pin Code: written only when it differs from the pin loaded (0 where the
+                // firmware offers none); an unchecked box gives 0 and clears a pin.
+                if (pinok == true && pincode != _originalblepin)
                 {
                     // BitConverter returns little-endian bytes on Windows, so ba[0] is the low
                     // byte; a pin of 123456 (0x01E240) sends 0x01, 0xE2 and 0x40 to indexes 176,
@@ -843,6 +847,7 @@ namespace com.PrineRex.WolfSenseUserInterface
                     // cleared and disabled.
                     if(fwversion>= DSIIConstants.MILESTONE_BLE_SECURITY)
                     {
+                        _originalblepin = blepin;
                         if (blepin > 0)
                         {
                             chkBLEpin.Checked = true;
@@ -1292,9 +1297,11 @@ namespace com.PrineRex.WolfSenseUserInterface
 			}
 			
 			// A failed step keeps _writeWifiStep unchanged and re-arms the timer, so the same step
-			// is retried with no limit until it succeeds; the controls stay disabled meanwhile.
+			// is retried; after WIFITRIES failures in a row the write stops and the controls come
+			// back.
 			if(_wifisuccess)
 			{
+				_writeWifiTries = 0;
 				_writeWifiStep++;
 				timerWriteWiFi.Enabled = true;
 				// Progress is measured over 13 steps, so after step 0 succeeds it shows 7%, and
@@ -1302,11 +1309,20 @@ namespace com.PrineRex.WolfSenseUserInterface
 				int perc = (int)((_writeWifiStep/13.0f)*100);
 				_wifimessage = "Writing Wi-Fi Settings... " + perc.ToString() + "%";
 			}
-			else
+			else if(++_writeWifiTries < WIFITRIES)
 			{
 				labelOK.Text = "Wi-Fi Settings FAILED.. retrying....";
 				labelOK.ForeColor = Color.Red;
 				timerWriteWiFi.Enabled = true;
+			}
+			else
+			{
+				EnableControls(true);
+				labelOK.Text = "Wi-Fi Settings FAILED.";
+				labelOK.ForeColor = Color.Red;
+				_writeWifiTries = 0;
+				_writeWifiStep = 0;
+				_wifimessage = WRITINGWIFI;
 			}
 		}
 		

@@ -281,6 +281,95 @@ namespace WolfSense.Tests.WolfSense
             });
         }
 
+        private static Response Dsii(WolfActionProcessor ap, int id, string command, int index = 0, int data = 0)
+        {
+            Parameters p = new Parameters();
+            p.Add("command", command);
+            p.Add("probeid", id);
+            p.Add("index", index);
+            p.Add("data", data);
+            return ap.WolfCoreProcessor.SafeFunctionCall("Probe", "DSIICommand", p);
+        }
+
+        [Fact]
+        public void SavingTheDsiiSettingsOfAnOlderFirmwareLeavesThePinBytes()
+        {
+            BehindTheCheck((ap, main) =>
+            {
+                Simulate(ap, "DSII");
+                int id = Channel(ap, 4)[0];
+                // Firmware 1.88 offers no pin; what its header holds there stays.
+                Dsii(ap, id, "DSIISETHEADERBYTE", 176, 1);
+                bool reboot = true;
+                using (DSIIControl dialog = new DSIIControl(ap, 2))
+                {
+                    AsUser(() => dialog.ShowDialog(),
+                        On<DSIIControl>(f => Field<Button>(f, "buttonOK").PerformClick(), f => Field<bool>(f, "_okBLEwarn")));
+                    reboot = dialog.DSIINeedsReboot;
+                }
+                Assert.Equal("65536", Dsii(ap, id, "GETPERIPHERAL").GetData("PIN-BLE"));
+                Assert.False(reboot);
+            });
+        }
+
+        [Fact]
+        public void AWifiWriteToAProbeThatIsGoneGivesUpAndFreesTheDialog()
+        {
+            BehindTheCheck((ap, main) =>
+            {
+                Simulate(ap, "DSII");
+                DateTime until = DateTime.MaxValue;
+                string shown = null;
+                bool free = false;
+                using (DSIIControl dialog = new DSIIControl(ap, 2))
+                {
+                    AsUser(() => dialog.ShowDialog(),
+                        On<DSIIControl>(f => Click(Field<LinkLabel>(f, "linkLabelWiFi")), f => Field<bool>(f, "_okBLEwarn")),
+                        On<DSIIWiFi>(f =>
+                        {
+                            Field<ComboBox>(f, "comboSSID").Text = "Office";
+                            Field<TextBox>(f, "txtURL").Text = "wolf.example.com";
+                            // The probe is unplugged as the write begins.
+                            ap.WolfCoreProcessor.SafeFunctionCall("Probe", "ClearAllProbes", null);
+                            until = DateTime.Now.AddSeconds(15);
+                            Field<Button>(f, "buttonOK").PerformClick();
+                        }),
+                        On<DSIIControl>(f =>
+                        {
+                            shown = Field<Label>(f, "labelOK").Text;
+                            free = Field<Button>(f, "buttonOK").Enabled;
+                            f.DialogResult = DialogResult.Cancel;
+                        }, f => Field<Label>(f, "labelOK").Text == "Wi-Fi Settings FAILED." || DateTime.Now > until));
+                }
+                Assert.Equal("Wi-Fi Settings FAILED.", shown);
+                Assert.True(free);
+            });
+        }
+
+        [Fact]
+        public void ABumpTestGivesTheChannelItsOwnUnitBack()
+        {
+            BehindTheCheck((ap, main) =>
+            {
+                Simulate(ap, "DSII");
+                ap.Execute("probe", "bypassstabilization");
+                int[] co2 = Channel(ap, 4);
+                // In mg/m³; its calibration is in ppm.
+                Assert.True(ap.Execute("probe", "forcechangeunits", co2[0] + "," + co2[1] + ",23"));
+                AsUser(() => ap.Execute("system", "development"),
+                    On<BumpTest>(f =>
+                    {
+                        ComboBox parameter = Field<ComboBox>(f, "comboBoxParameter");
+                        parameter.SelectedIndex = parameter.Items.IndexOf("Carbon Dioxide");
+                        Field<Button>(f, "buttonTest").PerformClick();
+                    }, f => Field<ComboBox>(f, "comboBoxParameter").Items.Contains("Carbon Dioxide") && Field<Button>(f, "buttonTest").Enabled),
+                    On<WolfMessageBox>(f => Press(f, "OK")),
+                    On<BumpTest>(f => Field<Button>(f, "buttonCancel").PerformClick(), f => !Field<Button>(f, "buttonTest").Enabled));
+                ProbeChannelsDecode probes = new ProbeChannelsDecode(ap.WolfCoreProcessor.SafeFunctionCall("Probe", "GetAllPossibleReadings", null).StructuredData, true);
+                Assert.Equal(23, probes.UnitCodes[Array.IndexOf(probes.SensorNums, 4)]);
+            });
+        }
+
         [Fact]
         public void UserReadingWithNoUnitIsRefused()
         {
