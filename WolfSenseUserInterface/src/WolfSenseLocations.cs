@@ -898,14 +898,15 @@ namespace com.PrineRex.WolfSenseUserInterface {
 
 		/// <summary>
 		/// If the path no longer exists, the first .loc file in the same folder is used; when there
-		/// is none, "" is returned, so the caller searches the tree.
+		/// is none (or the folder is gone with its site), "" is returned, so the caller searches
+		/// the tree.
 		/// </summary>
 		private string FindRealLocation(string path) {
 
 			if (System.IO.File.Exists(path)) {
 				return path;
 			}
-			string[] ff = System.IO.Directory.GetFiles(DirectoryRelated.GetPath(path), "*.loc");
+			string[] ff = System.IO.Directory.Exists(DirectoryRelated.GetPath(path)) ? System.IO.Directory.GetFiles(DirectoryRelated.GetPath(path), "*.loc") : null;
 			if (ff == null || ff.Length == 0) {
 				return "";
 			}

@@ -85,18 +85,20 @@ namespace WolfSense.Tests.WolfSense
         }
 
         [Fact]
-        public void DeletingTheOnlyLocationOfASiteChoosesOneThatIsThere()
+        public void DeletingTheOnlyLocationOrTheSiteOfTheLocationChoosesOneThatIsThere()
         {
             string root = NewFolder();
             Directory.CreateDirectory(root + "Site1");
             Directory.CreateDirectory(root + "Site2");
             File.WriteAllText(root + "Site1/Only.loc", "");
             File.WriteAllText(root + "Site2/Other.loc", "");
+            Directory.CreateDirectory(root + "Site3");
+            File.WriteAllText(root + "Site3/Third.loc", "");
             WolfSettings settings = new WolfSettings();
             settings.LoggerSettings.LocationName = root + "Site1\\Only.loc";
+            string chosen = null;
             InTab(root, settings, (tab, tree) =>
             {
-                tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Site1").Nodes[0];
                 HashSet<Form> answered = new HashSet<Form>();
                 using (Timer user = new Timer { Interval = 200 })
                 {
@@ -109,11 +111,18 @@ namespace WolfSense.Tests.WolfSense
                         if (top is WolfMessageBox) top.DialogResult = DialogResult.Yes;
                     };
                     user.Start();
+                    tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Site1").Nodes[0];
+                    Raise(tab, "btnDel_Click");
+                    chosen = settings.LoggerSettings.LocationName;
+                    // Then the site of the location now chosen, with it.
+                    tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Site2");
                     Raise(tab, "btnDel_Click");
                 }
             });
             Assert.False(File.Exists(root + "Site1/Only.loc"));
-            Assert.Equal(root + "Site2\\Other.loc", settings.LoggerSettings.LocationName);
+            Assert.Equal(root + "Site2\\Other.loc", chosen);
+            Assert.False(Directory.Exists(root + "Site2"));
+            Assert.Equal(root + "Site3\\Third.loc", settings.LoggerSettings.LocationName);
         }
 
         [Fact]
