@@ -906,12 +906,13 @@ namespace com.PrineRex.WolfSenseUserInterface {
 			if (System.IO.File.Exists(path)) {
 				return path;
 			}
-			string[] ff = System.IO.Directory.Exists(DirectoryRelated.GetPath(path)) ? System.IO.Directory.GetFiles(DirectoryRelated.GetPath(path), "*.loc") : null;
+			string folder = DirectoryRelated.GetPath(path);
+			string[] ff = System.IO.Directory.Exists(folder) ? System.IO.Directory.GetFiles(folder, "*.loc") : null;
 			if (ff == null || ff.Length == 0) {
 				return "";
 			}
 			// In the folder's own form: under Mono the found name comes back after a '/'.
-			return DirectoryRelated.GetPath(path) + System.IO.Path.GetFileName(ff[0]);
+			return folder + System.IO.Path.GetFileName(ff[0]);
 		}
 
 		/// <summary>
