@@ -125,6 +125,9 @@ namespace WolfSense.Tests.Analysis
                     Assert.Empty(steps);
                     // The logger's state is cached for 3 s: a log just stopped would still ask.
                     Pump(3500);
+                    // Its reading thread would go on taking the core's readings from the next
+                    // window of this process.
+                    ap.KillReadingsThread();
                     form.Close();
                     Pump(1000);
                 }

@@ -90,6 +90,9 @@ namespace WolfSense.Tests.WolfSense
                             {
                                 typeof(NoteBar).GetField("_monitorthreadrunning", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(bar, false);
                             }
+                            // Its reading thread would go on taking the core's readings from
+                            // the next window of this process.
+                            Field<WolfActionProcessor>(Field<WolfSenseMainWindow>(form, "_mainwindow"), "_wolfactions").KillReadingsThread();
                             form.Close();
                             Pump(1000);
                         }

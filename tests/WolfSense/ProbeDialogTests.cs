@@ -72,29 +72,19 @@ namespace WolfSense.Tests.WolfSense
         /// </summary>
         private static void BehindTheCheck(Action<WolfActionProcessor, WolfSenseMainWindow> job)
         {
-            WolfActionProcessor ap = null;
-            try
+            MainWindowTests.BehindTheCheck(form => { }, (form, main) =>
             {
-                MainWindowTests.BehindTheCheck(form => { }, (form, main) =>
+                WolfActionProcessor ap = Field<WolfActionProcessor>(main, "_wolfactions");
+                ap.WolfCoreProcessor.SafeFunctionCall("Probe", "ClearAllProbes", null);
+                try
                 {
-                    ap = Field<WolfActionProcessor>(main, "_wolfactions");
+                    job(ap, main);
+                }
+                finally
+                {
                     ap.WolfCoreProcessor.SafeFunctionCall("Probe", "ClearAllProbes", null);
-                    try
-                    {
-                        job(ap, main);
-                    }
-                    finally
-                    {
-                        ap.WolfCoreProcessor.SafeFunctionCall("Probe", "ClearAllProbes", null);
-                    }
-                });
-            }
-            finally
-            {
-                // Its reading thread would go on taking the core's readings from the next window
-                // of this process.
-                ap?.KillReadingsThread();
-            }
+                }
+            });
         }
 
         /// <summary>Adds a simulated probe of the given kind with the Simulate Probe dialog.</summary>
