@@ -35,16 +35,9 @@ namespace WolfSense.Tests.WolfSense
         public void ARenamedSubSiteKeepsItsParent()
         {
             string root = NewFolder();
-            new MemoryManager(null).RootSiteFolder = root;
-            LocationManager.ForceMasterLocationTreeRebuild();
             Directory.CreateDirectory(root + "Site1/Wing B");
-            WolfSettings settings = new WolfSettings();
-            settings.LoggerSettings.RootSitePath = root;
-            OnOwnThread(() =>
+            InTab(root, new WolfSettings(), (tab, tree) =>
             {
-                WolfSenseLocations tab = new WolfSenseLocations(settings);
-                tab.RescanFiles();
-                TreeView tree = Field<TreeView>(tab, "treeViewLocations");
                 tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Site1").Nodes.Cast<TreeNode>().Single(n => n.Text == "Wing B");
                 using (Timer user = new Timer { Interval = 200 })
                 {
